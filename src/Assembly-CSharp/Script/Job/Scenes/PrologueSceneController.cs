@@ -1,0 +1,35 @@
+using UnityEngine;
+using System.Collections;
+using Solleren;
+
+namespace Solleren
+{
+    public class PrologueSceneContrller : BaseSceneControllerBehaviour<PrologueSceneContrller>
+    {
+        public static PrologueClass[] Prologues;
+
+        IEnumerator Start ()
+        {
+            yield return UtilityManager.OneFrame;
+
+            PrologueSceneContrller.Instance.OnInit ();
+
+            yield return UtilityManager.OneFrame;
+
+            PrologueCanvasController.Instance.OnInit ();
+
+            yield return UtilityManager.OneFrame;
+
+            BaseManagerBehaviour<SceneLoadManager>.Instance.OnSwitchOutAnimationEndedCallback (PrologueCanvasController.Instance.OnPlayAnimTitleIn);
+
+            SceneLoadManager.IsSceneLoaded = true;
+
+        }
+
+        void OnInit()
+        {
+            string jsonData = LoadManager.Instance.OnGetJson (JsonType.PROLOGUES);
+            PrologueSceneContrller.Prologues = JsonHelper.getJsonArray<PrologueClass>(jsonData);
+        }
+    }
+}

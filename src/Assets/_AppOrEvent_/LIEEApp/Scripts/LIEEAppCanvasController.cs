@@ -1,0 +1,245 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Solleren;
+
+public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanvasController> {
+	private static Animation UIAnimation;
+
+	[SerializeField]
+	private RectTransform ContentRT;
+
+	[Header("Lock")]
+	[SerializeField]
+	private Image[] LockDotImages;
+	[SerializeField]
+	private Color UnLockColor;
+	[SerializeField]
+	private Color LockColor;
+
+	[Header("List")]
+	[SerializeField]
+	private ScrollRect ListScrollRect;
+	[SerializeField]
+	private RectTransform ListRT;
+	[SerializeField]
+	private Transform ListBaseNodeTF;
+
+	[Header("Detail")]
+	[SerializeField]
+	private Text DetailHeaderText;
+	[SerializeField]
+	private ScrollRect DetailScrollRect;
+	[SerializeField]
+	private RectTransform DetailParentRT;
+	[SerializeField]
+	private RectTransform DetailBaseNodeRT;
+	[SerializeField]
+	private Color RightDetailNodeColor;
+	[SerializeField]
+	private Color LeftDetailNodeColor;
+	private static Text m_DetailNodeText;
+	private static float m_DetailFontSize;
+	private static float m_ContentWidth;
+
+
+	public static int[] AnsPsw;
+	private static int[] m_InPsw;
+	private static int InPswNum;
+	private static bool IsLockClickAble;
+
+	#region Unity Event
+	protected override void Awake() {
+		base.Awake();
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.InitAwake();
+	}
+
+	private void Start() {
+		InitStart();
+	}
+	#endregion
+
+
+	private void InitAwake() {
+		UIAnimation = GetComponent<Animation>();
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ContentRT.localScale = Vector3.zero;
+		IsLockClickAble = true;
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListRT.anchorMin = Vector2.right;
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListRT.anchorMax = Vector2.right + Vector2.one;
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailParentRT.anchorMin = Vector2.right;
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailParentRT.anchorMax = Vector2.right + Vector2.one;
+	}
+
+	private void InitStart() {
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ClearLockDotsColor();
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListBaseNodeTF.gameObject.SetActive(false);
+		m_DetailNodeText = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).GetComponent<Text>();
+		m_DetailFontSize = m_DetailNodeText.fontSize;
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.gameObject.name = "BaseNode";
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.gameObject.SetActive(false);
+		m_ContentWidth = 1242f + BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ContentRT.sizeDelta.x - (m_DetailFontSize * 4);
+	}
+
+	private void ClearLockDotsColor() {
+		InPswNum = 0;
+		m_InPsw = new int[4];
+
+		foreach(Image LockDotImg in LockDotImages) {
+			LockDotImg.color = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.LockColor;
+		}
+	}
+
+	private bool IsUnLockSuccess() {
+		for(int i = 0 ; i < 4 ; i++) {
+			if(m_InPsw[i] != AnsPsw[i]) {
+				return false;
+			}
+		}
+		return true;
+	}
+
+
+	#region IEnumerator
+	public IEnumerator OnInstListNode() {
+		for(int i = 0 ; i < LIEEAppSceneController.LIEEList.Length ; i++) {
+			UserListClass liee = LIEEAppSceneController.LIEEList[i];
+			GameObject node = Instantiate(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListBaseNodeTF.gameObject , new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
+			node.transform.GetChild(0).GetComponent<Text>().text = liee.PersonName;
+			node.GetComponent<Button>().onClick.RemoveAllListeners();
+			node.GetComponent<Button>().onClick.AddListener(delegate {
+				if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
+				if(liee.InfoEvent.ActionType == InfoActiveType.CLICK) { BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(liee.InfoEvent); }
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailHeaderText.text = liee.PersonName;
+				GameManager.Instance.StartCoroutine(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.OnInstDetailNode(liee.TalkList));
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimDetailSlideIn();
+			});
+			node.GetComponent<NodeUIController>().InfoEvent = liee.InfoEvent;
+			node.transform.SetParent(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListScrollRect.content.transform , false);
+			node.SetActive(true);
+			yield return UtilityManager.OneFrame;
+		}
+
+		BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
+		yield return UtilityManager.OneFrame;
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.OnAnimScaleIn();
+		yield return UtilityManager.OneFrame;
+
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListScrollRect.StopMovement();
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
+
+		BaseUIControllerBehaviour<CommonUIController>.Instance.OnUISlideIn(CommonUIType.BACK);
+	}
+
+	public IEnumerator OnInstDetailNode(LIEEAppTalkClass[] talkList) {
+		for(int i = 0 ; i < talkList.Length ; i++) {
+			LIEEAppTalkClass talk = talkList[i];
+			m_DetailNodeText.text = UtilityManager.Instance.FormatStringsToLimitWidth(talk.Message , m_DetailFontSize , m_ContentWidth - m_DetailFontSize * 4);
+
+			if(talk.IsOwn) {
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetComponent<Image>().color = RightDetailNodeColor;
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).localScale = Vector3.one - Vector3.right * 2;
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.localScale = Vector3.one - Vector3.right * 2;
+			} else {
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetComponent<Image>().color = LeftDetailNodeColor;
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).localScale = Vector3.one;
+				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.localScale = Vector3.one;
+			}
+
+			GameObject node = Instantiate(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.gameObject , new Vector3(0.0f , 0.0f , 0.0f) , Quaternion.identity);
+			node.transform.SetParent(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.content.transform , false);
+			RectTransform nodeRT = node.GetComponent<RectTransform>();
+			RectTransform nodeFontRT = node.transform.GetChild(0).GetComponent<RectTransform>();
+			node.SetActive(true);
+			node.GetComponent<NodeUIController>().InfoEvent = talk.InfoEvent;
+
+			yield return UtilityManager.OneFrame;
+			nodeRT.sizeDelta = new Vector2(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.sizeDelta.x , nodeFontRT.sizeDelta.y + m_DetailFontSize);
+		}
+
+		yield return UtilityManager.OneFrame;
+
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.StopMovement();
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.content.anchoredPosition = Vector2.zero;
+	}
+	#endregion
+
+
+	#region Animation 
+	public void OnClickLockNumber(int num) {
+		if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
+		if(!IsLockClickAble) { return; }
+
+		LockDotImages[InPswNum].color = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.UnLockColor;
+		m_InPsw[InPswNum] = num;
+
+		if(InPswNum == 3) {
+			IsLockClickAble = false;
+			if(IsUnLockSuccess()) { BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimListSlideIn(); }
+			else { UIAnimation.Play("LIEEApp@UnLockFailure"); }     // Anim End => ResetColor
+		} else {
+			InPswNum++;
+		}
+	}
+
+	public void OnClickLockDelete() {
+		if(InPswNum > 0) {
+			InPswNum--;
+			LockDotImages[InPswNum].color = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.LockColor;
+		}
+	}
+
+	public void OnClickMoveList() {
+		if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimDetailSlideOut();
+	}
+
+	public void OnAnimScaleIn() {
+		UIAnimation.Play("LIEEApp@ScaleIn");
+	}
+
+	public void OnAnimScaleOut() {
+		UIAnimation.Play("LIEEApp@ScaleOut");
+	}
+
+	private void AnimListSlideIn() {
+		UIAnimation.Play("LIEEApp@ListSlideIn");
+	}
+
+	private void AnimDetailSlideIn() {
+		UIAnimation.Play("LIEEApp@DetailSlideIn");
+	}
+
+	private void AnimDetailSlideOut() {
+		UIAnimation.Play("LIEEApp@DetailSlideOut");
+	}
+
+
+	// Animation Event
+	private void AnimScaleInComplete() {
+		AppClass app = HomeSceneController.AppHomeDataDic[GameManager.CurrentGameEvent];
+		if(app.InfoEvent.ActionType == InfoActiveType.CLICK || app.InfoEvent.ActionType == InfoActiveType.SHOW) { BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(app.InfoEvent); }
+	}
+	private void AnimScaleOutComplete() {
+		LIEEAppSceneController.IsSceneActive = false;
+	}
+
+	private void AnimUnLockFailureComplete() {
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ClearLockDotsColor();
+		IsLockClickAble = true;
+	}
+
+	private void AnimListSlideInComplete() {
+	}
+
+	private void AnimDetailSlideInComplete() {
+	}
+
+	private void AnimDetailSlideOutComplete() {
+		UtilityManager.Instance.OnRemoveChildNode(DetailScrollRect.content.transform);
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.StopMovement();
+		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.content.anchoredPosition = Vector2.zero;
+	}
+
+	#endregion
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Solleren
+{
+    [Serializable]
+    public class CalendarClass
+    {
+        /// <summary>
+        /// 予定リスト.
+        /// </summary>
+        public CalendarEvnetClass[] EvnetList;
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Solleren
+{
+    [Serializable]
+    public class TitleMessageClass
+    {
+        /// <summary>
+        /// タイトルメッセージ.
+        /// </summary>
+        public string Message;
+    }
+}
