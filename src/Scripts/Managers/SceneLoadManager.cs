@@ -16,7 +16,7 @@ namespace Solleren {
         #region UI Animation Control Methods
 
         public void OnSwitchScene(SwitchAnimType type) {
-            if (type == SwitchAnimType.SPRITE) {
+            if (type == SwitchAnimType.SPRITE || type == SwitchAnimType.NONE) {
                 GameManager.Instance.StartCoroutine(LoadSwitchCoreData());
             } else {
                 GameManager.Instance.StartCoroutine(SwitchAnimation(type));

@@ -12,7 +12,7 @@ namespace Solleren {
         /// <summary>
         /// 해당 팝업으로 finish 시 돌아갈수 있는 主 팝업을 설정 후 switch
         /// </summary>
-        public void OnSwitchEvent(GameEvent gameEvent, SwitchAnimType type) {
+        public void OnSwitchEvent(GameEvent gameEvent, SwitchAnimType type = SwitchAnimType.NONE) {
             if (GameEvent.WARNING != CurrentGameEvent &&
                 gameEvent == CurrentGameEvent) {
                 return;

@@ -384,6 +384,10 @@ namespace Solleren {
 
         }
 
+        public Sprite OnGetSprite(SpriteType spriteType, string fileName, bool isUseCache) {
+            return OnGetSprite("spriteType", spriteType, "fileName", fileName, "isUseCache", isUseCache);
+        }
+
         /*  AudioClip Load __________________________________________*/
         public AudioClip OnGetAudioClip(string fileName) {
             string audioPath = "Sounds"

@@ -1,0 +1,30 @@
+// Stand-in for the Unity engine (UnityEngine.Events): UnityEvent and UnityAction.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent : ICloneableEvent
+    {
+        readonly List<UnityAction> m_Calls = new List<UnityAction>();
+        public int ListenerCount => m_Calls.Count;
+        public void AddListener(UnityAction call) => m_Calls.Add(call);
+        public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
+        public void RemoveAllListeners() => m_Calls.Clear();
+        public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
+        object ICloneableEvent.CloneEvent() => MemberwiseCloneEmpty();
+        protected virtual UnityEvent MemberwiseCloneEmpty() => (UnityEvent)System.Activator.CreateInstance(GetType());
+    }
+
+    public class UnityEvent<T0> : ICloneableEvent
+    {
+        readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
+        public void RemoveAllListeners() => m_Calls.Clear();
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg0); }
+        object ICloneableEvent.CloneEvent() => System.Activator.CreateInstance(GetType());
+    }
+}
