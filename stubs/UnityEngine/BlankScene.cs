@@ -25,6 +25,7 @@ namespace UnityEngine
 
         static void Fill(Component c, int depth)
         {
+            if (c is UI.ScrollRect scroll && scroll.content == null) scroll.content = (RectTransform)Child(c, "Content");
             if (depth > MaxDepth || (c.GetType().Namespace ?? "").StartsWith("UnityEngine")) return;
             foreach (FieldInfo f in Object.AllFields(c.GetType()))
             {

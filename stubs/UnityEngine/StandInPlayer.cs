@@ -46,12 +46,7 @@ namespace UnityEngine
 
             foreach (Action a in s_FrameStart.ToArray()) { s_FrameStart.Remove(a); a(); }
 
-            foreach (MonoBehaviour b in Live().ToArray())
-                if (!b.m_Started && b.m_Awoken && b.isActiveAndEnabled && !b.m_Destroyed)
-                {
-                    b.m_Started = true;
-                    Message(b, "Start");
-                }
+            StartNew();
 
             foreach (MonoBehaviour b in Live().ToArray())
                 if (b.m_Started && b.isActiveAndEnabled && !b.m_Destroyed) Message(b, "Update");
@@ -66,6 +61,7 @@ namespace UnityEngine
                 if (!co.m_Done && !(co.m_Wait is WaitForEndOfFrame) && Ready(co)) Resume(co);
 
             Animation.StepAll(FrameTime);
+            StartNew();
 
             s_InEndPass = true;
             foreach (Coroutine co in s_Coroutines.ToArray())
@@ -75,6 +71,17 @@ namespace UnityEngine
             foreach (Object o in s_PendingDestroy.ToArray()) DestroyNow(o);
             s_PendingDestroy.Clear();
             s_Coroutines.RemoveAll(c => c.m_Done);
+        }
+
+        /// <summary>Start for the behaviours made since the last pass, before they update or the frame ends.</summary>
+        static void StartNew()
+        {
+            foreach (MonoBehaviour b in Live().ToArray())
+                if (!b.m_Started && b.m_Awoken && b.isActiveAndEnabled && !b.m_Destroyed)
+                {
+                    b.m_Started = true;
+                    Message(b, "Start");
+                }
         }
 
         /// <summary>Runs frames for the given seconds of game time.</summary>
@@ -95,6 +102,10 @@ namespace UnityEngine
             Time.time = 0; Time.frameCount = 0;
             SceneManagement.SceneManager.Reset();
         }
+
+        /// <summary>The live root objects of every loaded scene, in the order they were made.</summary>
+        public static GameObject[] Roots() =>
+            s_Objects.Where(g => !g.m_Destroyed && g.transform.parent == null && g.activeSelf).ToArray();
 
         internal static IEnumerable<MonoBehaviour> Live() =>
             s_Objects.Where(g => !g.m_Destroyed).SelectMany(g => g.m_Components).OfType<MonoBehaviour>();
@@ -143,9 +154,9 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform) DestroyNow(child.gameObject);
-                foreach (Component c in go.m_Components.ToArray()) DestroyNow(c);
+                foreach (Component c in go.m_Components.ToArray()) if (!(c is Transform)) DestroyNow(c);
                 go.transform.parent?.m_Children.Remove(go.transform);
-                go.m_Destroyed = true;
+                go.m_Destroyed = go.transform.m_Destroyed = true;
                 s_Objects.Remove(go);
             }
             else if (obj is Transform t) DestroyNow(t.gameObject);
