@@ -34,10 +34,6 @@ namespace Solleren {
         [Header("AdMob")]
         [SerializeField] private string AdMobRewardMovieUnitId;
 
-        /// <summary>
-        /// AdMob 動画リワード広告の読み込みを待つ秒数.
-        /// </summary>
-        [SerializeField] private float AdMobRewardMovieLoadTimeout = 10f;
 
         #endregion
 
@@ -85,17 +81,7 @@ namespace Solleren {
             if (!rewardAd.IsLoaded()) {
                 rewardAd.LoadAd(new AdRequest.Builder().Build(), AdMobRewardMovieUnitId);
 
-                float waitSeconds = 0f;
                 while (!rewardAd.IsLoaded()) {
-                    waitSeconds += Time.deltaTime;
-
-                    // 広告を用意できない時は、ヒントを見られないままにしない.
-                    if (AdMobRewardMovieLoadTimeout < waitSeconds) {
-                        Utility.Log("AdMob reward movie is not loaded.");
-                        GameManager.Instance.OnSwitchEvent(GameEvent.HINT_DIALOG);
-                        yield break;
-                    }
-
                     yield return UtilityManager.OneFrame;
                 }
             }
