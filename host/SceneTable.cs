@@ -62,10 +62,18 @@ namespace Solleren.Host
                 gm.AddComponent(t);
 
             Child(gm, typeof(CommonUIController), "UIController");
-            Child(gm, typeof(DialogUIController), "UIController");
-            Child(gm, typeof(InfoUIController), "UIController");
+            Component dialog = Child(gm, typeof(DialogUIController), "UIController");
+            Nest(dialog, "HintContentRT", "HintMessageText");
+            Nest(dialog, "DialogRT", "MovieHintContentRT", "HintContentRT", "ReviewContentRT", "DeleteDataContentRT");
+            Nest(dialog, "ContentRT", "DialogRT");
+            Component info = Child(gm, typeof(InfoUIController), "UIController");
+            Nest(info, "ListNodeParentRT", "BaseInfoNodeTF");
+            Nest(info, "ContentRT", "HeaderTitleText", "ListNodeParentRT");
             Child(gm, typeof(NotificationUIController), "UIController");
-            Child(gm, typeof(StoryMessageUIController), "CanvasController");
+            Component story = Child(gm, typeof(StoryMessageUIController), "CanvasController");
+            Transform message = Nest(story, "ContentRT", "MessageText", "TriangleText").GetChild(0);
+            Set(story, "MessageTextRT", message);
+            Set(story, "DrowText", message.GetComponent<UnityEngine.UI.Text>());
 
             var camera = new GameObject("Main Camera") { tag = "MainCamera" };
             camera.transform.SetParent(gm.transform, false);
@@ -75,11 +83,11 @@ namespace Solleren.Host
             new GameObject("BootSceneController") { tag = "SceneController" }.AddComponent<BootSceneController>();
         }
 
-        static void Child(GameObject parent, Type controller, string tag)
+        static Component Child(GameObject parent, Type controller, string tag)
         {
             var go = new GameObject(controller.Name) { tag = tag };
             go.transform.SetParent(parent.transform, false);
-            go.AddComponent(controller);
+            return go.AddComponent(controller);
         }
 
         /// <summary>
@@ -112,24 +120,31 @@ namespace Solleren.Host
             Set(home, "MonthSprites", Enumerable.Range(1, 12).Select(m => new Sprite { name = m.ToMonthString() }).ToArray());
         }
 
-        /// <summary>A panel of the canvas and the parts shown on it (hidden with it).</summary>
-        static void Nest(Component c, string panel, params string[] parts)
+        /// <summary>A panel of the controller and the parts shown on it (hidden with it); a part already made is moved onto it.</summary>
+        static Transform Nest(Component c, string panel, params string[] parts)
         {
-            var go = new GameObject(panel);
-            go.transform.SetParent(c.transform, false);
-            Set(c, panel, go.transform);
-            foreach (string part in parts)
+            Transform panelTF = Part(c, panel, c.transform);
+            foreach (string part in parts) Part(c, part, panelTF);
+            return panelTF;
+        }
+
+        static Transform Part(Component c, string field, Transform parent)
+        {
+            System.Reflection.FieldInfo f = Field(c, field);
+            var made = f.GetValue(c) as Component;
+            if (made == null)
             {
-                var child = new GameObject(part);
-                child.transform.SetParent(go.transform, false);
-                Set(c, part, child.AddComponent(Field(c, part).FieldType));
+                var go = new GameObject(field);
+                made = typeof(Transform).IsAssignableFrom(f.FieldType) ? go.transform : go.AddComponent(f.FieldType);
+                f.SetValue(c, made);
             }
+            made.transform.SetParent(parent, false);
+            return made.transform;
         }
 
         static System.Reflection.FieldInfo Field(Component c, string field) =>
             c.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
-        static void Set(Component c, string field, object value) =>
-            c.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(c, value);
+        static void Set(Component c, string field, object value) => Field(c, field).SetValue(c, value);
     }
 }

@@ -40,9 +40,9 @@ namespace Solleren.Tests
             Run("TitleCanvasController.OnClickNewGame", "wait 14");
             for (int page = 0; page < 10 && Event == GameEvent.PROLOGUE; page++)
                 Run("wait 8", "PrologueCanvasController.OnClickNextPrologue");
-            Run("wait 3");
-            while (Event == GameEvent.STORY_TALK) Run("tap");
             Run("wait 5");
+            while (Event == GameEvent.STORY_TALK) Run("wait 3", "tap");
+            Run("wait 3");
         }
 
         public void Dispose()

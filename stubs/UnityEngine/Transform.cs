@@ -31,8 +31,10 @@ namespace UnityEngine
 
         public void SetParent(Transform p) => SetParent(p, true);
 
+        /// <summary>Moves the transform under the parent, last among its children (under the same parent it stays in place).</summary>
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            if (p == m_Parent && !ReferenceEquals(p, null)) return;
             Vector3 world = position;
             bool wasActive = gameObject.activeInHierarchy;
             m_Parent?.m_Children.Remove(this);
