@@ -44,6 +44,8 @@ namespace Solleren.Host
                 new GameObject(sceneController.Name) { tag = "SceneController" }.AddComponent(sceneController);
                 Component canvas = new GameObject(canvasController.Name) { tag = "CanvasController" }.AddComponent(canvasController);
                 if (canvas is HomeCanvasController) HomeArt(canvas);
+                if (canvas is NewsCanvasController)
+                    Set(canvas, "DrowText", Part(canvas, "LastMessageText", canvas.transform).GetComponent<UnityEngine.UI.Text>());
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
