@@ -14,7 +14,7 @@ namespace UnityEngine
         readonly int m_Id = ++s_NextId;
         internal bool m_Destroyed;
 
-        public string name { get; set; } = string.Empty;
+        public virtual string name { get; set; } = string.Empty;
 
         public int GetInstanceID() => m_Id;
 
@@ -284,6 +284,8 @@ namespace UnityEngine
 
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
+        /// <summary>A component's name is its GameObject's, as in Unity.</summary>
+        public override string name { get => m_GameObject?.name ?? base.name; set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
         public bool CompareTag(string t) => m_GameObject.tag == t;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
