@@ -44,6 +44,7 @@ namespace Solleren.Host
                 new GameObject(sceneController.Name) { tag = "SceneController" }.AddComponent(sceneController);
                 Component canvas = new GameObject(canvasController.Name) { tag = "CanvasController" }.AddComponent(canvasController);
                 if (canvas is HomeCanvasController) HomeArt(canvas);
+                if (canvas is LIEEAppCanvasController || canvas is MoneyAppCanvasController) LockDotColors(canvas);
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
@@ -110,6 +111,13 @@ namespace Solleren.Host
             Set(home, "AppNameSprites", art);
             Set(home, "NumberSprites", Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
             Set(home, "MonthSprites", Enumerable.Range(1, 12).Select(m => new Sprite { name = m.ToMonthString() }).ToArray());
+        }
+
+        /// <summary>The lock's dots: grey while empty, white once a number is in.</summary>
+        static void LockDotColors(Component lockCanvas)
+        {
+            Set(lockCanvas, "LockColor", Color.gray);
+            Set(lockCanvas, "UnLockColor", Color.white);
         }
 
         /// <summary>A panel of the canvas and the parts shown on it (hidden with it).</summary>
