@@ -46,6 +46,7 @@ namespace Solleren.Host
                 if (canvas is HomeCanvasController) HomeArt(canvas);
                 if (canvas is NewsCanvasController)
                     Set(canvas, "DrowText", Part(canvas, "LastMessageText", canvas.transform).GetComponent<UnityEngine.UI.Text>());
+                if (canvas is LIEEAppCanvasController || canvas is MoneyAppCanvasController) LockDotColors(canvas);
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
@@ -120,6 +121,13 @@ namespace Solleren.Host
             Set(home, "AppNameSprites", art);
             Set(home, "NumberSprites", Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
             Set(home, "MonthSprites", Enumerable.Range(1, 12).Select(m => new Sprite { name = m.ToMonthString() }).ToArray());
+        }
+
+        /// <summary>The lock's dots: grey while empty, white once a number is in.</summary>
+        static void LockDotColors(Component lockCanvas)
+        {
+            Set(lockCanvas, "LockColor", Color.gray);
+            Set(lockCanvas, "UnLockColor", Color.white);
         }
 
         /// <summary>A panel of the controller and the parts shown on it (hidden with it); a part already made is moved onto it.</summary>
