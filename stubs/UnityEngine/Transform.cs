@@ -33,6 +33,7 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            if (p == m_Parent) return; // the same parent: the child keeps its place among its siblings
             Vector3 world = position;
             bool wasActive = gameObject.activeInHierarchy;
             m_Parent?.m_Children.Remove(this);
