@@ -172,13 +172,13 @@ namespace UnityEngine
         public bool isFrontFacing { get; internal set; }
     }
 
-    /// <summary>A camera feed; the stand-in device list has a back and a front camera that show nothing.</summary>
+    /// <summary>A camera feed; the stand-in device list has a front and a back camera that show nothing.</summary>
     public class WebCamTexture : Texture
     {
         public static WebCamDevice[] devices => new[]
         {
-            new WebCamDevice { name = "Back Camera", isFrontFacing = false },
             new WebCamDevice { name = "Front Camera", isFrontFacing = true },
+            new WebCamDevice { name = "Back Camera", isFrontFacing = false },
         };
 
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
