@@ -5,7 +5,7 @@ namespace Solleren.Host
 {
     /// <summary>
     /// The start: boots the game, then reads the player's input from standard input, one line each
-    /// (tap | wait N | click TEXT | type TEXT | Controller.Method [argument]); after each line it prints
+    /// (tap | wait N | click TEXT | type TEXT | drag DX DY | Controller.Method [argument]); after each line it prints
     /// the game's log and the texts on screen. End of input ends the program.
     /// </summary>
     public static class Program

@@ -104,9 +104,56 @@ namespace UnityEngine.UI
         public float horizontalNormalizedPosition { get => m_Normalized.x; set => normalizedPosition = new Vector2(value, m_Normalized.y); }
         public float verticalNormalizedPosition { get => m_Normalized.y; set => normalizedPosition = new Vector2(m_Normalized.x, value); }
         public void StopMovement() => velocity = Vector2.zero;
-        public virtual void OnBeginDrag(EventSystems.PointerEventData eventData) { }
-        public virtual void OnDrag(EventSystems.PointerEventData eventData) { }
+
+        Vector2 m_DragStart, m_DragStartPosition;
+
+        /// <summary>A drag starts where the pointer is, from where the content is.</summary>
+        public virtual void OnBeginDrag(EventSystems.PointerEventData eventData)
+        {
+            m_DragStart = eventData.position;
+            m_DragStartPosition = m_Normalized;
+        }
+
+        /// <summary>The content follows the pointer: the position moves by the drag over the length the content scrolls.</summary>
+        public virtual void OnDrag(EventSystems.PointerEventData eventData)
+        {
+            Vector2 range = ContentSize() - ViewSize(), moved = eventData.position - m_DragStart;
+            normalizedPosition = new Vector2(horizontal && range.x > 0 ? m_DragStartPosition.x - moved.x / range.x : m_Normalized.x,
+                                             vertical && range.y > 0 ? m_DragStartPosition.y - moved.y / range.y : m_Normalized.y);
+        }
+
         public virtual void OnEndDrag(EventSystems.PointerEventData eventData) { }
+
+        Vector2 ViewSize() => (viewport != null ? viewport : (RectTransform)transform).rect.size;
+
+        /// <summary>The grid that lays out the content in fixed columns (null when the content is not laid out so).</summary>
+        GridLayoutGroup Grid() => content.GetComponent(typeof(GridLayoutGroup)) is GridLayoutGroup g
+                                  && g.constraint == GridLayoutGroup.Constraint.FixedColumnCount ? g : null;
+
+        Transform[] Cells() => content.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+
+        /// <summary>The content's size: a grid in fixed columns is as large as its cells, other content its rect.</summary>
+        Vector2 ContentSize()
+        {
+            GridLayoutGroup g = Grid();
+            if (g == null) return content.rect.size;
+            int columns = g.constraintCount, rows = (Cells().Length + columns - 1) / columns;
+            return new Vector2(g.padding.horizontal + columns * g.cellSize.x + (columns - 1) * g.spacing.x,
+                               g.padding.vertical + rows * g.cellSize.y + (rows - 1) * g.spacing.y);
+        }
+
+        /// <summary>Whether a cell of the content lies in the view: what lies outside is masked, neither seen nor tapped.</summary>
+        public bool Shows(Transform cell)
+        {
+            GridLayoutGroup g = Grid();
+            int i = System.Array.IndexOf(Cells(), cell);
+            if (g == null || i < 0) return true;
+            Vector2 view = ViewSize(), range = ContentSize() - view;
+            float left = Mathf.Max(0, range.x) * m_Normalized.x, top = Mathf.Max(0, range.y) * (1 - m_Normalized.y);
+            float x = g.padding.left + (i % g.constraintCount) * (g.cellSize.x + g.spacing.x);
+            float y = g.padding.top + (i / g.constraintCount) * (g.cellSize.y + g.spacing.y);
+            return x < left + view.x && left < x + g.cellSize.x && y < top + view.y && top < y + g.cellSize.y;
+        }
     }
 
     public class RectOffset
