@@ -44,6 +44,9 @@ namespace Solleren.Host
                 new GameObject(sceneController.Name) { tag = "SceneController" }.AddComponent(sceneController);
                 Component canvas = new GameObject(canvasController.Name) { tag = "CanvasController" }.AddComponent(canvasController);
                 if (canvas is HomeCanvasController) HomeArt(canvas);
+                if (canvas is MessageAppCanvasController) MessageArt(canvas);
+                if (canvas is CalendarAppCanvasController) CalendarArt(canvas);
+                if (canvas is TellAppCanvasController) Set(canvas, "SelectButtonColor", new Color(0.2f, 0.5f, 1f));
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
@@ -110,6 +113,59 @@ namespace Solleren.Host
             Set(home, "AppNameSprites", art);
             Set(home, "NumberSprites", Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
             Set(home, "MonthSprites", Enumerable.Range(1, 12).Select(m => new Sprite { name = m.ToMonthString() }).ToArray());
+        }
+
+        /// <summary>
+        /// The message app: the talk's base node holds its balloon and the balloon its text at the talk's font size;
+        /// the colours of own balloons, other balloons and their text.
+        /// </summary>
+        static void MessageArt(Component message)
+        {
+            var node = new GameObject("DetailBaseNode");
+            node.transform.SetParent(message.transform, false);
+            var balloon = new GameObject("Balloon");
+            balloon.transform.SetParent(node.transform, false);
+            balloon.AddComponent<UnityEngine.UI.Image>();
+            var text = new GameObject("Text");
+            text.transform.SetParent(balloon.transform, false);
+            text.AddComponent<UnityEngine.UI.Text>().fontSize = 42;
+            Set(message, "DetailBaseNodeRT", node.transform);
+            Set(message, "RightDetailNodeColor", new Color(0.4f, 0.8f, 0.3f));
+            Set(message, "LeftDetailNodeColor", new Color(0.9f, 0.9f, 0.9f));
+            Set(message, "LeftDetailTextColor", Color.black);
+        }
+
+        /// <summary>
+        /// The calendar: a canvas of the reference size (1242 wide) that the content and the body fill; the body is the
+        /// scroll view and its view, its content the month list, a grid of the months side by side; the colours of the days.
+        /// </summary>
+        static void CalendarArt(Component calendar)
+        {
+            ((RectTransform)calendar.transform).sizeDelta = new Vector2(1242f, Config.SCREEN_CANVAS_SCALER_Y);
+            RectTransform content = Stretched(calendar.transform, "ContentRT"), body = Stretched(content, "BodyRT");
+            var list = new GameObject("MonthList");
+            list.transform.SetParent(body, false);
+            var scroll = body.gameObject.AddComponent<CalendarAppScrollRect>();
+            scroll.content = (RectTransform)list.transform;
+            scroll.viewport = body;
+            Set(calendar, "ContentRT", content);
+            Set(calendar, "BodyRT", body);
+            Set(calendar, "CalendarAppScrollRect", scroll);
+            Set(calendar, "MonthListRT", list.transform);
+            Set(calendar, "MonthListGrid", list.AddComponent<UnityEngine.UI.GridLayoutGroup>());
+            Set(calendar, "EventButtonColor", new Color(1f, 0.8f, 0.8f));
+            Set(calendar, "SelectButtonColor", new Color(1f, 0.6f, 0.2f));
+        }
+
+        /// <summary>A child that fills its parent.</summary>
+        static RectTransform Stretched(Transform parent, string name)
+        {
+            var rt = (RectTransform)new GameObject(name).transform;
+            rt.SetParent(parent, false);
+            rt.anchorMin = Vector2.zero;
+            rt.anchorMax = Vector2.one;
+            rt.sizeDelta = Vector2.zero;
+            return rt;
         }
 
         /// <summary>A panel of the canvas and the parts shown on it (hidden with it).</summary>
