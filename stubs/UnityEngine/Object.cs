@@ -14,7 +14,14 @@ namespace UnityEngine
         readonly int m_Id = ++s_NextId;
         internal bool m_Destroyed;
 
-        public string name { get; set; } = string.Empty;
+        string m_Name = string.Empty;
+
+        /// <summary>The name; a component's is its GameObject's, as in Unity.</summary>
+        public string name
+        {
+            get => this is Component c && c.m_GameObject != null ? c.m_GameObject.name : m_Name;
+            set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.name = value; else m_Name = value; }
+        }
 
         public int GetInstanceID() => m_Id;
 
