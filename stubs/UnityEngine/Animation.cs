@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Animation): clips come from the game's clip table
-// (Resources "AnimationClips": name, length, loop, events); a clip runs for its length (times its speed)
-// and fires its events by SendMessage to its GameObject. Property curves are art and are left out.
+// (Resources "AnimationClips": name, length, loop, events, state keys); a clip runs for its length (times its
+// speed), fires its events by SendMessage to its GameObject and sets the states its keys give (a panel's
+// m_IsActive, a button's m_Interactable). Other property curves are art and are left out.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +21,17 @@ namespace UnityEngine
         public float length;
         public bool isLooping;
         public AnimationEvent[] events = new AnimationEvent[0];
+        internal AnimationStateKey[] m_Keys = new AnimationStateKey[0];
+    }
+
+    /// <summary>A key of a state curve: at its time the object at the path below the Animation's object takes the value.</summary>
+    [Serializable]
+    internal class AnimationStateKey
+    {
+        public float time;
+        public string path;
+        public string property;
+        public float value;
     }
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
@@ -59,6 +71,7 @@ namespace UnityEngine
             public float Length;
             public bool Loop;
             public AnimationEvent[] Events;
+            public AnimationStateKey[] Keys;
         }
 
         static Dictionary<string, AnimationClip> s_Table;
@@ -79,7 +92,7 @@ namespace UnityEngine
                     TextAsset asset = Resources.Load<TextAsset>("AnimationClips");
                     if (asset != null)
                         foreach (ClipRow row in JsonUtility.FromJson<ClipTable>(asset.text).Clips)
-                            s_Table[row.Name] = new AnimationClip { name = row.Name, length = row.Length, isLooping = row.Loop, events = row.Events };
+                            s_Table[row.Name] = new AnimationClip { name = row.Name, length = row.Length, isLooping = row.Loop, events = row.Events, m_Keys = row.Keys };
                 }
                 return s_Table;
             }
@@ -147,6 +160,17 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() => m_States.Values.ToList().GetEnumerator();
 
+        /// <summary>Sets the state the key gives to the object at its path.</summary>
+        void SetState(AnimationStateKey k)
+        {
+            Transform t = transform;
+            foreach (string part in k.path.Split('/')) t = t?.Find(part);
+            if (t == null) return;
+            if (k.property == "m_IsActive") t.gameObject.SetActive(k.value != 0f);
+            else if (k.property == "m_Interactable")
+                foreach (UI.Selectable b in t.GetComponents<UI.Selectable>()) b.interactable = k.value != 0f;
+        }
+
         /// <summary>Advances every playing clip by the frame's time and fires the events it passes.</summary>
         internal static void StepAll(float dt)
         {
@@ -173,6 +197,8 @@ namespace UnityEngine
                         if (!s.m_Playing || m_Destroyed) break;
                         gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
                     }
+                foreach (AnimationStateKey k in s.m_Clip.m_Keys)
+                    if (s.m_Playing && (k.time > from || (from == 0f && k.time <= 0f)) && (k.time <= to + 1e-4f || ends)) SetState(k);
                 if (s.m_Clip.isLooping)
                 {
                     if (s.length > 0f && s.time >= s.length) s.time %= s.length;
