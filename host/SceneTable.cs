@@ -49,6 +49,22 @@ namespace Solleren.Host
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
                     Nest(canvas, "Format2Contents", "Format2MessageText", "Format2TriangleText");
                 }
+                if (canvas is GooleAppCanvasController)
+                {
+                    Nest(canvas, "HistoryContentTF", "HistoryListParent", "HistoryButtonNodeRT");
+                    Nest(canvas, "ListParentRT", "SearchText", "NodeParent", "Node");
+                }
+                if (canvas is InstoglamAppCanvasController)
+                    Nest(canvas, "DetailParentRT", "DetailScrollRect", "DetailNodeParentRT", "DetailTitleText", "DetailProfileBaseNodeRT",
+                         "DetailHeaderBaseNodeRT", "DetailThumbnailBaseNodeRT", "DetailFooterBaseNodeRT");
+                if (canvas is TwillerAppCanvasController) TwillerPanels(canvas);
+                if (canvas is LoveAppCanvasController)
+                {
+                    Nest(canvas, "DMListParentRT", "DMListScrollRect", "DMListBaseNodeRT");
+                    Nest(canvas, "DMParentRT", "DMScrollRect", "DMBaseNodeRT", "DMTitleText");
+                    ArtButton(canvas, "MatchTargetLikeBtn", "Love_Like");
+                    ArtButton(canvas, "MatchTargetBadBtn", "Love_Bad");
+                }
             };
         }
 
@@ -111,6 +127,31 @@ namespace Solleren.Host
             Set(home, "NumberSprites", Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
             Set(home, "MonthSprites", Enumerable.Range(1, 12).Select(m => new Sprite { name = m.ToMonthString() }).ToArray());
         }
+
+        /// <summary>
+        /// Twiller's panels over the timeline: a user's page (its profile with the buttons to switch the account and
+        /// to the messages), the list to choose an account or a talk, and the talk.
+        /// </summary>
+        static void TwillerPanels(Component twiller)
+        {
+            Nest(twiller, "DetailParentRT", "DetailScrollRect", "DetailProfileBaseNodeTF", "DetailBaseNodeTF", "DetailHeaderBackBtn");
+            Nest(twiller, "SelectParentRT", "SelectScrollRect", "SelectBaseNodeTF", "SelectTitleText");
+            Nest(twiller, "DMParentRT", "DMScrollRect", "DMBaseNodeRT", "DMTitleText");
+            var profile = (Transform)Field(twiller, "DetailProfileBaseNodeTF").GetValue(twiller);
+            Art(profile.GetChild(3).GetChild(0), "Twiller_Account");
+            Art(profile.GetChild(3).GetChild(1), "Twiller_Message");
+        }
+
+        /// <summary>A button of the canvas that shows the named art.</summary>
+        static void ArtButton(Component c, string field, string sprite)
+        {
+            var go = new GameObject(field);
+            go.transform.SetParent(c.transform, false);
+            Set(c, field, go.AddComponent<UnityEngine.UI.Button>());
+            Art(go.transform, sprite);
+        }
+
+        static void Art(Transform t, string sprite) => t.gameObject.AddComponent<UnityEngine.UI.Image>().sprite = new Sprite { name = sprite };
 
         /// <summary>A panel of the canvas and the parts shown on it (hidden with it).</summary>
         static void Nest(Component c, string panel, params string[] parts)
