@@ -7,6 +7,7 @@ namespace Solleren.Host
     /// The start: boots the game, then reads the player's input from standard input, one line each
     /// (tap | wait N | click TEXT | type TEXT | Controller.Method [argument]); after each line it prints
     /// the game's log and the texts on screen. End of input ends the program.
+    /// A page open in the web view sends its message to the game with `page MESSAGE` (e.g. `page back`).
     /// </summary>
     public static class Program
     {
