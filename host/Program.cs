@@ -22,6 +22,8 @@ namespace Solleren.Host
                 Console.WriteLine("> " + line);
                 Console.WriteLine(host.Execute(line));
             }
+            // The player quits: Unity writes the preferences then.
+            UnityEngine.PlayerPrefs.Save();
             return 0;
         }
     }

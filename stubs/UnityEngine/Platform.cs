@@ -34,8 +34,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets what is in memory, so the next read loads the file again (as a restart of the program).</summary>
-        public static void Reload() { s_Values = null; }
+        /// <summary>
+        /// A restart of the program: what it set is written first (Unity writes the preferences when the player quits),
+        /// then forgotten, so the next read loads the file again.
+        /// </summary>
+        public static void Reload()
+        {
+            if (s_Values != null && s_LoadedFrom == FilePath) Save();
+            s_Values = null;
+        }
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
