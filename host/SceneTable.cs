@@ -44,6 +44,7 @@ namespace Solleren.Host
                 new GameObject(sceneController.Name) { tag = "SceneController" }.AddComponent(sceneController);
                 Component canvas = new GameObject(canvasController.Name) { tag = "CanvasController" }.AddComponent(canvasController);
                 if (canvas is HomeCanvasController) HomeArt(canvas);
+                if (canvas is TitleCanvasController) NativeAd(canvas);
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
@@ -110,6 +111,21 @@ namespace Solleren.Host
             Set(home, "AppNameSprites", art);
             Set(home, "NumberSprites", Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
             Set(home, "MonthSprites", Enumerable.Range(1, 12).Select(m => new Sprite { name = m.ToMonthString() }).ToArray());
+        }
+
+        /// <summary>
+        /// The Nend native ad on the canvas: the advertiser's logo, its name and its text, each cut to its limit.
+        /// </summary>
+        static void NativeAd(Component canvas)
+        {
+            var go = new GameObject("NendNativeAd");
+            go.transform.SetParent(canvas.transform, false);
+            Component ad = go.AddComponent<NendNativeAdUIController>();
+            Set(ad, "IsSmallImageEnable", true);
+            Set(ad, "IsShortTextEnable", true);
+            Set(ad, "IsLongTextEnable", true);
+            Set(ad, "ShortTextLimit", 10);
+            Set(ad, "LongTextLimit", 40);
         }
 
         /// <summary>A panel of the canvas and the parts shown on it (hidden with it).</summary>
