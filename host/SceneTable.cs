@@ -66,6 +66,7 @@ namespace Solleren.Host
                     ArtButton(canvas, "MatchTargetLikeBtn", "Love_Like");
                     ArtButton(canvas, "MatchTargetBadBtn", "Love_Bad");
                 }
+                if (canvas is PictureAppCanvasController) NativeAd(canvas, "NendAdBaseNodeTF");
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
@@ -219,6 +220,17 @@ namespace Solleren.Host
         }
 
         static void Art(Transform t, string sprite) => t.gameObject.AddComponent<UnityEngine.UI.Image>().sprite = new Sprite { name = sprite };
+
+        /// <summary>The Nend native ad in the list's ad slot: the advertiser's logo, its name and its text, each cut to its limit.</summary>
+        static void NativeAd(Component canvas, string slot)
+        {
+            Component ad = Part(canvas, slot, canvas.transform).gameObject.AddComponent<NendNativeAdUIController>();
+            Set(ad, "IsSmallImageEnable", true);
+            Set(ad, "IsShortTextEnable", true);
+            Set(ad, "IsLongTextEnable", true);
+            Set(ad, "ShortTextLimit", 10);
+            Set(ad, "LongTextLimit", 40);
+        }
 
         /// <summary>The lock's dots: grey while empty, white once a number is in.</summary>
         static void LockDotColors(Component lockCanvas)

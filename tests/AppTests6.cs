@@ -86,8 +86,9 @@ namespace Solleren.Tests
             using (var game = AtHome())
             {
                 game.Run("click Icon_Picture");
-                Assert.Equal(new[] { "sari_photo1", "sari_photo2", "sari_photo1" },
-                    GameHost.Find<PictureAppCanvasController>().GetComponentsInChildren<Button>().Select(b => b.GetComponent<Image>().sprite.name).ToArray());
+                Assert.Equal(new[] { "sari_photo1", "sari_photo2", "sari_photo1", "sari_photo2" },
+                    GameHost.Find<PictureAppCanvasController>().GetComponentsInChildren<Button>().Select(b => b.GetComponent<Image>().sprite)
+                        .Where(s => s != null).Select(s => s.name).ToArray());
 
                 game.Run("click sari_photo2", "click sari_photo1");
                 Assert.Contains("2018/06/21", game.Screen);
