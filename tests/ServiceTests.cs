@@ -1,6 +1,4 @@
 using System.Linq;
-using Firebase.Analytics;
-using NendUnityPlugin.AD;
 using NendUnityPlugin.AD.Native;
 using Solleren.Host;
 using UnityEngine;
