@@ -8,14 +8,10 @@ namespace UnityEngine.UI
     public abstract class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
     public abstract class MaskableGraphic : Graphic { }
-
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
 
     public class Font : Object { }
 
@@ -26,9 +22,6 @@ namespace UnityEngine.UI
         public TextAnchor alignment { get; set; }
         public float lineSpacing { get; set; } = 1f;
         public Font font { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
 
         /// <summary>Height of the text laid out at its font size: one line per line break.</summary>
         public float preferredHeight => (text.Count(c => c == '\n') + 1) * fontSize * lineSpacing;
@@ -43,18 +36,11 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
         public Type type { get; set; }
-        public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize()
-        {
-            if (sprite != null) rectTransform.sizeDelta = sprite.rect.size;
-        }
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
     }
 
     public class Selectable : Behaviour
@@ -77,7 +63,6 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public enum MovementType { Unrestricted, Elastic, Clamped }
 
         Vector2 m_Normalized = new Vector2(0f, 1f);
 
@@ -85,8 +70,6 @@ namespace UnityEngine.UI
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public MovementType movementType { get; set; } = MovementType.Elastic;
-        public bool inertia { get; set; } = true;
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
@@ -168,7 +151,6 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : Behaviour
     {
         public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
     }
 
     public class GridLayoutGroup : LayoutGroup
@@ -190,26 +172,14 @@ namespace UnityEngine.UI
 
     public class LayoutElement : Behaviour
     {
-        public bool ignoreLayout { get; set; }
         public float minWidth { get; set; } = -1f;
         public float minHeight { get; set; } = -1f;
         public float preferredWidth { get; set; } = -1f;
         public float preferredHeight { get; set; } = -1f;
-        public float flexibleWidth { get; set; } = -1f;
-        public float flexibleHeight { get; set; } = -1f;
     }
 
     public class Outline : Behaviour
     {
-        public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
-    }
-
-    public class InputField : Selectable
-    {
-        public class SubmitEvent : UnityEvent<string> { }
-        public string text { get; set; } = string.Empty;
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
     }
 }
 

@@ -52,8 +52,6 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public int layer { get; set; }
         public bool enabled { get => m_Playing; set => m_Playing = value; }
-        public float weight { get; set; } = 1f;
-        public float normalizedTime { get => length > 0 ? time / length : 0f; set => time = value * length; }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -78,7 +76,6 @@ namespace UnityEngine
         internal static readonly List<Animation> s_Playing = new List<Animation>();
         readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 
-        public bool playAutomatically { get; set; }
         public AnimationClip clip { get; set; }
 
         /// <summary>The game's clip table, read once from Resources.</summary>
@@ -150,13 +147,6 @@ namespace UnityEngine
         {
             if (m_States.TryGetValue(name, out AnimationState s)) { s.m_Playing = s.m_Queued = false; s.time = 0f; }
         }
-
-        public void Rewind(string name)
-        {
-            if (m_States.TryGetValue(name, out AnimationState s)) s.time = 0f;
-        }
-
-        public void Sample() { }
 
         public IEnumerator GetEnumerator() => m_States.Values.ToList().GetEnumerator();
 

@@ -29,8 +29,6 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
-        public byte[] EncodeToPNG() => new byte[0];
     }
 
     public class Sprite : Object
@@ -54,7 +52,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
 
         /// <summary>Clips played on this source, in order (the stand-in has no speaker).</summary>
@@ -67,7 +64,6 @@ namespace UnityEngine
             Debug.Log("[Sound] " + (clip != null ? clip.name : "(none)") + (loop ? " (loop)" : string.Empty));
         }
 
-        public void PlayOneShot(AudioClip c) { Played.Add(c); }
         public void Stop() { isPlaying = false; }
     }
 

@@ -41,8 +41,6 @@ namespace UnityEngine
             else StandInPlayer.s_PendingDestroy.Add(obj);
         }
 
-        public static void DestroyImmediate(Object obj) => StandInPlayer.DestroyNow(obj);
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -252,8 +250,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             StandInPlayer.s_Objects.Where(g => !g.m_Destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-
         public static GameObject Find(string name) =>
             StandInPlayer.s_Objects.FirstOrDefault(g => !g.m_Destroyed && g.name == name && g.activeInHierarchy);
 
@@ -327,8 +323,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
@@ -358,23 +352,7 @@ namespace UnityEngine
                 if (co.m_Owner == this && co.m_Stack.Contains(routine)) co.m_Done = true;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine co in StandInPlayer.s_Coroutines)
-                if (ReferenceEquals(co.m_Owner, this)) co.m_Done = true;
-        }
-
         public void Invoke(string methodName, float time) =>
             StandInPlayer.After(time, () => StandInPlayer.Message(this, methodName), this, methodName);
-
-        public void CancelInvoke() => StandInPlayer.s_Timers.RemoveAll(t => ReferenceEquals(t.Owner, this));
-
-        public void CancelInvoke(string methodName) =>
-            StandInPlayer.s_Timers.RemoveAll(t => ReferenceEquals(t.Owner, this) && t.Method == methodName);
-
-        public bool IsInvoking(string methodName) =>
-            StandInPlayer.s_Timers.Any(t => ReferenceEquals(t.Owner, this) && t.Method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

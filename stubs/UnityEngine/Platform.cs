@@ -44,15 +44,8 @@ namespace UnityEngine
             s_Values = null;
         }
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-        public static void SetFloat(string key, float value) { Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
-        public static void SetString(string key, string value) { Values[key] = value ?? string.Empty; }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
@@ -74,11 +67,7 @@ namespace UnityEngine
 
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => platform == RuntimePlatform.LinuxEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor;
-        public static bool isPlaying => true;
-        public static string version => "1.0";
         public static string identifier { get; set; } = "com.solleren.killcallbye";
-        public static int targetFrameRate { get; set; } = 30;
 
         /// <summary>URLs opened, in order (the stand-in has no browser: it records and prints them).</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
@@ -88,8 +77,6 @@ namespace UnityEngine
             OpenedURLs.Add(url);
             Debug.Log("[OpenURL] " + url);
         }
-
-        public static void Quit() { Debug.Log("[Quit]"); }
     }
 
     /// <summary>The device's busy indicator: only its state is kept.</summary>
@@ -105,7 +92,6 @@ namespace UnityEngine
         public static int width { get; set; } = 750;
         public static int height { get; set; } = 1334;
         public static bool fullScreen { get; set; } = true;
-        public static float dpi => 326f;
     }
 
     public static class Debug
@@ -115,13 +101,11 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args));
         public static void LogWarning(object message) => Write("Warning: " + message);
         public static void LogError(object message) => Write("Error: " + message);
-        public static void LogErrorFormat(string format, params object[] args) => Write("Error: " + string.Format(format, args));
         public static void LogException(Exception e) => Write("Exception: " + e);
 
         static void Write(string line)
         {
             StandInPlayer.Log.Add(line);
-            if (StandInPlayer.EchoLog) Console.WriteLine(line);
         }
     }
 
@@ -129,10 +113,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 1f / 30f;
         public static float time { get; internal set; }
-        public static float unscaledTime => time;
-        public static float unscaledDeltaTime => deltaTime;
-        public static float realtimeSinceStartup => time;
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
 
@@ -152,16 +132,12 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) => button == 0 && s_TapFrame == Time.frameCount;
-        public static bool GetMouseButtonUp(int button) => button == 0 && s_TapFrame == Time.frameCount;
-        public static bool GetMouseButton(int button) => button == 0 && s_TapFrame == Time.frameCount;
         public static bool GetKeyDown(KeyCode key) => false;
-        public static int touchCount => 0;
     }
 
     public class Camera : Behaviour
     {
         public static Camera main => StandInPlayer.AllComponents().OfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
 
         /// <summary>Orthographic: the view is orthographicSize*2 high and centred on the camera.</summary>
@@ -200,11 +176,8 @@ namespace UnityEngine
 
         public string deviceName { get; set; }
         public bool isPlaying { get; private set; }
-        public int videoRotationAngle => 0;
-        public bool videoVerticallyMirrored => false;
         public void Play() { isPlaying = devices.Any(d => d.name == deviceName); }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 }
 

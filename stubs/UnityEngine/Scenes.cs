@@ -22,7 +22,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => m_Data?.Name;
         public bool isLoaded => m_Data != null && m_Data.IsLoaded;
-        public bool IsValid() => m_Data != null;
 
         public GameObject[] GetRootGameObjects()
         {
@@ -41,16 +40,12 @@ namespace UnityEngine.SceneManagement
         internal static Scene.Data s_Loading;
         static readonly List<Scene.Data> s_Scenes = new List<Scene.Data>();
 
-        public static int sceneCount => s_Scenes.Count;
-
         internal static void Reset()
         {
             s_Scenes.Clear();
             s_Active = new Scene.Data { Name = "", IsLoaded = true };
             s_Loading = null;
         }
-
-        public static Scene GetActiveScene() => new Scene(s_Active);
 
         public static Scene GetSceneByName(string name) => new Scene(s_Scenes.FirstOrDefault(s => s.Name == name));
 

@@ -32,9 +32,6 @@ namespace UnityEngine
         /// <summary>Everything the game logs, in order (the host prints it, tests read it).</summary>
         public static readonly List<string> Log = new List<string>();
 
-        /// <summary>Whether the log is also written to the console as it comes.</summary>
-        public static bool EchoLog;
-
         /// <summary>Runs one frame.</summary>
         public static void Step()
         {
@@ -287,8 +284,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
         internal void Complete() { isDone = true; completed?.Invoke(this); }
     }
