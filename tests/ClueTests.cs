@@ -1,5 +1,4 @@
 using System.Linq;
-using Firebase.Analytics;
 using NendUnityPlugin.AD;
 using Solleren.Host;
 using UnityEngine;
