@@ -13,11 +13,6 @@ namespace Solleren.Tests
         static void Add(string key, float delay = 1f) =>
             InfoUIController.Instance.OnAddInfo(new InfoEventClass { InfoKey = key, Action = "Click", DelayTime = delay });
 
-        static void TalkThrough(Game game)
-        {
-            for (int i = 0; i < 20 && Game.Event == GameEvent.STORY_TALK; i++) game.Run("wait 4", "tap");
-        }
-
         [Fact]
         public void SmallInfoComesAfterItsDelayOnceWithANotificationAndStaysHad()
         {
@@ -66,7 +61,7 @@ namespace Solleren.Tests
                 game.Run("tap", "wait 5");
                 Assert.Equal(StoryMessageUIController.StoryMessageDic["ST_IB01"].MessageList[1].Message, talk.text);
 
-                TalkThrough(game);
+                game.TalkThrough();
                 Assert.Equal(GameEvent.MEMO_APP, Game.Event);
                 Assert.True(InfoUIController.InfoBigDic["IB01"].IsHave);
                 Assert.Contains("失踪した夜、さりは港町駅で木村先輩と会っていた。", game.Screen);
@@ -81,7 +76,7 @@ namespace Solleren.Tests
                 game.PlayToHome();
                 Add("IS05", 0f); Add("IS06", 0f); Add("IS07", 0f);
                 game.Run("wait 4");
-                TalkThrough(game);
+                game.TalkThrough();
                 game.Run("wait 5");
                 Assert.Equal(GameEvent.NEWS, Game.Event);
                 Assert.NotNull(GameHost.Find<NewsCanvasController>());

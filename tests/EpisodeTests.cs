@@ -9,11 +9,6 @@ namespace Solleren.Tests
     /// <summary>The end of an episode: the news, the review dialog, the next episode, and the ending.</summary>
     public class EpisodeTests
     {
-        static void TalkThrough(Game game)
-        {
-            for (int i = 0; i < 20 && Game.Event == GameEvent.STORY_TALK; i++) game.Run("wait 4", "tap");
-        }
-
         /// <summary>Episode 1 played up to its clear info: the news opens.</summary>
         static void ClearEpisodeOne(Game game)
         {
@@ -21,7 +16,7 @@ namespace Solleren.Tests
             foreach (string key in new[] { "IS05", "IS06", "IS07" })
                 InfoUIController.Instance.OnAddInfo(new InfoEventClass { InfoKey = key, Action = "Click" });
             game.Run("wait 4");
-            TalkThrough(game);
+            game.TalkThrough();
             game.Run("wait 5");
         }
 
@@ -31,7 +26,7 @@ namespace Solleren.Tests
             game.Run("NewsCanvasController.OnClickEnd", "wait 8", "NewsCanvasController.OnClickLastMessageNext");
             if (Game.Event == GameEvent.REVIEW_DIALOG) game.Run("DialogUIController.OnClickCloseDialog");
             game.Run("wait 2");
-            TalkThrough(game);
+            game.TalkThrough();
             game.Run("wait 10");
         }
 
@@ -96,20 +91,20 @@ namespace Solleren.Tests
 
                     string memo = JsonHelper.getJsonArray<MemoAppListClass>(LoadManager.Instance.OnGetJson(JsonType.MEMO_APP_LIST))[0].Title;
                     game.Run("click Icon_Memo", "wait 2", "click " + memo, "wait 4");
-                    TalkThrough(game);
+                    game.TalkThrough();
                     game.Run("wait 5");
                     Assert.Equal(GameEvent.NEWS, Game.Event);
                     ReadTheNews(game);
                 }
 
                 Assert.NotNull(GameHost.Find<EndingCanvasController>());
-                TalkThrough(game);
+                game.TalkThrough();
                 Assert.Contains("拾ったスマホが救った命", game.Screen);
                 game.Run("EndingCanvasController.OnClickSNS Twitter");
                 Assert.StartsWith("https://twitter.com/intent/tweet?text=", Application.OpenedURLs.Last());
 
                 game.Run("EndingCanvasController.OnClickEnd", "wait 2");
-                TalkThrough(game);
+                game.TalkThrough();
                 game.Run("wait 5");
                 Assert.Equal(GameEvent.TITLE, Game.Event);
                 Assert.NotNull(GameHost.Find<TitleCanvasController>());

@@ -41,8 +41,14 @@ namespace Solleren.Tests
             for (int page = 0; page < 10 && Event == GameEvent.PROLOGUE; page++)
                 Run("wait 8", "PrologueCanvasController.OnClickNextPrologue");
             Run("wait 5");
-            while (Event == GameEvent.STORY_TALK) Run("wait 3", "tap");
+            TalkThrough();
             Run("wait 3");
+        }
+
+        /// <summary>Taps through the story talk on screen, each message once it is drawn.</summary>
+        public void TalkThrough()
+        {
+            for (int i = 0; i < 20 && Event == GameEvent.STORY_TALK; i++) Run("wait 4", "tap");
         }
 
         public void Dispose()
