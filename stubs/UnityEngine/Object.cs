@@ -146,9 +146,6 @@ namespace UnityEngine
 
         internal static bool IsSerialized(FieldInfo f) =>
             !f.IsStatic && !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
-
-        public static T FindObjectOfType<T>() where T : Object =>
-            StandInPlayer.AllComponents().OfType<T>().FirstOrDefault();
     }
 
     /// <summary>Marks engine values that must not be shared between an original and its copy (events).</summary>
@@ -250,9 +247,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             StandInPlayer.s_Objects.Where(g => !g.m_Destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
 
-        public static GameObject Find(string name) =>
-            StandInPlayer.s_Objects.FirstOrDefault(g => !g.m_Destroyed && g.name == name && g.activeInHierarchy);
-
         /// <summary>Calls the named method (private ones too) on every component of this object.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -338,21 +332,7 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)StandInPlayer.FindMethod(GetType(), methodName).Invoke(this, null));
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.m_Done = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in StandInPlayer.s_Coroutines)
-                if (co.m_Owner == this && co.m_Stack.Contains(routine)) co.m_Done = true;
-        }
-
         public void Invoke(string methodName, float time) =>
-            StandInPlayer.After(time, () => StandInPlayer.Message(this, methodName), this, methodName);
+            StandInPlayer.After(time, () => StandInPlayer.Message(this, methodName), this);
     }
 }

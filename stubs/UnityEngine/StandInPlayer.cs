@@ -15,7 +15,6 @@ namespace UnityEngine
             public float Due;
             public Action Action;
             public object Owner;
-            public string Method;
         }
 
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
@@ -110,8 +109,8 @@ namespace UnityEngine
         internal static IEnumerable<Component> AllComponents() =>
             s_Objects.Where(g => !g.m_Destroyed && g.activeInHierarchy).SelectMany(g => g.m_Components).Where(c => !c.m_Destroyed);
 
-        internal static void After(float seconds, Action action, object owner = null, string method = null) =>
-            s_Timers.Add(new Timer { Due = Time.time + seconds, Action = action, Owner = owner, Method = method });
+        internal static void After(float seconds, Action action, object owner = null) =>
+            s_Timers.Add(new Timer { Due = Time.time + seconds, Action = action, Owner = owner });
 
         #region Life cycle
 
