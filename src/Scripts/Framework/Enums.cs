@@ -132,12 +132,12 @@ namespace Solleren
         APP_CLOSE_BTN = 0,
         HINT_DIALOG_APP_BTN,
         INFO_BTN,
-        NONE,
-        BACK,
-        BACKBUTTON,
-        BannerAd,
-        CHARACTER,
-        HomeBG,
+        NONE = APP_CLOSE_BTN,
+        BACK = APP_CLOSE_BTN,
+        BACKBUTTON = APP_CLOSE_BTN,
+        BannerAd = APP_CLOSE_BTN,
+        CHARACTER = APP_CLOSE_BTN,
+        HomeBG = APP_CLOSE_BTN,
     }
 
     /// <summary>
