@@ -31,7 +31,7 @@ namespace Solleren.Tests
         }
 
         [Fact]
-        public void NewsShowsTheScoopScrollsAndLeadsToTheNextEpisode()
+        public void NewsShowsTheScoopScrollsAndLeadsToTheNextEpisodeAndItsHints()
         {
             using (var game = new Game())
             {
@@ -54,6 +54,10 @@ namespace Solleren.Tests
                 Assert.Equal("Episode_2", FirebaseAnalytics.Events.Last());
                 Assert.False(InfoUIController.InfoSmallDic["IS01"].IsHave);
                 Assert.Contains("第2話 港町の倉庫", game.Screen);
+
+                game.Run("wait 8", "PrologueCanvasController.OnClickNextPrologue", "wait 6", "CommonUIController.OnClickHintDialogApp", "DialogUIController.OnClickHintMovie");
+                Assert.Equal(GameEvent.HINT_DIALOG, Game.Event);
+                Assert.Contains("メモアプリの『木村の父の会社の帳簿』を見てみよう。", game.Screen);
             }
         }
 

@@ -141,6 +141,14 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
     #region メソッド
 
     /// <summary>
+    /// クリア
+    /// </summary>
+    public void OnClear()
+    {
+        Instance.InitStart();
+    }
+
+    /// <summary>
     /// 初期化
     /// </summary>
     public void OnInit()

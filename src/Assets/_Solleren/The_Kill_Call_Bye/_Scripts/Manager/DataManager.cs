@@ -71,6 +71,7 @@ namespace Solleren {
             /* UI Controllers */
             BaseUIControllerBehaviour<InfoUIController>.Instance.OnClear();
             BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.OnClear();
+            BaseUIControllerBehaviour<DialogUIController>.Instance.OnClear();
         }
 
         public IEnumerator OnDeleteGameData(System.Action action) {
