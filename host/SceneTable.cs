@@ -67,6 +67,7 @@ namespace Solleren.Host
                     ArtButton(canvas, "MatchTargetBadBtn", "Love_Bad");
                 }
                 if (canvas is PictureAppCanvasController) NativeAd(canvas, "NendAdBaseNodeTF");
+                SlidePanels(canvas);
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
@@ -208,6 +209,35 @@ namespace Solleren.Host
             var profile = (Transform)Field(twiller, "DetailProfileBaseNodeTF").GetValue(twiller);
             Art(profile.GetChild(3).GetChild(0), "Twiller_Account");
             Art(profile.GetChild(3).GetChild(1), "Twiller_Message");
+        }
+
+        /// <summary>The panels that the code anchors off screen and a clip slides in, with the parts shown on them.</summary>
+        static void SlidePanels(Component canvas)
+        {
+            if (canvas is LIEEAppCanvasController)
+            {
+                Nest(canvas, "ListRT", "ListScrollRect");
+                Nest(canvas, "DetailParentRT", "DetailHeaderText", "DetailScrollRect");
+            }
+            if (canvas is MoneyAppCanvasController)
+            {
+                Nest(canvas, "ListParentRT", "ListScrollRect", "BankListPriceText");
+                Nest(canvas, "DetailParentRT", "DetailScrollRect", "DetailTitleText", "BankPriceText");
+            }
+            if (canvas is MemoAppCanvasController) Nest(canvas, "DetailParentRT", "DetailTitleText", "DetailDateText", "DetailMemoText");
+            if (canvas is MessageAppCanvasController) Nest(canvas, "DetailParentRT", "DetailHeaderText", "DetailScrollRect");
+            if (canvas is TellAppCanvasController) Nest(canvas, "DetailParentRT", "NameText", "PhoneNumberText", "MemoText");
+            if (canvas is DiaryAppCanvasController)
+                Nest(canvas, "DetailParentRT", "DetailYearMonthText", "DetailDayText", "DayOfWeekHourMinuteText", "TitleText", "DescriptionText");
+            if (canvas is PasswordAppCanvasController) Nest(canvas, "DetailParentRT", "DetailMemoText");
+            if (canvas is DivinationAppCanvasController)
+                Nest(canvas, "ResultParentRT", "ResultPercentText", "ResultDescriptionText", "ResultLuckyNumberText");
+            if (canvas is TrainAppCanvasController)
+            {
+                Nest(canvas, "ResultParentRT", "ResultDateText", "ResultStartStationTimeText", "ResultStartStationNameText", "ResultStartLineNameText",
+                     "ResultViaStationTimeText", "ResultViaStationNameText", "ResultViaLineNameText", "ResultEndStationTimeText", "ResultEndStationNameText");
+                Nest(canvas, "HistoryParentRT", "HistoryScrollRect");
+            }
         }
 
         /// <summary>A button of the canvas that shows the named art.</summary>

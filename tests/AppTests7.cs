@@ -56,6 +56,21 @@ namespace Solleren.Tests
         }
 
         [Fact]
+        public void LIEEKeepsItsTalkListOffScreenTillTheRightCode()
+        {
+            using (var game = new Game())
+            {
+                game.PlayToHome();
+                game.Run("click Icon_LIEE", "wait 2");
+                Assert.DoesNotContain("木村先輩", game.Screen);
+                Assert.False(game.Host.Click("木村先輩"));
+
+                Press(game, "LIEEAppCanvasController", "0619");
+                Assert.Contains("木村先輩\nゆい", game.Screen);
+            }
+        }
+
+        [Fact]
         public void MoneyListsEachBankWithItsTotalAndABankItsDeposits()
         {
             using (var game = new Game())

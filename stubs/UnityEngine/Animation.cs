@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.Animation): clips come from the game's clip table
 // (Resources "AnimationClips": name, length, loop, events, state keys); a clip runs for its length (times its
 // speed), fires its events by SendMessage to its GameObject and sets the states its keys give (a panel's
-// m_IsActive, a button's m_Interactable). Other property curves are art and are left out.
+// m_IsActive, a button's m_Interactable, a panel's m_AnchorMin / m_AnchorMax where the slide leaves it).
+// Other property curves are art and are left out.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +25,7 @@ namespace UnityEngine
         internal AnimationStateKey[] m_Keys = new AnimationStateKey[0];
     }
 
-    /// <summary>A key of a state curve: at its time the object at the path below the Animation's object takes the value.</summary>
+    /// <summary>A key of a state curve: at its time the object at the path below the Animation's object takes the value (an anchor key: the point x, y).</summary>
     [Serializable]
     internal class AnimationStateKey
     {
@@ -32,6 +33,7 @@ namespace UnityEngine
         public string path;
         public string property;
         public float value;
+        public float x, y;
     }
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
@@ -159,6 +161,11 @@ namespace UnityEngine
             if (k.property == "m_IsActive") t.gameObject.SetActive(k.value != 0f);
             else if (k.property == "m_Interactable")
                 foreach (UI.Selectable b in t.GetComponents<UI.Selectable>()) b.interactable = k.value != 0f;
+            else if (k.property.StartsWith("m_Anchor") && t is RectTransform rt)
+            {
+                if (k.property == "m_AnchorMin") rt.anchorMin = new Vector2(k.x, k.y);
+                else rt.anchorMax = new Vector2(k.x, k.y);
+            }
         }
 
         /// <summary>Advances every playing clip by the frame's time and fires the events it passes.</summary>
