@@ -72,6 +72,7 @@ namespace Solleren.Host
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
                     Nest(canvas, "Format2Contents", "Format2MessageText", "Format2TriangleText");
                 }
+                Lines(canvas);
             };
         }
 
@@ -190,6 +191,11 @@ namespace Solleren.Host
         {
             var rt = (RectTransform)new GameObject(name).transform;
             rt.SetParent(parent, false);
+            return Stretch(rt);
+        }
+
+        static RectTransform Stretch(RectTransform rt)
+        {
             rt.anchorMin = Vector2.zero;
             rt.anchorMax = Vector2.one;
             rt.sizeDelta = Vector2.zero;
@@ -209,6 +215,38 @@ namespace Solleren.Host
             Art(profile.GetChild(3).GetChild(0), "Twiller_Account");
             Art(profile.GetChild(3).GetChild(1), "Twiller_Message");
         }
+
+        /// <summary>The templates of the lines that the apps hand their infos to (each line's NodeUIController).</summary>
+        static readonly string[] LineTemplates = { "ListBaseNodeTF", "ListBaseNodeRT", "DetailBaseNodeTF", "DetailBaseNodeRT",
+                                                   "DetailProfileBaseNodeTF", "DMBaseNodeRT", "HistoryBaseNode", "Node", "HistoryButtonNodeRT",
+                                                   "ListFooterBaseNodeRT", "DetailFooterBaseNodeRT" };
+
+        /// <summary>
+        /// An app whose lines show infos: a canvas of the reference size (1242 wide); each line template's NodeUIController
+        /// holds the app's event; each scroll view fills its panel and its content stacks its lines (the photos lie in a grid).
+        /// </summary>
+        static void Lines(Component app)
+        {
+            string[] templates = LineTemplates.Where(f => Field(app, f) != null).ToArray();
+            if (templates.Length == 0) return;
+            string name = app.GetType().Name.Replace("AppCanvasController", "_APP").Replace("CanvasController", "");
+            var gameEvent = (GameEvent)Enum.Parse(typeof(GameEvent), name, true);
+            ((RectTransform)app.transform).sizeDelta = new Vector2(1242f, Config.SCREEN_CANVAS_SCALER_Y);
+            foreach (string template in templates)
+                Set(Made(app, template).gameObject.AddComponent<NodeUIController>(), "GameEvent", gameEvent);
+            if (app is PictureAppCanvasController) return;
+            foreach (var f in app.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                                          .Where(f => f.FieldType == typeof(UnityEngine.UI.ScrollRect)))
+            {
+                var scroll = Made(app, f.Name).GetComponent<UnityEngine.UI.ScrollRect>();
+                BlankScene.Fill(scroll);
+                Stretch((RectTransform)scroll.transform);
+                scroll.content.gameObject.AddComponent<UnityEngine.UI.VerticalLayoutGroup>();
+            }
+        }
+
+        /// <summary>The part of the controller in the field: the one already made, else a new one on the controller.</summary>
+        static Transform Made(Component c, string field) => (Field(c, field).GetValue(c) as Component)?.transform ?? Part(c, field, c.transform);
 
         /// <summary>A button of the canvas that shows the named art.</summary>
         static void ArtButton(Component c, string field, string sprite)

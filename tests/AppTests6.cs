@@ -50,6 +50,19 @@ namespace Solleren.Tests
         }
 
         [Fact]
+        public void MessageTalkLinesInfoComesOnlyOnceADragBringsTheLineUp()
+        {
+            using (var game = AtHome())
+            {
+                game.Run("click Icon_Message", "click ゆい", "wait 3");
+                Assert.False(Have("IS14"));
+
+                game.Run("drag 0 300", "wait 3");
+                Assert.True(Have("IS14"));
+            }
+        }
+
+        [Fact]
         public void MemoListsTitlesAndDatesAndShowsAMemo()
         {
             using (var game = AtHome())

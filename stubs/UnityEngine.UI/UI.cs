@@ -64,8 +64,6 @@ namespace UnityEngine.UI
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
-        Vector2 m_Normalized = new Vector2(0f, 1f);
-
         public RectTransform content { get; set; }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
@@ -73,19 +71,24 @@ namespace UnityEngine.UI
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
+        /// <summary>Where the content is scrolled to (0 left / bottom, 1 right / top): its anchoredPosition over its scroll length.</summary>
         public Vector2 normalizedPosition
         {
-            get => m_Normalized;
+            get
+            {
+                Vector2 range = Range(), at = content.anchoredPosition;
+                return new Vector2(range.x > 0 ? -at.x / range.x : 0f, range.y > 0 ? 1f - at.y / range.y : 1f);
+            }
             set
             {
-                if (m_Normalized == value) return;
-                m_Normalized = value;
-                onValueChanged.Invoke(value);
+                Vector2 before = normalizedPosition, range = Range();
+                content.anchoredPosition = new Vector2(-value.x * Mathf.Max(0, range.x), (1f - value.y) * Mathf.Max(0, range.y));
+                if (normalizedPosition != before) onValueChanged.Invoke(normalizedPosition);
             }
         }
 
-        public float horizontalNormalizedPosition { get => m_Normalized.x; set => normalizedPosition = new Vector2(value, m_Normalized.y); }
-        public float verticalNormalizedPosition { get => m_Normalized.y; set => normalizedPosition = new Vector2(m_Normalized.x, value); }
+        public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition = new Vector2(value, normalizedPosition.y); }
+        public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition = new Vector2(normalizedPosition.x, value); }
         public void StopMovement() => velocity = Vector2.zero;
 
         Vector2 m_DragStart, m_DragStartPosition;
@@ -94,48 +97,109 @@ namespace UnityEngine.UI
         public virtual void OnBeginDrag(EventSystems.PointerEventData eventData)
         {
             m_DragStart = eventData.position;
-            m_DragStartPosition = m_Normalized;
+            m_DragStartPosition = normalizedPosition;
         }
 
         /// <summary>The content follows the pointer: the position moves by the drag over the length the content scrolls.</summary>
         public virtual void OnDrag(EventSystems.PointerEventData eventData)
         {
-            Vector2 range = ContentSize() - ViewSize(), moved = eventData.position - m_DragStart;
-            normalizedPosition = new Vector2(horizontal && range.x > 0 ? m_DragStartPosition.x - moved.x / range.x : m_Normalized.x,
-                                             vertical && range.y > 0 ? m_DragStartPosition.y - moved.y / range.y : m_Normalized.y);
+            Vector2 range = Range(), moved = eventData.position - m_DragStart, now = normalizedPosition;
+            normalizedPosition = new Vector2(horizontal && range.x > 0 ? m_DragStartPosition.x - moved.x / range.x : now.x,
+                                             vertical && range.y > 0 ? m_DragStartPosition.y - moved.y / range.y : now.y);
         }
 
         public virtual void OnEndDrag(EventSystems.PointerEventData eventData) { }
 
-        Vector2 ViewSize() => (viewport != null ? viewport : (RectTransform)transform).rect.size;
+        RectTransform View() => viewport != null ? viewport : (RectTransform)transform;
+
+        Vector2 ViewSize() => View().rect.size;
+
+        Vector2 Range() => ContentSize() - ViewSize();
 
         /// <summary>The grid that lays out the content in fixed columns (null when the content is not laid out so).</summary>
         GridLayoutGroup Grid() => content.GetComponent(typeof(GridLayoutGroup)) is GridLayoutGroup g
                                   && g.constraint == GridLayoutGroup.Constraint.FixedColumnCount ? g : null;
 
+        /// <summary>The layout that stacks the content's lines one under another (null when the content is not a vertical list).</summary>
+        VerticalLayoutGroup List() => content.GetComponent(typeof(VerticalLayoutGroup)) as VerticalLayoutGroup;
+
         Transform[] Cells() => content.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
 
-        /// <summary>The content's size: a grid in fixed columns is as large as its cells, other content its rect.</summary>
+        /// <summary>A line's height: its rect's, or more if its LayoutElement asks for more.</summary>
+        static float Height(Transform t)
+        {
+            float h = ((RectTransform)t).rect.height;
+            return t.GetComponent(typeof(LayoutElement)) is LayoutElement e ? Mathf.Max(h, Mathf.Max(e.minHeight, e.preferredHeight)) : h;
+        }
+
+        /// <summary>
+        /// A cell's place in the content from its top left: a grid's in rows of fixed columns, a vertical list's lines
+        /// stacked from the top by their heights.
+        /// </summary>
+        Rect Cell(Transform[] cells, int i)
+        {
+            GridLayoutGroup g = Grid();
+            if (g != null)
+                return new Rect(g.padding.left + (i % g.constraintCount) * (g.cellSize.x + g.spacing.x),
+                                g.padding.top + (i / g.constraintCount) * (g.cellSize.y + g.spacing.y), g.cellSize.x, g.cellSize.y);
+            VerticalLayoutGroup list = List();
+            return new Rect(list.padding.left, list.padding.top + cells.Take(i).Sum(c => Height(c) + list.spacing),
+                            ViewSize().x - list.padding.horizontal, Height(cells[i]));
+        }
+
+        /// <summary>The content's size: a grid in fixed columns or a vertical list is as large as its cells, other content its rect.</summary>
         Vector2 ContentSize()
         {
             GridLayoutGroup g = Grid();
-            if (g == null) return content.rect.size;
-            int columns = g.constraintCount, rows = (Cells().Length + columns - 1) / columns;
+            if (g == null && List() == null) return content.rect.size;
+            Transform[] cells = Cells();
+            if (g == null)
+            {
+                Rect last = cells.Length == 0 ? new Rect() : Cell(cells, cells.Length - 1);
+                return new Vector2(ViewSize().x, last.y + last.height + List().padding.bottom);
+            }
+            int columns = g.constraintCount, rows = (cells.Length + columns - 1) / columns;
             return new Vector2(g.padding.horizontal + columns * g.cellSize.x + (columns - 1) * g.spacing.x,
                                g.padding.vertical + rows * g.cellSize.y + (rows - 1) * g.spacing.y);
+        }
+
+        /// <summary>How far the content is scrolled from its top left, held within the length it scrolls (as Unity's clamped scroll).</summary>
+        Vector2 Scrolled()
+        {
+            Vector2 range = Range();
+            return new Vector2(Mathf.Clamp(-content.anchoredPosition.x, 0, Mathf.Max(0, range.x)),
+                               Mathf.Clamp(content.anchoredPosition.y, 0, Mathf.Max(0, range.y)));
         }
 
         /// <summary>Whether a cell of the content lies in the view: what lies outside is masked, neither seen nor tapped.</summary>
         public bool Shows(Transform cell)
         {
-            GridLayoutGroup g = Grid();
-            int i = System.Array.IndexOf(Cells(), cell);
-            if (g == null || i < 0) return true;
-            Vector2 view = ViewSize(), range = ContentSize() - view;
-            float left = Mathf.Max(0, range.x) * m_Normalized.x, top = Mathf.Max(0, range.y) * (1 - m_Normalized.y);
-            float x = g.padding.left + (i % g.constraintCount) * (g.cellSize.x + g.spacing.x);
-            float y = g.padding.top + (i / g.constraintCount) * (g.cellSize.y + g.spacing.y);
-            return x < left + view.x && left < x + g.cellSize.x && y < top + view.y && top < y + g.cellSize.y;
+            Transform[] cells = Cells();
+            int i = System.Array.IndexOf(cells, cell);
+            if ((Grid() == null && List() == null) || i < 0) return true;
+            Rect c = Cell(cells, i);
+            Vector2 view = ViewSize(), at = Scrolled();
+            return c.x < at.x + view.x && at.x < c.x + c.width && c.y < at.y + view.y && at.y < c.y + c.height;
+        }
+
+        /// <summary>
+        /// The canvas's layout pass: the cells of a grid or a vertical list are placed on screen from the view's top left,
+        /// moved by the scroll, so that their positions follow their place in the content.
+        /// </summary>
+        internal void Layout()
+        {
+            if (content == null || (Grid() == null && List() == null)) return;
+            RectTransform view = View();
+            Rect v = view.rect;
+            Vector2 at = Scrolled();
+            Transform[] cells = Cells();
+            for (int i = 0; i < cells.Length; i++)
+            {
+                Rect c = Cell(cells, i);
+                Vector2 pivot = ((RectTransform)cells[i]).pivot;
+                cells[i].position = view.position + new Vector3(v.x + c.x - at.x + pivot.x * c.width,
+                                                                v.y + v.height - c.y + at.y - (1 - pivot.y) * c.height);
+            }
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: the host steps frames with a fixed Time.deltaTime; each frame runs Start,
-// Update, coroutines, Invoke timers, the animation clips, end-of-frame coroutines and the destroys of that frame.
+// Update, coroutines, Invoke timers, the animation clips, the layout, end-of-frame coroutines and the destroys of that frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,6 +58,9 @@ namespace UnityEngine
 
             Animation.StepAll(FrameTime);
             StartNew();
+
+            // The canvases lay out before the frame ends: scroll views place their content's cells by the scroll.
+            foreach (UI.ScrollRect s in AllComponents().OfType<UI.ScrollRect>().ToArray()) s.Layout();
 
             s_InEndPass = true;
             foreach (Coroutine co in s_Coroutines.ToArray())
