@@ -67,12 +67,13 @@ namespace Solleren.Host
                     ArtButton(canvas, "MatchTargetBadBtn", "Love_Bad");
                 }
                 if (canvas is PictureAppCanvasController) NativeAd(canvas, "NendAdBaseNodeTF");
-                SlidePanels(canvas);
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
                     Nest(canvas, "Format2Contents", "Format2MessageText", "Format2TriangleText");
                 }
+                Lines(canvas);
+                SlidePanels(canvas);
             };
         }
 
@@ -191,6 +192,11 @@ namespace Solleren.Host
         {
             var rt = (RectTransform)new GameObject(name).transform;
             rt.SetParent(parent, false);
+            return Stretch(rt);
+        }
+
+        static RectTransform Stretch(RectTransform rt)
+        {
             rt.anchorMin = Vector2.zero;
             rt.anchorMax = Vector2.one;
             rt.sizeDelta = Vector2.zero;
@@ -216,29 +222,64 @@ namespace Solleren.Host
         {
             if (canvas is LIEEAppCanvasController)
             {
-                Nest(canvas, "ListRT", "ListScrollRect");
-                Nest(canvas, "DetailParentRT", "DetailHeaderText", "DetailScrollRect");
+                Panel(canvas, "ListRT", "ListScrollRect");
+                Panel(canvas, "DetailParentRT", "DetailHeaderText", "DetailScrollRect");
             }
             if (canvas is MoneyAppCanvasController)
             {
-                Nest(canvas, "ListParentRT", "ListScrollRect", "BankListPriceText");
-                Nest(canvas, "DetailParentRT", "DetailScrollRect", "DetailTitleText", "BankPriceText");
+                Panel(canvas, "ListParentRT", "ListScrollRect", "BankListPriceText");
+                Panel(canvas, "DetailParentRT", "DetailScrollRect", "DetailTitleText", "BankPriceText");
             }
-            if (canvas is MemoAppCanvasController) Nest(canvas, "DetailParentRT", "DetailTitleText", "DetailDateText", "DetailMemoText");
-            if (canvas is MessageAppCanvasController) Nest(canvas, "DetailParentRT", "DetailHeaderText", "DetailScrollRect");
-            if (canvas is TellAppCanvasController) Nest(canvas, "DetailParentRT", "NameText", "PhoneNumberText", "MemoText");
+            if (canvas is MemoAppCanvasController) Panel(canvas, "DetailParentRT", "DetailTitleText", "DetailDateText", "DetailMemoText");
+            if (canvas is MessageAppCanvasController) Panel(canvas, "DetailParentRT", "DetailHeaderText", "DetailScrollRect");
+            if (canvas is TellAppCanvasController) Panel(canvas, "DetailParentRT", "NameText", "PhoneNumberText", "MemoText");
             if (canvas is DiaryAppCanvasController)
-                Nest(canvas, "DetailParentRT", "DetailYearMonthText", "DetailDayText", "DayOfWeekHourMinuteText", "TitleText", "DescriptionText");
-            if (canvas is PasswordAppCanvasController) Nest(canvas, "DetailParentRT", "DetailMemoText");
+                Panel(canvas, "DetailParentRT", "DetailYearMonthText", "DetailDayText", "DayOfWeekHourMinuteText", "TitleText", "DescriptionText");
+            if (canvas is PasswordAppCanvasController) Panel(canvas, "DetailParentRT", "DetailMemoText");
             if (canvas is DivinationAppCanvasController)
-                Nest(canvas, "ResultParentRT", "ResultPercentText", "ResultDescriptionText", "ResultLuckyNumberText");
+                Panel(canvas, "ResultParentRT", "ResultPercentText", "ResultDescriptionText", "ResultLuckyNumberText");
             if (canvas is TrainAppCanvasController)
             {
-                Nest(canvas, "ResultParentRT", "ResultDateText", "ResultStartStationTimeText", "ResultStartStationNameText", "ResultStartLineNameText",
+                Panel(canvas, "ResultParentRT", "ResultDateText", "ResultStartStationTimeText", "ResultStartStationNameText", "ResultStartLineNameText",
                      "ResultViaStationTimeText", "ResultViaStationNameText", "ResultViaLineNameText", "ResultEndStationTimeText", "ResultEndStationNameText");
-                Nest(canvas, "HistoryParentRT", "HistoryScrollRect");
+                Panel(canvas, "HistoryParentRT", "HistoryScrollRect");
             }
         }
+
+        /// <summary>A panel that fills the screen where its anchors put it, with its parts under it.</summary>
+        static void Panel(Component c, string panel, params string[] parts) => ((RectTransform)Nest(c, panel, parts)).sizeDelta = Vector2.zero;
+
+        /// <summary>The templates of the lines that the apps hand their infos to (each line's NodeUIController).</summary>
+        static readonly string[] LineTemplates = { "ListBaseNodeTF", "ListBaseNodeRT", "DetailBaseNodeTF", "DetailBaseNodeRT",
+                                                   "DetailProfileBaseNodeTF", "DMBaseNodeRT", "HistoryBaseNode", "Node", "HistoryButtonNodeRT",
+                                                   "ListFooterBaseNodeRT", "DetailFooterBaseNodeRT" };
+
+        /// <summary>
+        /// An app whose lines show infos: a canvas of the reference size (1242 wide); each line template's NodeUIController
+        /// holds the app's event; each scroll view fills its panel and its content stacks its lines (the photos lie in a grid).
+        /// </summary>
+        static void Lines(Component app)
+        {
+            string[] templates = LineTemplates.Where(f => Field(app, f) != null).ToArray();
+            if (templates.Length == 0) return;
+            string name = app.GetType().Name.Replace("AppCanvasController", "_APP").Replace("CanvasController", "");
+            var gameEvent = (GameEvent)Enum.Parse(typeof(GameEvent), name, true);
+            ((RectTransform)app.transform).sizeDelta = new Vector2(1242f, Config.SCREEN_CANVAS_SCALER_Y);
+            foreach (string template in templates)
+                Set(Made(app, template).gameObject.AddComponent<NodeUIController>(), "GameEvent", gameEvent);
+            if (app is PictureAppCanvasController) return;
+            foreach (var f in app.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                                          .Where(f => f.FieldType == typeof(UnityEngine.UI.ScrollRect)))
+            {
+                var scroll = Made(app, f.Name).GetComponent<UnityEngine.UI.ScrollRect>();
+                BlankScene.Fill(scroll);
+                Stretch((RectTransform)scroll.transform);
+                scroll.content.gameObject.AddComponent<UnityEngine.UI.VerticalLayoutGroup>();
+            }
+        }
+
+        /// <summary>The part of the controller in the field: the one already made, else a new one on the controller.</summary>
+        static Transform Made(Component c, string field) => (Field(c, field).GetValue(c) as Component)?.transform ?? Part(c, field, c.transform);
 
         /// <summary>A button of the canvas that shows the named art.</summary>
         static void ArtButton(Component c, string field, string sprite)
