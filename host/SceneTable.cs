@@ -56,8 +56,12 @@ namespace Solleren.Host
                     Nest(canvas, "ListParentRT", "SearchText", "NodeParent", "Node");
                 }
                 if (canvas is InstoglamAppCanvasController)
+                {
                     Nest(canvas, "DetailParentRT", "DetailScrollRect", "DetailNodeParentRT", "DetailTitleText", "DetailProfileBaseNodeRT",
                          "DetailHeaderBaseNodeRT", "DetailThumbnailBaseNodeRT", "DetailFooterBaseNodeRT");
+                    Transform list = Nest(canvas, "ListScrollRect", "ListNodeParentRT");
+                    list.GetComponent<UnityEngine.UI.ScrollRect>().content = (RectTransform)list.GetChild(0);
+                }
                 if (canvas is TwillerAppCanvasController) TwillerPanels(canvas);
                 if (canvas is LoveAppCanvasController)
                 {

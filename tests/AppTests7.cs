@@ -103,10 +103,9 @@ namespace Solleren.Tests
                 Assert.True(InfoUIController.InfoSmallDic["IS07"].IsHave);
 
                 game.Run("CommonUIController.OnClickAppClose", "wait 2");
-                game.Restart();
-                game.Run("TitleCanvasController.OnClickLoadGame", "wait 5");
-                DataManager.EpisodeCount = 2;
-                game.Run("click Icon_Password", "wait 2");
+                EpisodeTests.ClearEpisodeOne(game);
+                EpisodeTests.ReadTheNews(game);
+                game.Run("wait 8", "PrologueCanvasController.OnClickNextPrologue", "wait 6", "click Icon_Password", "wait 2");
                 Assert.Contains("4つの色をそろえてください", game.Screen);
 
                 foreach (int button in new[] { 3, 3, 3, 3, 3, 3, 0, 0, 1, 1, 1 })

@@ -65,8 +65,10 @@ namespace Solleren.Tests
                 Assert.Contains("加藤さり", game.Screen);
                 Assert.Contains("フォロー 120\nフォロワー 135", game.Screen);
 
-                game.Run("InstoglamAppCanvasController.OnClickMoveList");
+                game.Run("click いいね！25件", "InstoglamAppCanvasController.OnClickMoveList");
                 Assert.DoesNotContain("フォロワー 135", game.Screen);
+                Assert.Contains("いいね！24件", game.Screen);
+                game.Run("click いいね！24件");
 
                 game.Restart();
                 game.Run("TitleCanvasController.OnClickLoadGame", "wait 3", "click Icon_Instoglam", "wait 2");

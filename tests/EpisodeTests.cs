@@ -9,10 +9,10 @@ namespace Solleren.Tests
     /// <summary>The end of an episode: the news, the review dialog, the next episode, and the ending.</summary>
     public class EpisodeTests
     {
-        /// <summary>Episode 1 played up to its clear info: the news opens.</summary>
-        static void ClearEpisodeOne(Game game)
+        /// <summary>Episode 1 played (from the title, or on from home) up to its clear info: the news opens.</summary>
+        internal static void ClearEpisodeOne(Game game)
         {
-            game.PlayToHome();
+            if (Game.Event != GameEvent.HOME) game.PlayToHome();
             foreach (string key in new[] { "IS05", "IS06", "IS07" })
                 InfoUIController.Instance.OnAddInfo(new InfoEventClass { InfoKey = key, Action = "Click" });
             game.Run("wait 4");
@@ -21,7 +21,7 @@ namespace Solleren.Tests
         }
 
         /// <summary>The news read to its end message, then on to what follows it.</summary>
-        static void ReadTheNews(Game game)
+        internal static void ReadTheNews(Game game)
         {
             game.Run("NewsCanvasController.OnClickEnd", "wait 8", "NewsCanvasController.OnClickLastMessageNext");
             if (Game.Event == GameEvent.REVIEW_DIALOG) game.Run("DialogUIController.OnClickCloseDialog");

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>Saved preferences, kept as lines "key<TAB>type<TAB>value" in a file under persistentDataPath.</summary>
+    /// <summary>Saved preferences, kept as lines "key<TAB>value" in a file under persistentDataPath.</summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, string> s_Values;
