@@ -83,7 +83,8 @@ namespace Solleren.Tests
 
                 System.DateTime now = TimeManager.Instance.ConvertLongToDateTime(TimeManager.CurrentTime);
                 Image minuteOne = GameHost.Live().OfType<Image>().First(i => i.name == "MinuteOneImage");
-                Assert.Equal((now.Minute % 10).ToString(), minuteOne.sprite.name);
+                // The clock counts from the whole second it read, so it turns up to a second after the minute does.
+                Assert.Contains(minuteOne.sprite.name, new[] { now, now.AddSeconds(-1) }.Select(t => (t.Minute % 10).ToString()));
                 Assert.Equal("June", GameHost.Live().OfType<Image>().First(i => i.name == "MonthImage").sprite.name);
 
                 game.Run("click Icon_Memo", "wait 2");
