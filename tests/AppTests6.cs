@@ -55,10 +55,10 @@ namespace Solleren.Tests
             using (var game = AtHome())
             {
                 game.Run("click Icon_Message", "click ゆい", "wait 3");
-                Assert.False(Have("IS14"));
+                Assert.False(Have("IS16"));
 
                 game.Run("drag 0 300", "wait 3");
-                Assert.True(Have("IS14"));
+                Assert.True(Have("IS16"));
             }
         }
 
