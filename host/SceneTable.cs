@@ -71,6 +71,7 @@ namespace Solleren.Host
                     ArtButton(canvas, "MatchTargetBadBtn", "Love_Bad");
                 }
                 if (canvas is PictureAppCanvasController) NativeAd(canvas, "NendAdBaseNodeTF");
+                if (canvas is PictureAppCanvasController) PictureGrid(canvas);
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
@@ -305,6 +306,13 @@ namespace Solleren.Host
             Set(ad, "IsLongTextEnable", true);
             Set(ad, "ShortTextLimit", 10);
             Set(ad, "LongTextLimit", 40);
+        }
+
+        /// <summary>The photo list: its content fills the canvas (1242 wide), its grid leaves a gap between the two photos of a row.</summary>
+        static void PictureGrid(Component picture)
+        {
+            Set(picture, "ContentRT", Stretched(picture.transform, "ContentRT"));
+            Part(picture, "ListNodeParentGrid", picture.transform).GetComponent<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(30f, 30f);
         }
 
         /// <summary>The lock's dots: grey while empty, white once a number is in.</summary>

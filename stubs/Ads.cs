@@ -20,12 +20,19 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
     public class RewardBasedVideoAd
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
         bool m_Loaded;
         public event EventHandler<EventArgs> OnAdLoaded;
+        /// <summary>A load here always gives the movie, so it never fails.</summary>
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 

@@ -99,6 +99,8 @@ namespace Solleren.Tests
             using (var game = AtHome())
             {
                 game.Run("click Icon_Picture");
+                var grid = GameHost.Find<GridLayoutGroup>();
+                Assert.Equal(1242f, 2 * grid.cellSize.x + grid.spacing.x + grid.padding.horizontal, 3);
                 Assert.Equal(new[] { "sari_photo1", "sari_photo2", "sari_photo1", "sari_photo2" },
                     GameHost.Find<PictureAppCanvasController>().GetComponentsInChildren<Button>().Select(b => b.GetComponent<Image>().sprite)
                         .Where(s => s != null).Select(s => s.name).ToArray());
@@ -191,6 +193,19 @@ namespace Solleren.Tests
                 game.Run("CommonUIController.OnClickAppClose", "wait 2");
                 Assert.Equal(GameEvent.HOME, Game.Event);
                 Assert.False(back.isPlaying);
+
+                // A phone that lists its back camera first.
+                WebCamDevice[] devices = WebCamTexture.devices;
+                WebCamTexture.devices = devices.Reverse().ToArray();
+                try
+                {
+                    game.Run("click Icon_Camera", "CameraAppCanvasController.OnClickCameraTurn");
+                    Assert.Equal("Front Camera", Feed().deviceName);
+                }
+                finally
+                {
+                    WebCamTexture.devices = devices;
+                }
             }
         }
     }

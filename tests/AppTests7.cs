@@ -49,6 +49,13 @@ namespace Solleren.Tests
                 game.Run("LIEEAppCanvasController.OnClickMoveList", "wait 1");
                 Assert.DoesNotContain("誕生日おめでとう！", game.Screen);
 
+                // Back before ゆい's long talk is all laid out: none of it is left in the next talk.
+                game.Host.Click("ゆい");
+                game.Host.Call("LIEEAppCanvasController.OnClickMoveList");
+                game.Run("wait 1", "click 木村先輩", "wait 2");
+                Assert.Contains("このことは誰にも言うなよ", game.Screen);
+                Assert.DoesNotContain("またね", game.Screen);
+
                 game.Run("CommonUIController.OnClickAppClose", "wait 2");
                 Assert.Equal(GameEvent.HOME, Game.Event);
                 Assert.Null(GameHost.Find<LIEEAppCanvasController>());

@@ -52,7 +52,8 @@ namespace Solleren.Tests
                 NativeAdClientFactory.NextAd = new StandInNativeAd
                 {
                     PromotionName = "港町探偵事務所の公式アプリ",
-                    ShortText = "失くしたスマホ、探します。港町駅から徒歩三分。ご相談は無料、秘密は必ず守ります。まずはお気軽にどうぞ。",
+                    ShortText = "失くしたスマホ、探します。",
+                    LongText = "失くしたスマホ、探します。港町駅から徒歩三分。ご相談は無料、秘密は必ず守ります。まずはお気軽にどうぞ。",
                 };
                 game.Run("click Icon_Picture", "wait 2");
                 string[] lines = game.Screen.Split('\n');

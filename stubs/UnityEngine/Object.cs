@@ -332,6 +332,9 @@ namespace UnityEngine
             return co;
         }
 
+        /// <summary>Stops the coroutine: it resumes no more.</summary>
+        public void StopCoroutine(Coroutine routine) => routine.m_Done = true;
+
         public void Invoke(string methodName, float time) =>
             StandInPlayer.After(time, () => StandInPlayer.Message(this, methodName), this);
     }

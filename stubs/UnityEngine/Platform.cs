@@ -155,10 +155,10 @@ namespace UnityEngine
         public bool isFrontFacing { get; internal set; }
     }
 
-    /// <summary>A camera feed; the stand-in device list has a front and a back camera that show nothing.</summary>
+    /// <summary>A camera feed; the stand-in device list has a front and a back camera that show nothing (a test may list them in another order).</summary>
     public class WebCamTexture : Texture
     {
-        public static WebCamDevice[] devices => new[]
+        public static WebCamDevice[] devices { get; set; } = new[]
         {
             new WebCamDevice { name = "Front Camera", isFrontFacing = true },
             new WebCamDevice { name = "Back Camera", isFrontFacing = false },

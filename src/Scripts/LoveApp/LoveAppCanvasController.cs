@@ -103,6 +103,7 @@ public class LoveAppCanvasController : BaseCanvasControllerBehaviour<LoveAppCanv
     }
     public IEnumerator OnInitMatchTarget()
     {
+        if (Array.TrueForAll(LoveAppSceneController.LoveAppList, l => l.IsFollow && l.IsFollower)) { yield break; }
         if (LoveAppSceneController.LoveAppList.Length <= MatchTargetNumber) { MatchTargetNumber = 0; }
 
         LoveAppListClass matchTarget = LoveAppSceneController.LoveAppList[MatchTargetNumber];
@@ -271,7 +272,7 @@ public class LoveAppCanvasController : BaseCanvasControllerBehaviour<LoveAppCanv
 
             while (isPost)
             {
-                if (Instance.DMScrollRect.content.sizeDelta.y <= Instance.DMScrollRect.content.anchoredPosition.y)
+                if (Instance.DMScrollRect.content.sizeDelta.y - Instance.DMScrollRect.GetComponent<RectTransform>().rect.height <= Instance.DMScrollRect.content.anchoredPosition.y)
                 {
                     break;
                 }

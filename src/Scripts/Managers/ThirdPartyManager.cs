@@ -79,10 +79,20 @@ namespace Solleren {
             RewardBasedVideoAd rewardAd = RewardBasedVideoAd.Instance;
 
             if (!rewardAd.IsLoaded()) {
+                bool isFailed = false;
+                EventHandler<AdFailedToLoadEventArgs> onFailed = (sender, args) => { isFailed = true; };
+                rewardAd.OnAdFailedToLoad += onFailed;
                 rewardAd.LoadAd(new AdRequest.Builder().Build(), AdMobRewardMovieUnitId);
 
-                while (!rewardAd.IsLoaded()) {
+                while (!rewardAd.IsLoaded() && !isFailed) {
                     yield return UtilityManager.OneFrame;
+                }
+
+                rewardAd.OnAdFailedToLoad -= onFailed;
+
+                // 読み込めなかった時(オフライン・在庫なし)は再生しない.
+                if (isFailed) {
+                    yield break;
                 }
             }
 

@@ -53,6 +53,7 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
     }
 
     private static bool IsSendList = true;
+    private static Coroutine InstListNodeCoroutine;
     IEnumerator InstListNode()
     {
         //削除
@@ -142,7 +143,9 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
 
         Instance.ListScrollRect.StopMovement();
         Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
-        BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(Instance.InstListNode());
+        if (InstListNodeCoroutine != null)
+            BaseManagerBehaviour<GameManager>.Instance.StopCoroutine(InstListNodeCoroutine);
+        InstListNodeCoroutine = BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(Instance.InstListNode());
     }
 
     public void OnAnimScaleIn()

@@ -344,7 +344,7 @@ public class TwillerAppCanvasController : BaseCanvasControllerBehaviour<TwillerA
                 likeButton.onClick.AddListener(() => {
                     if(InfoUIController.Instance.IsInfoActive) return;
 
-                    if (tweet.InfoEvent.ActionType == InfoActiveType.CLICK_LIKE)
+                    if (tweet.InfoEvent.ActionType == InfoActiveType.CLICK_LIKE && !PlayerPrefs.GetBool(tweet.Tag + "IsClicked", false))
                         InfoUIController.Instance.OnAddInfo(tweet.InfoEvent);
 
                     isClicked = PlayerPrefs.GetBool(tweet.Tag + "IsClicked", false);
@@ -559,7 +559,7 @@ public class TwillerAppCanvasController : BaseCanvasControllerBehaviour<TwillerA
             
             while(isPost)
             {
-                if(this.DMScrollRect.content.sizeDelta.y <= this.DMScrollRect.content.anchoredPosition.y)
+                if(this.DMScrollRect.content.sizeDelta.y - this.DMScrollRect.GetComponent<RectTransform>().rect.height <= this.DMScrollRect.content.anchoredPosition.y)
                     break;
 
                 this.DMScrollRect.content.anchoredPosition += Vector2.up * 10.0f;

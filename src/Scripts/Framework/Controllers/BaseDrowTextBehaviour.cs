@@ -99,7 +99,7 @@ namespace Solleren
         /// </summary>
         protected void OnDrowTextReStart()
         {
-            Instance.IsDrowTextUpdate = false;
+            Instance.IsDrowTextUpdate = true;
         }
 
         /// <summary>

@@ -106,7 +106,7 @@ namespace Solleren
             var deviceIndex = isSetFront ? 0 : 1;
             Instance.m_WebCamTex = new WebCamTexture(WebCamTexture.devices[deviceIndex].name,
                 Instance.m_CameraWidth, Instance.m_CameraHeight, Instance.m_FPS);
-            m_IsFrontCamera = WebCamTexture.devices[deviceIndex].isFrontFacing;
+            m_IsFrontCamera = isSetFront;
             Instance.CameraRawIamge.texture = Instance.m_WebCamTex;
         }
 
@@ -130,6 +130,7 @@ namespace Solleren
         {
             var oneFrame = new WaitForEndOfFrame();
             Instance.m_WebCamTex.Stop();
+            Destroy(Instance.m_WebCamTex);
             yield return oneFrame;
             Instance.SetCamera(!m_IsFrontCamera);
             yield return oneFrame;
@@ -165,6 +166,7 @@ namespace Solleren
         private void AnimScaleOutComplete()
         {
             Instance.m_WebCamTex.Stop();
+            Destroy(Instance.m_WebCamTex);
             CameraAppSceneController.IsSceneActive = false;
         }
 

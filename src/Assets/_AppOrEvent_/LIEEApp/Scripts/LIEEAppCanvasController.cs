@@ -48,6 +48,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 	private static int[] m_InPsw;
 	private static int InPswNum;
 	private static bool IsLockClickAble;
+	private static Coroutine m_DetailCoroutine;
 
 	#region Unity Event
 	protected override void Awake() {
@@ -111,7 +112,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 				if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
 				if(liee.InfoEvent.ActionType == InfoActiveType.CLICK) { BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(liee.InfoEvent); }
 				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailHeaderText.text = liee.PersonName;
-				GameManager.Instance.StartCoroutine(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.OnInstDetailNode(liee.TalkList));
+				m_DetailCoroutine = GameManager.Instance.StartCoroutine(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.OnInstDetailNode(liee.TalkList));
 				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimDetailSlideIn();
 			});
 			node.GetComponent<NodeUIController>().InfoEvent = liee.InfoEvent;
@@ -183,6 +184,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 	}
 
 	public void OnClickLockDelete() {
+		if(!IsLockClickAble) { return; }
 		if(InPswNum > 0) {
 			InPswNum--;
 			LockDotImages[InPswNum].color = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.LockColor;
@@ -191,6 +193,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 
 	public void OnClickMoveList() {
 		if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
+		GameManager.Instance.StopCoroutine(m_DetailCoroutine);
 		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimDetailSlideOut();
 	}
 

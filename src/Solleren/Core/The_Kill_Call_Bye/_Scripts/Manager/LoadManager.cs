@@ -12,7 +12,7 @@ namespace Solleren {
     public class LoadManager : BaseManagerBehaviour<LoadManager> {
         /* Prefab 관련*/
         private static readonly string[] m_PrefabNames = { "" };
-        private static Dictionary<PrefabType, GameObject> m_PrefabDic = new Dictionary<PrefabType, GameObject>();
+        private static Dictionary<string, GameObject> m_PrefabDic = new Dictionary<string, GameObject>();
 
         /* Text 관련*/
         private static readonly string[] m_JsonTexts = new string[] {
@@ -125,7 +125,7 @@ namespace Solleren {
 
         public void OnClear() {
             m_PrefabDic.Clear();
-            m_PrefabDic = new Dictionary<PrefabType, GameObject>();
+            m_PrefabDic = new Dictionary<string, GameObject>();
 
             m_TextDic.Clear();
             m_TextDic = new Dictionary<string, string>();
@@ -182,12 +182,12 @@ namespace Solleren {
             }
 
             if (true == isUseCache) {
-                if (false == m_PrefabDic.ContainsKey(tmpPrefabType)) {
+                if (false == m_PrefabDic.ContainsKey(prefabName)) {
                     GameObject newPrefab = Resources.Load(prefabName) as GameObject;
-                    m_PrefabDic.Add(tmpPrefabType, newPrefab);
+                    m_PrefabDic.Add(prefabName, newPrefab);
                 }
 
-                GameObject retPrefab = m_PrefabDic[tmpPrefabType];
+                GameObject retPrefab = m_PrefabDic[prefabName];
 
                 if (hash.Contains("size") &&
                     hash["size"] is Vector3) {
@@ -349,6 +349,7 @@ namespace Solleren {
             if (isFileNameUsed) {
                 dicKey = (string)hash["fileName"];
                 spritePath += dicKey;
+                dicKey = spritePath;
             }
 
             if (hash.Contains("isUseCache") &&

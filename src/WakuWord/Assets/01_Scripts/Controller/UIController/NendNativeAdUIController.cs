@@ -77,6 +77,11 @@ public class NendNativeAdUIController : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        m_AdClient?.DisableAutoReload();
+    }
+
     private void InitNativeAd()
     {
         m_AdClient = NativeAdClientFactory.NewClient(account.android.spotID.ToString(), account.android.apiKey);
@@ -175,7 +180,7 @@ public class NendNativeAdUIController : MonoBehaviour
 
                 if (IsLongTextEnable)
                 {
-                    var str = ad.ShortText;
+                    var str = ad.LongText;
                     if (str.Length > LongTextLimit)
                     {
                         str = str.Substring(0, LongTextLimit);
