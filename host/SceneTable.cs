@@ -70,8 +70,11 @@ namespace Solleren.Host
                     ArtButton(canvas, "MatchTargetLikeBtn", "Love_Like");
                     ArtButton(canvas, "MatchTargetBadBtn", "Love_Bad");
                 }
-                if (canvas is PictureAppCanvasController) NativeAd(canvas, "NendAdBaseNodeTF");
-                if (canvas is PictureAppCanvasController) PictureGrid(canvas);
+                if (canvas is PictureAppCanvasController)
+                {
+                    NativeAd(canvas, "NendAdBaseNodeTF");
+                    PictureGrid(canvas);
+                }
                 if (canvas is PrologueCanvasController)
                 {
                     Nest(canvas, "Format1Contents", "Format1EpisodeText", "Format1ThumbanilImage", "Format1MessageText", "Format1TriangleText");
