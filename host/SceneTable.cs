@@ -18,7 +18,7 @@ namespace Solleren.Host
             SceneManager.SceneTable["Dialog_Scene"] = () => { };
             Scene("Title_Scene", typeof(TitleSceneController), typeof(TitleCanvasController));
             Scene("Warning_Scene", typeof(WarningSceneController), typeof(WarningCanvasController));
-            Scene("Prologue_Scene", typeof(PrologueSceneContrller), typeof(PrologueCanvasController));
+            Scene("Prologue_Scene", typeof(PrologueSceneController), typeof(PrologueCanvasController));
             Scene("Home_Scene", typeof(HomeSceneController), typeof(HomeCanvasController));
             Scene("Setting_Scene", typeof(SettingSceneController), typeof(SettingCanvasController));
             Scene("News_Scene", typeof(NewsSceneController), typeof(NewsCanvasController));

@@ -166,7 +166,7 @@ namespace Solleren
                     var targetInt = dateTime.Year * 10000 + dateTime.Month * 100 + day;
 
                     var isEvent = CalendarAppSceneController.CalenderEventList.ContainsKey(targetInt);
-                    CalendarEvnetClass calEvent = null;
+                    CalendarEventClass calEvent = null;
                     if (isEvent)
                     {
                         calEvent = CalendarAppSceneController.CalenderEventList[targetInt];

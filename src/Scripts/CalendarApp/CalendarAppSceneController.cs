@@ -9,7 +9,7 @@ namespace Solleren
     {
         // Static Field
         public static bool IsSceneActive = false;
-        public static Dictionary<int, CalendarEvnetClass> CalenderEventList;
+        public static Dictionary<int, CalendarEventClass> CalenderEventList;
 
         void Start ()
         {
@@ -24,7 +24,7 @@ namespace Solleren
         void Init()
         {
             IsSceneActive = true;
-            CalenderEventList = new Dictionary<int, CalendarEvnetClass>();
+            CalenderEventList = new Dictionary<int, CalendarEventClass>();
 
             string jsonData = LoadManager.Instance.OnGetJson (JsonType.CALENDER_EVENT_LIST);
             CalendarClass calendarData = JsonUtility.FromJson<CalendarClass>(jsonData);
@@ -47,7 +47,7 @@ namespace Solleren
             }
 
 
-            foreach (CalendarEvnetClass eventData in calendarData.EvnetList)
+            foreach (CalendarEventClass eventData in calendarData.EvnetList)
             {
                 int dayKey = eventData.Year * 10000 + eventData.Month * 100 + eventData.Day;
 

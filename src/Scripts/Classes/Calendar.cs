@@ -8,6 +8,6 @@ namespace Solleren
         /// <summary>
         /// 予定リスト.
         /// </summary>
-        public CalendarEvnetClass[] EvnetList;
+        public CalendarEventClass[] EvnetList;
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Solleren
 {
     [Serializable]
-    public class CalendarEvnetClass
+    public class CalendarEventClass
     {
         /// <summary>
         /// 年.

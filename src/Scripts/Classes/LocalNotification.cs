@@ -8,14 +8,14 @@ namespace Solleren
         /// <summary>
         /// 通知一覧.
         /// </summary>
-        public NotificaitonClass[] NotificationList;
+        public NotificationClass[] NotificationList;
     }
 
     /// <summary>
     /// 通知情報.
     /// </summary>
     [Serializable]
-    public class NotificaitonClass
+    public class NotificationClass
     {
         /// <summary>
         /// 時.

@@ -78,7 +78,7 @@ namespace Solleren
         /// <summary>
         /// ツイートリスト.
         /// </summary>
-        public TwillerAppTWeetClass[] TweetList;
+        public TwillerAppTweetClass[] TweetList;
 
         /// <summary>
         /// 処理イベント情報.
@@ -90,7 +90,7 @@ namespace Solleren
     /// ツイートリスト.
     /// </summary>
     [Serializable]
-    public class TwillerAppTWeetClass
+    public class TwillerAppTweetClass
     {
         /// <summary>
         /// 相手タグ.

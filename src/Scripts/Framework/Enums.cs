@@ -167,7 +167,7 @@ namespace Solleren
     /// <summary>
     /// 通知の種類.
     /// </summary>
-    public enum NotificaitonType
+    public enum NotificationType
     {
         SMALL_INFO,
         BIG_INFO,

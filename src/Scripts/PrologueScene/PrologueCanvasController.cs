@@ -57,7 +57,7 @@ namespace Solleren
         //テキストにプロローグを反映
         private void SetNextPrologue()
         {
-            m_CurrentPrologue = PrologueSceneContrller.Prologues[m_CurrentPrologueNum];
+            m_CurrentPrologue = PrologueSceneController.Prologues[m_CurrentPrologueNum];
             m_CurrentPrologueNum += 1;
 
             //シーンフォーマットをセット
@@ -146,7 +146,7 @@ namespace Solleren
                 Instance.Format1TriangleText.enabled = false;
                 Instance.Format2TriangleText.enabled = false;
 
-                if (m_CurrentPrologueNum < PrologueSceneContrller.Prologues.Length)
+                if (m_CurrentPrologueNum < PrologueSceneController.Prologues.Length)
                     UIAnimation.Play("Prologue@InSceneFadeIn");
                 else
                     BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameEvent.HOME, SwitchAnimType.FADE_SLOWLY); //FADEのアニメーションが遅い

@@ -4,7 +4,7 @@ using Solleren;
 
 namespace Solleren
 {
-    public class PrologueSceneContrller : BaseSceneControllerBehaviour<PrologueSceneContrller>
+    public class PrologueSceneController : BaseSceneControllerBehaviour<PrologueSceneController>
     {
         public static PrologueClass[] Prologues;
 
@@ -12,7 +12,7 @@ namespace Solleren
         {
             yield return UtilityManager.OneFrame;
 
-            PrologueSceneContrller.Instance.OnInit ();
+            PrologueSceneController.Instance.OnInit ();
 
             yield return UtilityManager.OneFrame;
 
@@ -29,7 +29,7 @@ namespace Solleren
         void OnInit()
         {
             string jsonData = LoadManager.Instance.OnGetJson (JsonType.PROLOGUES);
-            PrologueSceneContrller.Prologues = JsonHelper.getJsonArray<PrologueClass>(jsonData);
+            PrologueSceneController.Prologues = JsonHelper.getJsonArray<PrologueClass>(jsonData);
         }
     }
 }

@@ -256,7 +256,7 @@ public class InfoUIController : BaseUIControllerBehaviour<InfoUIController>
             // Instatiate UI
             GameManager.Instance.StartCoroutine(Instance.InstInfoUI<InfoSmallClass>(infoSmall));
             // push notification
-            NotificationUIController.Instance.OnPush(infoSmall.Message, NotificaitonType.SMALL_INFO);
+            NotificationUIController.Instance.OnPush(infoSmall.Message, NotificationType.SMALL_INFO);
 
             // check final one
             Instance.IsInfoActive = false;
@@ -321,7 +321,7 @@ public class InfoUIController : BaseUIControllerBehaviour<InfoUIController>
             CommonUIController.Instance.OnSetBatchEnable(true);
 
             // push notification
-            NotificationUIController.Instance.OnPush(infoBig.Message, NotificaitonType.BIG_INFO);
+            NotificationUIController.Instance.OnPush(infoBig.Message, NotificationType.BIG_INFO);
 
             Instance.IsInfoActive = false;
 

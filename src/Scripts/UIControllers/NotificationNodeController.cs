@@ -71,15 +71,15 @@ public class NotificationNodeController : MonoBehaviour
     }
 
     // Node 的初始化
-    public IEnumerator OnInit(string message, NotificaitonType type)
+    public IEnumerator OnInit(string message, NotificationType type)
     {
         switch (type)
         {
-            case NotificaitonType.SMALL_INFO:
+            case NotificationType.SMALL_INFO:
                 IconImage.sprite = SmallInfoSprite;
                 break;
 
-            case NotificaitonType.BIG_INFO:
+            case NotificationType.BIG_INFO:
                 IconImage.sprite = BigInfoSprite;
                 break;
         }

@@ -48,7 +48,7 @@ public class NotificationUIController : BaseUIControllerBehaviour<NotificationUI
 
     public bool IsNoticeNodeCountZero { get { return NoticeActiveCount == 0; } }
 
-    public void OnPush(string message, NotificaitonType type)
+    public void OnPush(string message, NotificationType type)
     {
         NoticeActiveCount++;
 
