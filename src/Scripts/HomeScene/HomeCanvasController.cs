@@ -79,10 +79,10 @@ namespace Solleren
                     appButton.onClick.AddListener(() =>
                     {
                         if (DataManager.IsPrologueEnded && GameManager.CurrentGameEvent == GameEvent.HOME
-                            && !BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+                            && !InfoUIController.Instance.IsInfoActive)
                         {
                             GameManager.Instance.OnSwitchEvent(
-                                BaseSceneControllerBehaviour<HomeSceneController>.Instance.ConvertStrToGameEvent(data.AppTag),
+                                HomeSceneController.Instance.ConvertStrToGameEvent(data.AppTag),
                                 SwitchAnimType.NONE
                                 );
                         }
@@ -195,7 +195,7 @@ namespace Solleren
 
             if (HomeSceneController.HomeData.InfoEvent.ActionType == InfoActiveType.SHOW)
             {
-                BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(HomeSceneController.HomeData.InfoEvent);
+                InfoUIController.Instance.OnAddInfo(HomeSceneController.HomeData.InfoEvent);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Solleren
 
         public void OnClickCamera()
         {
-            if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+            if (InfoUIController.Instance.IsInfoActive)
             {
                 return;
             }

@@ -13,7 +13,7 @@ public class HomeSceneController : BaseSceneControllerBehaviour<HomeSceneControl
     void Start()
     {
         HomeSceneController.Instance.Init();
-        BaseManagerBehaviour<SceneLoadManager>.Instance.OnSwitchOutAnimationEndedCallback(InitBeforeSwitchAnimed);
+        SceneLoadManager.Instance.OnSwitchOutAnimationEndedCallback(InitBeforeSwitchAnimed);
         SceneLoadManager.IsSceneLoaded = true;
     }
 

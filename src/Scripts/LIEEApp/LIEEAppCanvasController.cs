@@ -53,7 +53,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 	#region Unity Event
 	protected override void Awake() {
 		base.Awake();
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.InitAwake();
+		LIEEAppCanvasController.Instance.InitAwake();
 	}
 
 	private void Start() {
@@ -64,22 +64,22 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 
 	private void InitAwake() {
 		UIAnimation = GetComponent<Animation>();
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ContentRT.localScale = Vector3.zero;
+		LIEEAppCanvasController.Instance.ContentRT.localScale = Vector3.zero;
 		IsLockClickAble = true;
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListRT.anchorMin = Vector2.right;
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListRT.anchorMax = Vector2.right + Vector2.one;
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailParentRT.anchorMin = Vector2.right;
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailParentRT.anchorMax = Vector2.right + Vector2.one;
+		LIEEAppCanvasController.Instance.ListRT.anchorMin = Vector2.right;
+		LIEEAppCanvasController.Instance.ListRT.anchorMax = Vector2.right + Vector2.one;
+		LIEEAppCanvasController.Instance.DetailParentRT.anchorMin = Vector2.right;
+		LIEEAppCanvasController.Instance.DetailParentRT.anchorMax = Vector2.right + Vector2.one;
 	}
 
 	private void InitStart() {
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ClearLockDotsColor();
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListBaseNodeTF.gameObject.SetActive(false);
-		m_DetailNodeText = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).GetComponent<Text>();
+		LIEEAppCanvasController.Instance.ClearLockDotsColor();
+		LIEEAppCanvasController.Instance.ListBaseNodeTF.gameObject.SetActive(false);
+		m_DetailNodeText = LIEEAppCanvasController.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).GetComponent<Text>();
 		m_DetailFontSize = m_DetailNodeText.fontSize;
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.gameObject.name = "BaseNode";
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.gameObject.SetActive(false);
-		m_ContentWidth = 1242f + BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ContentRT.sizeDelta.x - (m_DetailFontSize * 4);
+		LIEEAppCanvasController.Instance.DetailBaseNodeRT.gameObject.name = "BaseNode";
+		LIEEAppCanvasController.Instance.DetailBaseNodeRT.gameObject.SetActive(false);
+		m_ContentWidth = 1242f + LIEEAppCanvasController.Instance.ContentRT.sizeDelta.x - (m_DetailFontSize * 4);
 	}
 
 	private void ClearLockDotsColor() {
@@ -87,7 +87,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 		m_InPsw = new int[4];
 
 		foreach(Image LockDotImg in LockDotImages) {
-			LockDotImg.color = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.LockColor;
+			LockDotImg.color = LIEEAppCanvasController.Instance.LockColor;
 		}
 	}
 
@@ -105,31 +105,31 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 	public IEnumerator OnInstListNode() {
 		for(int i = 0 ; i < LIEEAppSceneController.LIEEList.Length ; i++) {
 			UserListClass liee = LIEEAppSceneController.LIEEList[i];
-			GameObject node = Instantiate(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListBaseNodeTF.gameObject , new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
+			GameObject node = Instantiate(LIEEAppCanvasController.Instance.ListBaseNodeTF.gameObject , new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
 			node.transform.GetChild(0).GetComponent<Text>().text = liee.PersonName;
 			node.GetComponent<Button>().onClick.RemoveAllListeners();
 			node.GetComponent<Button>().onClick.AddListener(delegate {
-				if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
-				if(liee.InfoEvent.ActionType == InfoActiveType.CLICK) { BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(liee.InfoEvent); }
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailHeaderText.text = liee.PersonName;
-				m_DetailCoroutine = GameManager.Instance.StartCoroutine(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.OnInstDetailNode(liee.TalkList));
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimDetailSlideIn();
+				if(InfoUIController.Instance.IsInfoActive) { return; }
+				if(liee.InfoEvent.ActionType == InfoActiveType.CLICK) { InfoUIController.Instance.OnAddInfo(liee.InfoEvent); }
+				LIEEAppCanvasController.Instance.DetailHeaderText.text = liee.PersonName;
+				m_DetailCoroutine = GameManager.Instance.StartCoroutine(LIEEAppCanvasController.Instance.OnInstDetailNode(liee.TalkList));
+				LIEEAppCanvasController.Instance.AnimDetailSlideIn();
 			});
 			node.GetComponent<NodeUIController>().InfoEvent = liee.InfoEvent;
-			node.transform.SetParent(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListScrollRect.content.transform , false);
+			node.transform.SetParent(LIEEAppCanvasController.Instance.ListScrollRect.content.transform , false);
 			node.SetActive(true);
 			yield return UtilityManager.OneFrame;
 		}
 
-		BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
+		HomeCanvasController.Instance.OnPlayAnimZoomOut();
 		yield return UtilityManager.OneFrame;
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.OnAnimScaleIn();
+		LIEEAppCanvasController.Instance.OnAnimScaleIn();
 		yield return UtilityManager.OneFrame;
 
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListScrollRect.StopMovement();
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
+		LIEEAppCanvasController.Instance.ListScrollRect.StopMovement();
+		LIEEAppCanvasController.Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
 
-		BaseUIControllerBehaviour<CommonUIController>.Instance.OnUISlideIn(CommonUIType.BACK);
+		CommonUIController.Instance.OnUISlideIn(CommonUIType.BACK);
 	}
 
 	public IEnumerator OnInstDetailNode(LIEEAppTalkClass[] talkList) {
@@ -138,45 +138,45 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 			m_DetailNodeText.text = UtilityManager.Instance.FormatStringsToLimitWidth(talk.Message , m_DetailFontSize , m_ContentWidth - m_DetailFontSize * 4);
 
 			if(talk.IsOwn) {
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetComponent<Image>().color = RightDetailNodeColor;
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).localScale = Vector3.one - Vector3.right * 2;
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.localScale = Vector3.one - Vector3.right * 2;
+				LIEEAppCanvasController.Instance.DetailBaseNodeRT.GetChild(0).GetComponent<Image>().color = RightDetailNodeColor;
+				LIEEAppCanvasController.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).localScale = Vector3.one - Vector3.right * 2;
+				LIEEAppCanvasController.Instance.DetailBaseNodeRT.localScale = Vector3.one - Vector3.right * 2;
 			} else {
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetComponent<Image>().color = LeftDetailNodeColor;
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).localScale = Vector3.one;
-				BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.localScale = Vector3.one;
+				LIEEAppCanvasController.Instance.DetailBaseNodeRT.GetChild(0).GetComponent<Image>().color = LeftDetailNodeColor;
+				LIEEAppCanvasController.Instance.DetailBaseNodeRT.GetChild(0).GetChild(0).localScale = Vector3.one;
+				LIEEAppCanvasController.Instance.DetailBaseNodeRT.localScale = Vector3.one;
 			}
 
-			GameObject node = Instantiate(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.gameObject , new Vector3(0.0f , 0.0f , 0.0f) , Quaternion.identity);
-			node.transform.SetParent(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.content.transform , false);
+			GameObject node = Instantiate(LIEEAppCanvasController.Instance.DetailBaseNodeRT.gameObject , new Vector3(0.0f , 0.0f , 0.0f) , Quaternion.identity);
+			node.transform.SetParent(LIEEAppCanvasController.Instance.DetailScrollRect.content.transform , false);
 			RectTransform nodeRT = node.GetComponent<RectTransform>();
 			RectTransform nodeFontRT = node.transform.GetChild(0).GetComponent<RectTransform>();
 			node.SetActive(true);
 			node.GetComponent<NodeUIController>().InfoEvent = talk.InfoEvent;
 
 			yield return UtilityManager.OneFrame;
-			nodeRT.sizeDelta = new Vector2(BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailBaseNodeRT.sizeDelta.x , nodeFontRT.sizeDelta.y + m_DetailFontSize);
+			nodeRT.sizeDelta = new Vector2(LIEEAppCanvasController.Instance.DetailBaseNodeRT.sizeDelta.x , nodeFontRT.sizeDelta.y + m_DetailFontSize);
 		}
 
 		yield return UtilityManager.OneFrame;
 
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.StopMovement();
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.content.anchoredPosition = Vector2.zero;
+		LIEEAppCanvasController.Instance.DetailScrollRect.StopMovement();
+		LIEEAppCanvasController.Instance.DetailScrollRect.content.anchoredPosition = Vector2.zero;
 	}
 	#endregion
 
 
 	#region Animation 
 	public void OnClickLockNumber(int num) {
-		if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
+		if(InfoUIController.Instance.IsInfoActive) { return; }
 		if(!IsLockClickAble) { return; }
 
-		LockDotImages[InPswNum].color = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.UnLockColor;
+		LockDotImages[InPswNum].color = LIEEAppCanvasController.Instance.UnLockColor;
 		m_InPsw[InPswNum] = num;
 
 		if(InPswNum == 3) {
 			IsLockClickAble = false;
-			if(IsUnLockSuccess()) { BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimListSlideIn(); }
+			if(IsUnLockSuccess()) { LIEEAppCanvasController.Instance.AnimListSlideIn(); }
 			else { UIAnimation.Play("LIEEApp@UnLockFailure"); }     // Anim End => ResetColor
 		} else {
 			InPswNum++;
@@ -187,14 +187,14 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 		if(!IsLockClickAble) { return; }
 		if(InPswNum > 0) {
 			InPswNum--;
-			LockDotImages[InPswNum].color = BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.LockColor;
+			LockDotImages[InPswNum].color = LIEEAppCanvasController.Instance.LockColor;
 		}
 	}
 
 	public void OnClickMoveList() {
-		if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive) { return; }
+		if(InfoUIController.Instance.IsInfoActive) { return; }
 		GameManager.Instance.StopCoroutine(m_DetailCoroutine);
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.AnimDetailSlideOut();
+		LIEEAppCanvasController.Instance.AnimDetailSlideOut();
 	}
 
 	public void OnAnimScaleIn() {
@@ -221,14 +221,14 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 	// Animation Event
 	private void AnimScaleInComplete() {
 		AppClass app = HomeSceneController.AppHomeDataDic[GameManager.CurrentGameEvent];
-		if(app.InfoEvent.ActionType == InfoActiveType.CLICK || app.InfoEvent.ActionType == InfoActiveType.SHOW) { BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(app.InfoEvent); }
+		if(app.InfoEvent.ActionType == InfoActiveType.CLICK || app.InfoEvent.ActionType == InfoActiveType.SHOW) { InfoUIController.Instance.OnAddInfo(app.InfoEvent); }
 	}
 	private void AnimScaleOutComplete() {
 		LIEEAppSceneController.IsSceneActive = false;
 	}
 
 	private void AnimUnLockFailureComplete() {
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.ClearLockDotsColor();
+		LIEEAppCanvasController.Instance.ClearLockDotsColor();
 		IsLockClickAble = true;
 	}
 
@@ -240,8 +240,8 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 
 	private void AnimDetailSlideOutComplete() {
 		UtilityManager.Instance.OnRemoveChildNode(DetailScrollRect.content.transform);
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.StopMovement();
-		BaseCanvasControllerBehaviour<LIEEAppCanvasController>.Instance.DetailScrollRect.content.anchoredPosition = Vector2.zero;
+		LIEEAppCanvasController.Instance.DetailScrollRect.StopMovement();
+		LIEEAppCanvasController.Instance.DetailScrollRect.content.anchoredPosition = Vector2.zero;
 	}
 
 	#endregion

@@ -22,8 +22,8 @@ namespace Solleren {
         }
 
         private void Start () {
-        BaseManagerBehaviour<CameraManager>.Instance.m_RotateXParent = transform.GetChild(0);
-        BaseManagerBehaviour<CameraManager>.Instance.m_MainCamera  = m_RotateXParent.GetChild(0);
+        CameraManager.Instance.m_RotateXParent = transform.GetChild(0);
+        CameraManager.Instance.m_MainCamera  = m_RotateXParent.GetChild(0);
         }
         
         private void Update() {
@@ -40,12 +40,12 @@ namespace Solleren {
         public void OnInit(CameraManager.CameraType type) {
             switch (type) {
                 case CameraType.HOME:
-                    this.gameObject.transform.position      = Vector3.up * BaseManagerBehaviour<CameraManager>.Instance.m_CamereLookY;
+                    this.gameObject.transform.position      = Vector3.up * CameraManager.Instance.m_CamereLookY;
                     this.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-                    BaseManagerBehaviour<CameraManager>.Instance.m_RotateXParent.localPosition = Vector3.zero;
-                    BaseManagerBehaviour<CameraManager>.Instance.m_RotateXParent.localRotation = Quaternion.Euler(Vector3.right * 60f);
+                    CameraManager.Instance.m_RotateXParent.localPosition = Vector3.zero;
+                    CameraManager.Instance.m_RotateXParent.localRotation = Quaternion.Euler(Vector3.right * 60f);
                     m_MainCamera.localPosition = Vector3.back * 45f;
-                    BaseManagerBehaviour<CameraManager>.Instance.m_MainCamera.localRotation = Quaternion.Euler(Vector3.zero);
+                    CameraManager.Instance.m_MainCamera.localRotation = Quaternion.Euler(Vector3.zero);
                 break;
             }            
         }

@@ -66,12 +66,12 @@ namespace Solleren {
 
         private void GameDataClear() {
             /* jsons && sprites */
-            BaseManagerBehaviour<LoadManager>.Instance.OnClear();
+            LoadManager.Instance.OnClear();
 
             /* UI Controllers */
-            BaseUIControllerBehaviour<InfoUIController>.Instance.OnClear();
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.OnClear();
-            BaseUIControllerBehaviour<DialogUIController>.Instance.OnClear();
+            InfoUIController.Instance.OnClear();
+            StoryMessageUIController.Instance.OnClear();
+            DialogUIController.Instance.OnClear();
         }
 
         public IEnumerator OnDeleteGameData(System.Action action) {
@@ -86,7 +86,7 @@ namespace Solleren {
 
             yield return UtilityManager.OneFrame;
 
-            BaseManagerBehaviour<DataManager>.Instance.GameDataClear();
+            DataManager.Instance.GameDataClear();
 
             yield return UtilityManager.OneFrame;
 
@@ -109,7 +109,7 @@ namespace Solleren {
 
             yield return UtilityManager.OneFrame;
 
-            BaseManagerBehaviour<DataManager>.Instance.GameDataClear();
+            DataManager.Instance.GameDataClear();
 
             yield return UtilityManager.OneFrame;
 
@@ -117,7 +117,7 @@ namespace Solleren {
                 action();
             }
 
-            BaseManagerBehaviour<ThirdPartyManager>.Instance.OnFirebaseAnalyticsSendLogEvent("Episode_" + DataManager.EpisodeCount);
+            ThirdPartyManager.Instance.OnFirebaseAnalyticsSendLogEvent("Episode_" + DataManager.EpisodeCount);
         }
     }
 }

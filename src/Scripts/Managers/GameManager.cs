@@ -23,7 +23,7 @@ namespace Solleren {
                 this.AddGameEventHistory(gameEvent);
             }
 
-            BaseManagerBehaviour<SceneLoadManager>.Instance.OnSwitchScene(type);
+            SceneLoadManager.Instance.OnSwitchScene(type);
 
             Utility.Log("CurrentEvent:" + CurrentGameEvent + 
                         "\nPreviousEvent:" + PreviousGameEvent + 

@@ -275,7 +275,7 @@ namespace Solleren {
             if (false == m_TextDic.ContainsKey(word)) {
                 m_TextDic = new Dictionary<string, string>();
 
-                var tmpJsonTable = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.TEXTS);
+                var tmpJsonTable = LoadManager.Instance.OnGetJson(JsonType.TEXTS);
                 var arrJsonFileLines = tmpJsonTable.Split('\n');
 
                 for (int i = 0; i < arrJsonFileLines.Length; i++) {

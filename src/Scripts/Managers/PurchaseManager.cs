@@ -17,7 +17,7 @@ namespace Solleren {
 
         /* Start is called before the first frame update */
         void Start () {
-            BaseManagerBehaviour<PurchaseManager>.Instance.InitializePurchasing();
+            PurchaseManager.Instance.InitializePurchasing();
         }
 
         private static bool IsInitialized {
@@ -58,7 +58,7 @@ get { return s_StoreController != null && s_StoreExtensionProvider != null; }
 
             PurchaseManager.PurchaseDic = new Dictionary<string, PurchaseClass>();
 
-            var jsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.PURCHASE);
+            var jsonStr = LoadManager.Instance.OnGetJson(JsonType.PURCHASE);
 
             var jsonListData = JsonHelper.getJsonArray<PurchaseClass>(jsonStr);
 
@@ -82,12 +82,12 @@ get { return s_StoreController != null && s_StoreExtensionProvider != null; }
                     s_StoreController.InitiatePurchase(product);
                 }
                 else {
-                    BaseManagerBehaviour<UtilityManager>.Instance.OnIndicatorStop();
+                    UtilityManager.Instance.OnIndicatorStop();
                     Utility.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
                 }
             }
             else {
-                BaseManagerBehaviour<UtilityManager>.Instance.OnIndicatorStop();
+                UtilityManager.Instance.OnIndicatorStop();
                 Utility.Log("BuyProductID FAIL. Not initialized.");
             }
         }
@@ -96,7 +96,7 @@ get { return s_StoreController != null && s_StoreExtensionProvider != null; }
             Utility.Log("Purchase OnInitialized Success.");
             s_StoreController = controller;
             s_StoreExtensionProvider = extensions;
-            BaseManagerBehaviour<PurchaseManager>.Instance.SetPurchaseStoreData(controller.products.all);
+            PurchaseManager.Instance.SetPurchaseStoreData(controller.products.all);
         }
 
         public void OnInitializeFailed(InitializationFailureReason error) {
@@ -107,13 +107,13 @@ get { return s_StoreController != null && s_StoreExtensionProvider != null; }
             Utility.Log("Purchase Buy Success");
 
             var tmpPurchaseClass = PurchaseManager.PurchaseDic[args.purchasedProduct.definition.id];
-            BaseManagerBehaviour<UtilityManager>.Instance.OnIndicatorStop();
+            UtilityManager.Instance.OnIndicatorStop();
             return PurchaseProcessingResult.Complete;
         }
                                                                                        
         public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason) {
             Utility.Log("Purchase Buy Failed : " + failureReason);
-            BaseManagerBehaviour<UtilityManager>.Instance.OnIndicatorStop();
+            UtilityManager.Instance.OnIndicatorStop();
         }
         # endregion
     }

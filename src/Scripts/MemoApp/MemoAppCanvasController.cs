@@ -126,7 +126,7 @@ namespace Solleren
                 node.GetComponent<Button>().onClick.AddListener(() =>
                 {
                     // カレントのメモデータに変更
-                    BaseSceneControllerBehaviour<MemoAppSceneController>.Instance.ActiveMemo = memo;
+                    MemoAppSceneController.Instance.ActiveMemo = memo;
  
                     // 詳細を配置
                     DetailTitleText.text = memo.Title;
@@ -142,7 +142,7 @@ namespace Solleren
  
                     if (memo.InfoEvent.ActionType == InfoActiveType.CLICK)
                     {
-                        BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(memo.InfoEvent);
+                        InfoUIController.Instance.OnAddInfo(memo.InfoEvent);
                     }
                 });
  
@@ -163,7 +163,7 @@ namespace Solleren
             yield return Instance.InstListNode();
  
             // ホーム画面を非表示
-            BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
+            HomeCanvasController.Instance.OnPlayAnimZoomOut();
  
             yield return UtilityManager.OneFrame;
  
@@ -176,7 +176,7 @@ namespace Solleren
             ListScrollRect.content.anchoredPosition = Vector2.zero;
  
             // バナー広告表示
-            BaseUIControllerBehaviour<CommonUIController>.Instance.OnUISlideIn(CommonUIType.BannerAd);
+            CommonUIController.Instance.OnUISlideIn(CommonUIType.BannerAd);
         }
  
         /// <summary>
@@ -184,7 +184,7 @@ namespace Solleren
         /// </summary>
         public void OnClickMoveList()
         {
-            if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive == true)
+            if(InfoUIController.Instance.IsInfoActive == true)
             {
                 return;
             }
@@ -206,7 +206,7 @@ namespace Solleren
             if (home.InfoEvent.ActionType == InfoActiveType.CLICK ||
                 home.InfoEvent.ActionType == InfoActiveType.SHOW)
             {
-                BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(home.InfoEvent);
+                InfoUIController.Instance.OnAddInfo(home.InfoEvent);
             }
         }
  
@@ -232,15 +232,15 @@ namespace Solleren
         // アニメーションイベント
         private void AnimDetailSlideInComplete()
         {
-            InfoEventClass infoEvent = BaseSceneControllerBehaviour<MemoAppSceneController>.Instance.ActiveMemo.InfoEvent;
+            InfoEventClass infoEvent = MemoAppSceneController.Instance.ActiveMemo.InfoEvent;
  
             // インフォ設定
             if (infoEvent.ActionType == InfoActiveType.SHOW)
             {
                 // アニメーションがついているので、間をおく
-                BaseManagerBehaviour<UtilityManager>.Instance.OnInvoke(() =>
+                UtilityManager.Instance.OnInvoke(() =>
                 {
-                    BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(infoEvent);
+                    InfoUIController.Instance.OnAddInfo(infoEvent);
  
                 }, 1.000f);
             }

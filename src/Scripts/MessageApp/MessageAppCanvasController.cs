@@ -130,14 +130,14 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
             node.GetComponent<Button>().onClick.RemoveAllListeners();
             node.GetComponent<Button>().onClick.AddListener(() =>
             {
-                if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive == true)
+                if (InfoUIController.Instance.IsInfoActive == true)
                 {
                     return;
                 }
  
                 if (message.InfoEvent.ActionType == InfoActiveType.CLICK)
                 {
-                    BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(message.InfoEvent);
+                    InfoUIController.Instance.OnAddInfo(message.InfoEvent);
                 }
  
                 // タイトルを設定
@@ -159,7 +159,7 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
         }
  
         // ホーム画面を非表示
-        BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
+        HomeCanvasController.Instance.OnPlayAnimZoomOut();
  
         yield return UtilityManager.OneFrame;
  
@@ -172,7 +172,7 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
         Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
  
         // バナー広告表示
-        BaseUIControllerBehaviour<CommonUIController>.Instance.OnUISlideIn(CommonUIType.BannerAd);
+        CommonUIController.Instance.OnUISlideIn(CommonUIType.BannerAd);
     }
 
     /// <summary>
@@ -231,7 +231,7 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
     /// </summary>
     public void OnClickMoveList()
     {
-        if(BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive == true)
+        if(InfoUIController.Instance.IsInfoActive == true)
         {
             return;
         }
@@ -271,7 +271,7 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
         if (home.InfoEvent.ActionType == InfoActiveType.CLICK ||
             home.InfoEvent.ActionType == InfoActiveType.SHOW)
         {
-            BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(home.InfoEvent);
+            InfoUIController.Instance.OnAddInfo(home.InfoEvent);
         }
     }
  

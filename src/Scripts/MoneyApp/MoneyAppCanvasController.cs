@@ -47,7 +47,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
 	{
 		base.Awake();
 
-		BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.InitAwake();
+		MoneyAppCanvasController.Instance.InitAwake();
     }
 
 	/// <summary>
@@ -56,7 +56,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
 	/// </summary>
 	private void Start()
     {
-        BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.InitStart();
+        MoneyAppCanvasController.Instance.InitStart();
     }
 
     /// <summary>
@@ -84,7 +84,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
     private void InitStart()
     {
         //Start Init
-        BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.ClearLockDotsColor();
+        MoneyAppCanvasController.Instance.ClearLockDotsColor();
 
         this.ListBaseNodeTF.gameObject.name = "BaseNode";
         this.ListBaseNodeTF.gameObject.SetActive(false);
@@ -98,7 +98,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         m_InPsw = new int[4];
         foreach(Image dotImage in LockDotImages)
         {
-            dotImage.color = BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.LockColor;
+            dotImage.color = MoneyAppCanvasController.Instance.LockColor;
         }
     }
 
@@ -141,7 +141,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
                 }
 
                 this.DetailTitleText.text = bank.BankName;
-                GameManager.Instance.StartCoroutine(BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.InitBankDetail(bank));
+                GameManager.Instance.StartCoroutine(MoneyAppCanvasController.Instance.InitBankDetail(bank));
             });
             node.GetComponent<NodeUIController>().InfoEvent = bank.InfoEvent;
             node.transform.SetParent(ListScrollRect.content.transform, false);
@@ -155,7 +155,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         ListScrollRect.StopMovement();
         ListScrollRect.content.anchoredPosition = Vector2.zero;
 
-        BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.AnimListSlideIn();
+        MoneyAppCanvasController.Instance.AnimListSlideIn();
     }
 
     private IEnumerator InitBankDetail(MoneyAppBankClass bank)
@@ -181,7 +181,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         DetailScrollRect.StopMovement();
         DetailScrollRect.content.anchoredPosition = Vector2.zero;
 
-        BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.AnimDetailSlideIn();
+        MoneyAppCanvasController.Instance.AnimDetailSlideIn();
     }
 
     #region Call By Player
@@ -193,7 +193,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         if (!IsLockClickAble)
             return;
 
-        this.LockDotImages[MoneyAppCanvasController.InPswNum].color = BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.UnLockColor;
+        this.LockDotImages[MoneyAppCanvasController.InPswNum].color = MoneyAppCanvasController.Instance.UnLockColor;
         m_InPsw[InPswNum] = num;
 
         if (MoneyAppCanvasController.InPswNum == 3)
@@ -201,12 +201,12 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
             IsLockClickAble = false;
             if (this.IsUnLockSuccess())
             {
-                GameManager.Instance.StartCoroutine(BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.InitBankList());
+                GameManager.Instance.StartCoroutine(MoneyAppCanvasController.Instance.InitBankList());
             }
             else
             {
                 UIAnimation.Play("MoneyApp@UnLockFailure");
-                BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.ClearLockDotsColor();
+                MoneyAppCanvasController.Instance.ClearLockDotsColor();
             }
         }
         else
@@ -223,7 +223,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         if (MoneyAppCanvasController.InPswNum > 0)
         {
             MoneyAppCanvasController.InPswNum--;
-            this.LockDotImages[MoneyAppCanvasController.InPswNum].color = BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.LockColor;
+            this.LockDotImages[MoneyAppCanvasController.InPswNum].color = MoneyAppCanvasController.Instance.LockColor;
         }
     }
 
@@ -232,7 +232,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         if (InfoUIController.Instance.IsInfoActive)
             return;
 
-        BaseCanvasControllerBehaviour<MoneyAppCanvasController>.Instance.AnimDetailSlideOut();
+        MoneyAppCanvasController.Instance.AnimDetailSlideOut();
     }
 
     public void OnAnimScaleIn()

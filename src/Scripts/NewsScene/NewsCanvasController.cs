@@ -47,7 +47,7 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
 	{
         base.Awake();
 
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.InitAwake();
+        NewsCanvasController.Instance.InitAwake();
     }
 
 	/// <summary>
@@ -64,10 +64,10 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
 	/// </summary>
 	private void Update()
 	{
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.ScrollAnimUpdate();
+        NewsCanvasController.Instance.ScrollAnimUpdate();
 
         if (IsLastMessageDrowUpEnable)
-            BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.DrowTextUpdate();
+            NewsCanvasController.Instance.DrowTextUpdate();
     }
 
     protected override void OnDrowTextComplete()
@@ -93,10 +93,10 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
         IsLastMessageDrowUpEnable = false;
         IsShowedReviewDialog = false;
 
-        if (!BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsParentRT.gameObject.activeSelf)
-            BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsParentRT.gameObject.SetActive(true);
-        if (BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.LastMessageRT.gameObject.activeSelf)
-            BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.LastMessageRT.gameObject.SetActive(false);
+        if (!NewsCanvasController.Instance.NewsParentRT.gameObject.activeSelf)
+            NewsCanvasController.Instance.NewsParentRT.gameObject.SetActive(true);
+        if (NewsCanvasController.Instance.LastMessageRT.gameObject.activeSelf)
+            NewsCanvasController.Instance.LastMessageRT.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -106,7 +106,7 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
     private void InitStart()
     {
         //Start Init
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.InitDrowTextBase();
+        NewsCanvasController.Instance.InitDrowTextBase();
         NewsParentScrollRect.enabled = false;
     }
 
@@ -116,21 +116,21 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
         if(spThumb != null)
         {
             float ratio = spThumb.textureRect.height / spThumb.textureRect.width;
-            BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsThumbnailLE.minHeight = 1242 * ratio;
+            NewsCanvasController.Instance.NewsThumbnailLE.minHeight = 1242 * ratio;
         }
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsThumbnailImage.sprite = spThumb;
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsTitleText.text = NewsSceneController.News.ScoopTitle;
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsCompanyDepartmentText.text = NewsSceneController.News.CompanyDepartment;
+        NewsCanvasController.Instance.NewsThumbnailImage.sprite = spThumb;
+        NewsCanvasController.Instance.NewsTitleText.text = NewsSceneController.News.ScoopTitle;
+        NewsCanvasController.Instance.NewsCompanyDepartmentText.text = NewsSceneController.News.CompanyDepartment;
 
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsBodyParentLE.minHeight = 0f;
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsBodyDescriptionText.text = NewsSceneController.News.ScoopMessage;
+        NewsCanvasController.Instance.NewsBodyParentLE.minHeight = 0f;
+        NewsCanvasController.Instance.NewsBodyDescriptionText.text = NewsSceneController.News.ScoopMessage;
         yield return UtilityManager.OneFrame;
         float bodyHeight = NewsBodyDescriptionRT.sizeDelta.y;
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsBodyParentLE.minHeight = bodyHeight + 100f;
+        NewsCanvasController.Instance.NewsBodyParentLE.minHeight = bodyHeight + 100f;
 
         yield return UtilityManager.OneFrame;
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsParentScrollRect.StopMovement();
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.NewsParentScrollRect.content.anchoredPosition = Vector2.zero;
+        NewsCanvasController.Instance.NewsParentScrollRect.StopMovement();
+        NewsCanvasController.Instance.NewsParentScrollRect.content.anchoredPosition = Vector2.zero;
 
 
         float contentHeaderHeight = 0f;
@@ -165,7 +165,7 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
 
     public void OnInit()
     {
-        GameManager.Instance.StartCoroutine(BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.InitUI());
+        GameManager.Instance.StartCoroutine(NewsCanvasController.Instance.InitUI());
     }
 
     #region Call By Player
@@ -213,7 +213,7 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
     private void AnimLastMessageInCmp()
     {
         IsLastMessageDrowUpEnable = true;
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.OnDrowTextStart(NewsSceneController.News.EndMessage);
+        NewsCanvasController.Instance.OnDrowTextStart(NewsSceneController.News.EndMessage);
     }
 
     private void AnimLastMessageButtonSlideInCmp()
@@ -246,7 +246,7 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
 
     private void AnimLastMessageBackCmp()
     {
-        BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.InitDrowTextBase();
+        NewsCanvasController.Instance.InitDrowTextBase();
         NewsFooterEndButton.interactable = true;
     }
     #endregion

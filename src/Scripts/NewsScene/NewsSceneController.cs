@@ -11,7 +11,7 @@ public class NewsSceneController : BaseSceneControllerBehaviour<NewsSceneControl
     {
         NewsSceneController.Instance.Init ();
 
-        BaseManagerBehaviour<SceneLoadManager>.Instance.OnSwitchOutAnimationEndedCallback (() => {
+        SceneLoadManager.Instance.OnSwitchOutAnimationEndedCallback (() => {
             Utility.Log("OnSwitchOutAnimationEndedCallback");
             GameManager.Instance.StartCoroutine(NewsSceneController.Instance.InitBeforeSwitchAnimed());
         });

@@ -39,7 +39,7 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
 	{
 		base.Awake();
 
-		BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.InitAwake();
+		PasswordAppCanvasController.Instance.InitAwake();
     }
 
 	/// <summary>
@@ -48,7 +48,7 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
 	/// </summary>
 	private void Start()
 	{
-        BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.InitStart();
+        PasswordAppCanvasController.Instance.InitStart();
     }
 
     /// <summary>
@@ -75,7 +75,7 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
 
     public void OnInit()
     {
-        BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.DescriptionText.text = PasswordAppSceneController.PasswordAppData.Description;
+        PasswordAppCanvasController.Instance.DescriptionText.text = PasswordAppSceneController.PasswordAppData.Description;
 
         switch (PasswordAppSceneController.PasswordAppData.Type)
         {
@@ -90,13 +90,13 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
                 }
                 break;
             case PasswordTypes.TEXT:
-                BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.ColorLockParent.gameObject.SetActive(false);
-                BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.TextLockInputParent.gameObject.SetActive(true);
+                PasswordAppCanvasController.Instance.ColorLockParent.gameObject.SetActive(false);
+                PasswordAppCanvasController.Instance.TextLockInputParent.gameObject.SetActive(true);
                 break;
         }
 
-        BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
-        BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.OnAnimScaleIn();
+        HomeCanvasController.Instance.OnPlayAnimZoomOut();
+        PasswordAppCanvasController.Instance.OnAnimScaleIn();
 
         CommonUIController.Instance.OnUISlideIn(CommonUIType.CHARACTER);
     }
@@ -108,7 +108,7 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
         {
             memoStr += "【" + appData.AppName + "】\n" + appData.Memo + "\n\n";
         }
-        BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.DetailMemoText.text = memoStr;
+        PasswordAppCanvasController.Instance.DetailMemoText.text = memoStr;
         UIAnimation["PasswordApp@DetailSlideIn"].layer = 1;
         UIAnimation.Play("PasswordApp@DetailSlideIn");
     }
@@ -141,7 +141,7 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
         }
         if (isUnLock)
         {
-            BaseCanvasControllerBehaviour<PasswordAppCanvasController>.Instance.InitDetailSlideIn();
+            PasswordAppCanvasController.Instance.InitDetailSlideIn();
         }
         else
         {

@@ -74,17 +74,17 @@ public class PictureAppCanvasController : BaseCanvasControllerBehaviour<PictureA
 			PictureAppListClass picture = PictureAppSceneController.PictureList[i];
             //ノードの生成
             var node = Instantiate (ListBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
-            var sprite = BaseManagerBehaviour<LoadManager>.Instance.OnGetSprite("spriteType", SpriteType.PICTURE, "fileName", picture.FileName, "isUseCache", true);
+            var sprite = LoadManager.Instance.OnGetSprite("spriteType", SpriteType.PICTURE, "fileName", picture.FileName, "isUseCache", true);
             node.GetComponent<Image>().sprite = sprite;
 
             //ボタンイベントの登録
             var button = node.GetComponent<Button>();
             button.onClick.RemoveAllListeners();
             button.onClick.AddListener(delegate {
-                if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+                if (InfoUIController.Instance.IsInfoActive)
                     return;
                 if (picture.InfoEvent.ActionType == InfoActiveType.CLICK)
-                    BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(picture.InfoEvent);
+                    InfoUIController.Instance.OnAddInfo(picture.InfoEvent);
 
                 Instance.DetailDateText.text = picture.Date;
                 Instance.DetailThumbanil.sprite = sprite;
@@ -106,18 +106,18 @@ public class PictureAppCanvasController : BaseCanvasControllerBehaviour<PictureA
     {
         photoNodeCount = 0;
         yield return Instance.InstListNode();
-        BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
+        HomeCanvasController.Instance.OnPlayAnimZoomOut();
         yield return UtilityManager.OneFrame;
         Instance.OnAnimScaleIn();
         yield return UtilityManager.OneFrame;
         Instance.ListScrollRect.StopMovement();
         Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
-        BaseUIControllerBehaviour<CommonUIController>.Instance.OnUISlideIn(new CommonUIType[1]);
+        CommonUIController.Instance.OnUISlideIn(new CommonUIType[]{CommonUIType.APP_CLOSE_BTN});
     }
 
     public void OnClickBackList()
     {
-        if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+        if (InfoUIController.Instance.IsInfoActive)
             return;
         Instance.AnimDetailSlideOut();
     }
@@ -147,7 +147,7 @@ public class PictureAppCanvasController : BaseCanvasControllerBehaviour<PictureA
     {
         var app = HomeSceneController.AppHomeDataDic[GameManager.CurrentGameEvent];
         if (app.InfoEvent.ActionType == InfoActiveType.CLICK || app.InfoEvent.ActionType == InfoActiveType.SHOW)
-            BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(app.InfoEvent);
+            InfoUIController.Instance.OnAddInfo(app.InfoEvent);
     }
 
     private void AnimScaleOutComplete()

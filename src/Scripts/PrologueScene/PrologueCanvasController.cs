@@ -63,7 +63,7 @@ namespace Solleren
             //シーンフォーマットをセット
             if (m_CurrentPrologue.IsShowThumbnail)
             {
-                Sprite sprite = BaseManagerBehaviour<LoadManager>.Instance.OnGetSprite("spriteType", SpriteType.PROLOGUE, "fileName", m_CurrentPrologue.ImageFileName, "isUseCache", false);
+                Sprite sprite = LoadManager.Instance.OnGetSprite("spriteType", SpriteType.PROLOGUE, "fileName", m_CurrentPrologue.ImageFileName, "isUseCache", false);
                 Instance.Format1ThumbanilImage.sprite = sprite;
 
                 Instance.Format1Contents.gameObject.SetActive(true);
@@ -149,7 +149,7 @@ namespace Solleren
                 if (m_CurrentPrologueNum < PrologueSceneController.Prologues.Length)
                     UIAnimation.Play("Prologue@InSceneFadeIn");
                 else
-                    BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameEvent.HOME, SwitchAnimType.FADE_SLOWLY); //FADEのアニメーションが遅い
+                    GameManager.Instance.OnSwitchEvent(GameEvent.HOME, SwitchAnimType.FADE_SLOWLY); //FADEのアニメーションが遅い
             }
         }
     }

@@ -20,7 +20,7 @@ namespace Solleren
 
             yield return UtilityManager.OneFrame;
 
-            BaseManagerBehaviour<SceneLoadManager>.Instance.OnSwitchOutAnimationEndedCallback (PrologueCanvasController.Instance.OnPlayAnimTitleIn);
+            SceneLoadManager.Instance.OnSwitchOutAnimationEndedCallback (PrologueCanvasController.Instance.OnPlayAnimTitleIn);
 
             SceneLoadManager.IsSceneLoaded = true;
 

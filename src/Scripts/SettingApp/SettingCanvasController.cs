@@ -37,7 +37,7 @@ public class SettingCanvasController : BaseCanvasControllerBehaviour<SettingCanv
     private void InitStart()
     {
         Instance.ListBaseNodeTF.gameObject.SetActive(false);
-        BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(Instance.InitList());
+        GameManager.Instance.StartCoroutine(Instance.InitList());
     }
 
     IEnumerator InitList()
@@ -59,10 +59,10 @@ public class SettingCanvasController : BaseCanvasControllerBehaviour<SettingCanv
             //ボタンイベントの登録
             onOffButton.onClick.RemoveAllListeners();
             onOffButton.onClick.AddListener(delegate {
-                if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+                if (InfoUIController.Instance.IsInfoActive)
                     return;
                 if (setting.InfoEvent.ActionType == InfoActiveType.CLICK)
-                    BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(setting.InfoEvent);
+                    InfoUIController.Instance.OnAddInfo(setting.InfoEvent);
 
                 setting.IsON = !setting.IsON;
                 onOffText.text = setting.IsON ? "ON" : "OFF";
@@ -88,7 +88,7 @@ public class SettingCanvasController : BaseCanvasControllerBehaviour<SettingCanv
     {
         var app = HomeSceneController.AppHomeDataDic[GameManager.CurrentGameEvent];
         if (app.InfoEvent.ActionType == InfoActiveType.CLICK || app.InfoEvent.ActionType == InfoActiveType.SHOW)
-            BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(app.InfoEvent);
+            InfoUIController.Instance.OnAddInfo(app.InfoEvent);
     }
 
     public void OnAnimScaleOut()

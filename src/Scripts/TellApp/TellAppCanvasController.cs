@@ -82,10 +82,10 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
             var button = node.GetComponent<Button>();
             button.onClick.RemoveAllListeners();
             button.onClick.AddListener(delegate {
-                if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+                if (InfoUIController.Instance.IsInfoActive)
                     return;
                 if (infoEvent.ActionType == InfoActiveType.CLICK)
-                    BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(infoEvent);
+                    InfoUIController.Instance.OnAddInfo(infoEvent);
 
                 Instance.PhoneNumberText.text = IsSendList ? send.PhoneNumber : recive.PhoneNumber;
                 Instance.NameText.text = IsSendList ? send.PersonName : recive.PersonName;
@@ -113,25 +113,25 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
     public IEnumerator OnInstListNode()
     {
         yield return Instance.InstListNode();
-        BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
+        HomeCanvasController.Instance.OnPlayAnimZoomOut();
         yield return UtilityManager.OneFrame;
         Instance.OnAnimScaleIn();
         yield return UtilityManager.OneFrame;
         Instance.ListScrollRect.StopMovement();
         Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
-        BaseUIControllerBehaviour<CommonUIController>.Instance.OnUISlideIn(new CommonUIType[1]);
+        CommonUIController.Instance.OnUISlideIn(new CommonUIType[]{CommonUIType.APP_CLOSE_BTN});
     }
 
     public void OnClickMoveList()
     {
-        if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+        if (InfoUIController.Instance.IsInfoActive)
             return;
         Instance.AnimDetailSlideOutStart();
     }
 
     public void OnClickTag(bool isSendList)
     {
-        if (BaseUIControllerBehaviour<InfoUIController>.Instance.IsInfoActive)
+        if (InfoUIController.Instance.IsInfoActive)
             return;
 
         IsSendList = isSendList;
@@ -144,8 +144,8 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
         Instance.ListScrollRect.StopMovement();
         Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
         if (InstListNodeCoroutine != null)
-            BaseManagerBehaviour<GameManager>.Instance.StopCoroutine(InstListNodeCoroutine);
-        InstListNodeCoroutine = BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(Instance.InstListNode());
+            GameManager.Instance.StopCoroutine(InstListNodeCoroutine);
+        InstListNodeCoroutine = GameManager.Instance.StartCoroutine(Instance.InstListNode());
     }
 
     public void OnAnimScaleIn()
@@ -158,7 +158,7 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
     {
         var app = HomeSceneController.AppHomeDataDic[GameManager.CurrentGameEvent];
         if (app.InfoEvent.ActionType == InfoActiveType.CLICK || app.InfoEvent.ActionType == InfoActiveType.SHOW)
-            BaseUIControllerBehaviour<InfoUIController>.Instance.OnAddInfo(app.InfoEvent);
+            InfoUIController.Instance.OnAddInfo(app.InfoEvent);
     }
 
     public void OnAnimScaleOut()

@@ -19,7 +19,7 @@ namespace Solleren
 
         private void Start()
         {
-            BaseCanvasControllerBehaviour<TitleCanvasController>.Instance.OnInit();
+            TitleCanvasController.Instance.OnInit();
 
             if(GameManager.PreviousGameEvent != GameEvent.NONE) {
                 SceneLoadManager.IsSceneLoaded = true;

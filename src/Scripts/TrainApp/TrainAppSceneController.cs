@@ -25,7 +25,7 @@ public class TrainAppSceneController : BaseSceneControllerBehaviour<TrainAppScen
 
     void Start()
     {
-        BaseSceneControllerBehaviour<TrainAppSceneController>.Instance.Init();
+        TrainAppSceneController.Instance.Init();
     }
 
     #endregion
@@ -37,18 +37,18 @@ public class TrainAppSceneController : BaseSceneControllerBehaviour<TrainAppScen
         IsSceneActive = true;
 
 
-        string jsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.TRAIN_APP);
+        string jsonStr = LoadManager.Instance.OnGetJson(JsonType.TRAIN_APP);
         TrainAppData = UnityEngine.JsonUtility.FromJson<TrainClass>(jsonStr);
 
         // キャンバスコントローラ初期化
-        BaseCanvasControllerBehaviour<TrainAppCanvasController>.Instance.OnInit();
-        BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnPlayAnimZoomOut();
+        TrainAppCanvasController.Instance.OnInit();
+        HomeCanvasController.Instance.OnPlayAnimZoomOut();
 
         // アニメーション
-        BaseCanvasControllerBehaviour<TrainAppCanvasController>.Instance.OnAnimScaleIn();
+        TrainAppCanvasController.Instance.OnAnimScaleIn();
 
         // UI
-        BaseUIControllerBehaviour<CommonUIController>.Instance.OnUISlideIn(new CommonUIType[]{CommonUIType.APP_CLOSE_BTN});
+        CommonUIController.Instance.OnUISlideIn(new CommonUIType[]{CommonUIType.APP_CLOSE_BTN});
     }
 
     #endregion

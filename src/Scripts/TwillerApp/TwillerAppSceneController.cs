@@ -63,7 +63,7 @@ public class TwillerAppSceneController : BaseSceneControllerBehaviour<TwillerApp
 
         // ツイート
         TwillerListDic = new Dictionary<string, TwillerAppListClass>();
-        string listJsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.TWILLER_APP_TWEET_LIST);
+        string listJsonStr = LoadManager.Instance.OnGetJson(JsonType.TWILLER_APP_TWEET_LIST);
         TwillerAppListClass[] listData = JsonHelper.getJsonArray<TwillerAppListClass>(listJsonStr);
         foreach(var data in listData) {
             TwillerListDic.Add(data.OwnerID, data);
@@ -72,7 +72,7 @@ public class TwillerAppSceneController : BaseSceneControllerBehaviour<TwillerApp
 
         // ユーザ
         TwillerUserDic = new Dictionary<string, TwillerAppUserClass>();
-        string userJsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.TWILLER_APP_USER_LIST);
+        string userJsonStr = LoadManager.Instance.OnGetJson(JsonType.TWILLER_APP_USER_LIST);
         TwillerAppUserClass[] userData = JsonHelper.getJsonArray<TwillerAppUserClass>(userJsonStr);
         foreach(var data in userData) {
             TwillerUserDic.Add(data.ID, data);
@@ -81,7 +81,7 @@ public class TwillerAppSceneController : BaseSceneControllerBehaviour<TwillerApp
 
         // DM
         TwillerDMDic = new Dictionary<string, TwillerAppDMClass>();
-        string dmJsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.TWILLER_APP_DM_LIST);
+        string dmJsonStr = LoadManager.Instance.OnGetJson(JsonType.TWILLER_APP_DM_LIST);
         TwillerAppDMClass[] dmData = JsonHelper.getJsonArray<TwillerAppDMClass>(dmJsonStr);
         foreach(var data in dmData) {
             TwillerDMDic.Add(data.OwnerID, data);
@@ -89,7 +89,7 @@ public class TwillerAppSceneController : BaseSceneControllerBehaviour<TwillerApp
 
 
         // ツイートノード生成
-        BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(BaseCanvasControllerBehaviour<TwillerAppCanvasController>.Instance.OnInstListNodes());
+        GameManager.Instance.StartCoroutine(TwillerAppCanvasController.Instance.OnInstListNodes());
     }
 
     /// <summary>

@@ -124,19 +124,19 @@ public class CommonUIController : BaseUIControllerBehaviour<CommonUIController>
         switch(GameManager.CurrentGameEvent) {
             case GameEvent.GOOLE_APP:
                 Instance.OnSwitchClickEnabled(true, new CommonUIType[]{CommonUIType.HINT_DIALOG_APP_BTN, CommonUIType.INFO_BTN, CommonUIType.APP_CLOSE_BTN});
-                BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameManager.PreviousGameEvent);
+                GameManager.Instance.OnSwitchEvent(GameManager.PreviousGameEvent);
                 break;
 
             case GameEvent.SOLLEREN_APPS:
-                BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
+                GameManager.Instance.OnDecreaseEventHistory(1);
 
                 Instance.OnSwitchClickEnabled(true, new CommonUIType[]{CommonUIType.HINT_DIALOG_APP_BTN, CommonUIType.INFO_BTN, CommonUIType.APP_CLOSE_BTN});
-                BaseCanvasControllerBehaviour<HomeCanvasController>.Instance.OnSwitchWebviewEnable(false);
-                BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameManager.CurrentGameEvent);
+                HomeCanvasController.Instance.OnSwitchWebviewEnable(false);
+                GameManager.Instance.OnSwitchEvent(GameManager.CurrentGameEvent);
                 break;
 
             default:
-                BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameManager.PreviousGameEvent);
+                GameManager.Instance.OnSwitchEvent(GameManager.PreviousGameEvent);
                 break;
         }
 
@@ -147,7 +147,7 @@ public class CommonUIController : BaseUIControllerBehaviour<CommonUIController>
             Instance.OnUISlideOut(CommonUIType.APP_CLOSE_BTN);
 
             if(m_CloseAppActionCount % 6 == 0) {
-                BaseManagerBehaviour<ThirdPartyManager>.Instance.OnShowFullBoard(); 
+                ThirdPartyManager.Instance.OnShowFullBoard(); 
             }
         }
     }
@@ -161,7 +161,7 @@ public class CommonUIController : BaseUIControllerBehaviour<CommonUIController>
         }
 
         if(GameManager.CurrentGameEvent != GameEvent.MOVIE_HINT_DIALOG) {
-            BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameEvent.MOVIE_HINT_DIALOG);
+            GameManager.Instance.OnSwitchEvent(GameEvent.MOVIE_HINT_DIALOG);
         }
     }
 
@@ -174,7 +174,7 @@ public class CommonUIController : BaseUIControllerBehaviour<CommonUIController>
         }
 
         Instance.OnSwitchClickEnabled(false, new CommonUIType[]{CommonUIType.APP_CLOSE_BTN, CommonUIType.HINT_DIALOG_APP_BTN, CommonUIType.INFO_BTN});
-        BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameEvent.INFO);
+        GameManager.Instance.OnSwitchEvent(GameEvent.INFO);
     }
 
     #endregion

@@ -126,7 +126,7 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
 
         // ヒント文言
         HintDic = new Dictionary<int, HintClass>();
-        string hintJsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.HINT_LIST);
+        string hintJsonStr = LoadManager.Instance.OnGetJson(JsonType.HINT_LIST);
         HintClass[] hintData = JsonHelper.getJsonArray<HintClass>(hintJsonStr);
         foreach(var data in hintData) {
             if(!HintDic.ContainsKey(data.PriorityNumber)) {
@@ -262,7 +262,7 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
 
 
                     // ダイアログを閉じる
-                    BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
+                    GameManager.Instance.OnDecreaseEventHistory(1);
                 };
                 UIAnimation.Play("Dialog@ScaleOut");
                 break;
@@ -270,8 +270,8 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
             case GameEvent.REVIEW_DIALOG:
                 DialogScaleOutCallBack = () => {
                     // ダイアログを閉じて次へ
-                    BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
-                    BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.OnClickLastMessageNext();
+                    GameManager.Instance.OnDecreaseEventHistory(1);
+                    NewsCanvasController.Instance.OnClickLastMessageNext();
                 };
                 UIAnimation.Play("Dialog@ScaleOut");
                 break;
@@ -279,7 +279,7 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
             case GameEvent.DELETE_DATA_DIALOG:
                 DialogScaleOutCallBack = () => {
                     // ダイアログを閉じる
-                    BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
+                    GameManager.Instance.OnDecreaseEventHistory(1);
                 };
                 UIAnimation.Play("Dialog@ScaleOut");
                 break;
@@ -294,11 +294,11 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
     {
         switch(snsStr) {
             case "Twitter" :
-                BaseManagerBehaviour<UtilityManager>.Instance.OnShareSocial(SocialType.TWITTER);
+                UtilityManager.Instance.OnShareSocial(SocialType.TWITTER);
                 break;
 
             case "LINE":
-                BaseManagerBehaviour<UtilityManager>.Instance.OnShareSocial(SocialType.LINE);
+                UtilityManager.Instance.OnShareSocial(SocialType.LINE);
                 break;
         }
     }
@@ -309,8 +309,8 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
     public void OnClickHintMovie()
     {
         DialogScaleOutCallBack = () => {
-            BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
-            BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(BaseManagerBehaviour<ThirdPartyManager>.Instance.OnPlayAdMobRewardMovie());
+            GameManager.Instance.OnDecreaseEventHistory(1);
+            GameManager.Instance.StartCoroutine(ThirdPartyManager.Instance.OnPlayAdMobRewardMovie());
             CommonUIController.Instance.OnSwitchClickEnabled(true, new CommonUIType[]{CommonUIType.HINT_DIALOG_APP_BTN, CommonUIType.INFO_BTN});
         };
         UIAnimation.Play("Dialog@ScaleOut");
@@ -323,8 +323,8 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
     {
         CommonUIController.Instance.OnUISlideOut(CommonUIType.APP_CLOSE_BTN, CommonUIType.HINT_DIALOG_APP_BTN, CommonUIType.INFO_BTN);
         DialogScaleOutCallBack = () => {
-            BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
-            BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameEvent.TITLE, SwitchAnimType.FADE_SLOWLY);
+            GameManager.Instance.OnDecreaseEventHistory(1);
+            GameManager.Instance.OnSwitchEvent(GameEvent.TITLE, SwitchAnimType.FADE_SLOWLY);
         };
         UIAnimation.Play("Dialog@ScaleOut");
     }
@@ -336,9 +336,9 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
     {
         DialogScaleOutCallBack = () => {
             DataManager.IsAppReviewEnded = true;
-            BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
-            BaseCanvasControllerBehaviour<NewsCanvasController>.Instance.OnClickLastMessageNext();
-            BaseManagerBehaviour<UtilityManager>.Instance.OnAppReview();
+            GameManager.Instance.OnDecreaseEventHistory(1);
+            NewsCanvasController.Instance.OnClickLastMessageNext();
+            UtilityManager.Instance.OnAppReview();
         };
         UIAnimation.Play("Dialog@ScaleOut");
     }
@@ -349,10 +349,10 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
     public void OnClickDeleteData()
     {
         if(GameManager.CurrentGameEvent == GameEvent.DELETE_DATA_DIALOG) {
-            BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(BaseManagerBehaviour<DataManager>.Instance.OnDeleteGameData(() => {
+            GameManager.Instance.StartCoroutine(DataManager.Instance.OnDeleteGameData(() => {
                 DialogScaleOutCallBack = () => {
-                    BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
-                    BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameEvent.WARNING, SwitchAnimType.FADE_SLOWLY);
+                    GameManager.Instance.OnDecreaseEventHistory(1);
+                    GameManager.Instance.OnSwitchEvent(GameEvent.WARNING, SwitchAnimType.FADE_SLOWLY);
                 };
                 UIAnimation.Play("Dialog@ScaleOut");
             }));
@@ -365,8 +365,8 @@ public class DialogUIController : BaseUIControllerBehaviour<DialogUIController>
     public void OnClickSollerenApps()
     {
         DialogScaleOutCallBack = () => {
-            BaseManagerBehaviour<GameManager>.Instance.OnDecreaseEventHistory(1);
-            BaseManagerBehaviour<GameManager>.Instance.OnSwitchEvent(GameEvent.SOLLEREN_APPS);
+            GameManager.Instance.OnDecreaseEventHistory(1);
+            GameManager.Instance.OnSwitchEvent(GameEvent.SOLLEREN_APPS);
         };
         UIAnimation.Play("Dialog@ScaleOut");
     }

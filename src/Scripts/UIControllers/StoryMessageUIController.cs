@@ -26,16 +26,16 @@ public class StoryMessageUIController : BaseDrowTextBehaviour<StoryMessageUICont
     protected override void Awake() {
         base.Awake();
 
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.InitAwake();
+        StoryMessageUIController.Instance.InitAwake();
     }
     
     void Start () {
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.InitStart();
+        StoryMessageUIController.Instance.InitStart();
     }
     
     void Update () {
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.DrowTextUpdate();
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.TouchUpdate();
+        StoryMessageUIController.Instance.DrowTextUpdate();
+        StoryMessageUIController.Instance.TouchUpdate();
     }
 
     /************************************************************************************************ /
@@ -68,7 +68,7 @@ public class StoryMessageUIController : BaseDrowTextBehaviour<StoryMessageUICont
         /* Json Load */
         StoryMessageDic = new Dictionary<string, StoryMessageClass>();
 
-        string retJsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.STORY_MESSAGE_LIST);
+        string retJsonStr = LoadManager.Instance.OnGetJson(JsonType.STORY_MESSAGE_LIST);
         var retArray = JsonHelper.getJsonArray<StoryMessageClass>(retJsonStr);
 
         foreach (var iter in retArray) {
@@ -96,11 +96,11 @@ public class StoryMessageUIController : BaseDrowTextBehaviour<StoryMessageUICont
             MessageText.alignment                               = iterMessage.TextAnchor.ToTextAnchor();
             MessageText.fontSize                                = iterMessage.FontSize;
             MessageText.lineSpacing                             = iterMessage.LineSpacing;
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.MessageText.color          = iterMessage.FontColor.ToColor();
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.TriangleText.color         = iterMessage.FontColor.ToColor();
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.IntervalForCharacterDisplay= iterMessage.DrowSpeed;
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.IsLineBreakWait            = iterMessage.IsLineBreakWait;
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.LineBreakWaitTime          = iterMessage.LineBreakWaitTime;
+            StoryMessageUIController.Instance.MessageText.color          = iterMessage.FontColor.ToColor();
+            StoryMessageUIController.Instance.TriangleText.color         = iterMessage.FontColor.ToColor();
+            StoryMessageUIController.Instance.IntervalForCharacterDisplay= iterMessage.DrowSpeed;
+            StoryMessageUIController.Instance.IsLineBreakWait            = iterMessage.IsLineBreakWait;
+            StoryMessageUIController.Instance.LineBreakWaitTime          = iterMessage.LineBreakWaitTime;
             
             var maxStrLength = 0;
             var maxLineCount = 0;
@@ -121,10 +121,10 @@ public class StoryMessageUIController : BaseDrowTextBehaviour<StoryMessageUICont
 
             var messageSizeDeltaX = (limitWidth <= (maxStrLength * iterMessage.FontSize)) ? limitWidth : maxStrLength * iterMessage.FontSize;
 
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.MessageTextRT.sizeDelta = new Vector2(messageSizeDeltaX, (maxLineCount + 2) * iterMessage.FontSize * iterMessage.LineSpacing);
+            StoryMessageUIController.Instance.MessageTextRT.sizeDelta = new Vector2(messageSizeDeltaX, (maxLineCount + 2) * iterMessage.FontSize * iterMessage.LineSpacing);
 
             /* Drow Start */
-            BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.OnDrowTextStart(iterMessage.Message);
+            StoryMessageUIController.Instance.OnDrowTextStart(iterMessage.Message);
         }
         else {
             var lastPreviousEvent = GameManager.PreviousGameEvent;
@@ -141,7 +141,7 @@ public class StoryMessageUIController : BaseDrowTextBehaviour<StoryMessageUICont
     }
 
     public void OnClear() {
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.InitStart();
+        StoryMessageUIController.Instance.InitStart();
     }
     
     public void OnInit() {
@@ -150,13 +150,13 @@ public class StoryMessageUIController : BaseDrowTextBehaviour<StoryMessageUICont
             return;
         }
 
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.InitDrowTextBase();
+        StoryMessageUIController.Instance.InitDrowTextBase();
         
         m_MessageNumber = 0;
         m_IsTouchEnable = false;
 
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.ContentRT.gameObject.SetActive(true);
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.DrowText.color = Color.white;
+        StoryMessageUIController.Instance.ContentRT.gameObject.SetActive(true);
+        StoryMessageUIController.Instance.DrowText.color = Color.white;
 
         CommonUIController.Instance.OnSwitchClickEnabled(false, new CommonUIType[] { CommonUIType.APP_CLOSE_BTN, CommonUIType.HINT_DIALOG_APP_BTN, CommonUIType.INFO_BTN });
 
@@ -172,13 +172,13 @@ public class StoryMessageUIController : BaseDrowTextBehaviour<StoryMessageUICont
     }
 
     private void AnimFadeInCmp() {
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.NextMessage();
+        StoryMessageUIController.Instance.NextMessage();
     }
 
     private void AnimFadeOutCmp() {
         StoryMessageUIController.ActiveMessages = null;
 
-        BaseCanvasControllerBehaviour<StoryMessageUIController>.Instance.ContentRT.gameObject.SetActive(false);
+        StoryMessageUIController.Instance.ContentRT.gameObject.SetActive(false);
 
         if (GameEvent.ENDING != GameManager.PreviousGameEvent) {
             CommonUIController.Instance.OnSwitchClickEnabled(true, new CommonUIType[] { CommonUIType.APP_CLOSE_BTN, CommonUIType.HINT_DIALOG_APP_BTN, CommonUIType.INFO_BTN });

@@ -46,7 +46,7 @@ namespace Solleren
         /// </summary>
         private void InitMessages()
         {
-            string jsonStr = BaseManagerBehaviour<LoadManager>.Instance.OnGetJson(JsonType.WARNING_MESSAGES);
+            string jsonStr = LoadManager.Instance.OnGetJson(JsonType.WARNING_MESSAGES);
             WarningMessages = JsonHelper.getJsonArray<WarningMessageClass>(jsonStr);
             CurrentMessageNum = 0;
         }
@@ -56,7 +56,7 @@ namespace Solleren
         /// </summary>
         public void OnInit()
         {
-            BaseCanvasControllerBehaviour<WarningCanvasController>.Instance.OnInit();
+            WarningCanvasController.Instance.OnInit();
 
 
             SceneLoadManager.IsSceneLoaded = true;

@@ -212,7 +212,7 @@ namespace Solleren
                         && Instance.m_LineBreakWaitCount < CountChar(sb.ToString(), "\n"))
                     {
                         Instance.m_LineBreakWaitCount++;
-                        BaseManagerBehaviour<GameManager>.Instance.StartCoroutine(WaitLineBreak());
+                        GameManager.Instance.StartCoroutine(WaitLineBreak());
                     }
                     else
                     {
