@@ -171,38 +171,38 @@ namespace Solleren
                         }
                     }
 
-                    int lineCount = Regex.Matches(sb.ToString(),
-                                      "<",
-                                      RegexOptions.IgnoreCase).Count;
+                    int lCount = Regex.Matches(sb.ToString(),
+                                     "<",
+                                     RegexOptions.IgnoreCase).Count;
 
                     int rCount = Regex.Matches(sb.ToString(),
                                      ">",
                                      RegexOptions.IgnoreCase).Count;
 
-                    if (lineCount == 0
-                        || (lineCount % 2 == 0 && lineCount == rCount))
+                    if (lCount == 0
+                        || (lCount % 2 == 0 && lCount == rCount))
                     {
                         Instance.DrowText.text = sb.ToString();
                     }
-                    else if (lineCount % 2 != 0 && lineCount != rCount)
+                    else if (lCount % 2 != 0 && lCount != rCount)
                     {
                         // まだ右の<だけがある時.
-                        int lastLineIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
+                        int lastLIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
                         // 一旦<が末尾にあるものを切り離す.
-                        Instance.DrowText.text = sb.ToString().Substring(0, lastLineIndex);
+                        Instance.DrowText.text = sb.ToString().Substring(0, lastLIndex);
                         Instance.m_TimeSpaned += Time.deltaTime * 7;
                     }
-                    else if (lineCount % 2 != 0 && lineCount == rCount)
+                    else if (lCount % 2 != 0 && lCount == rCount)
                     {
                         // 両方の<がある時.
                         Instance.DrowText.text = sb.ToString() + "</color>";
                     }
-                    else if (lineCount % 2 == 0 && lineCount != rCount)
+                    else if (lCount % 2 == 0 && lCount != rCount)
                     {
                         // 左の<だけがある時.
-                        int lastLineIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
+                        int lastLIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
                         // 一旦<が末尾にあるものを切り離す.
-                        Instance.DrowText.text = sb.ToString().Substring(0, lastLineIndex) + "</color>";
+                        Instance.DrowText.text = sb.ToString().Substring(0, lastLIndex) + "</color>";
                         Instance.m_TimeSpaned += Time.deltaTime * 7;
                     }
 
