@@ -58,7 +58,7 @@ namespace Solleren
         /// <summary>
         /// テキストの送りに関する経過時間.
         /// </summary>
-        private float m_TimeSpaned;
+        private float m_TimeElapsed;
 
         /// <summary>
         /// ドロートライティングする文字列.
@@ -87,7 +87,7 @@ namespace Solleren
         {
             Instance.IsDrowTextUpdate = false;
             Instance.m_TimeUntilDisplay = 0;
-            Instance.m_TimeSpaned = 0;
+            Instance.m_TimeElapsed = 0;
             Instance.DrowText.text = string.Empty;
             Instance.m_LineBreakWaitCount = 0;
         }
@@ -137,7 +137,7 @@ namespace Solleren
                 Instance.m_TimeUntilDisplay = Instance.m_DrowTextString.Length
                                               * Instance.IntervalForCharacterDisplay;
                 // テキストの送りに関する経過時間をリセット.
-                Instance.m_TimeSpaned = 0;
+                Instance.m_TimeElapsed = 0;
                 // 最後に更新した文字のインデックスをリセット.
                 Instance.m_LastUpdateCharacter = -1;
                 // 現在表示しているテキストに配列をリセット.
@@ -156,8 +156,8 @@ namespace Solleren
         {
             if (Instance.IsDrowTextUpdate)
             {
-                Instance.m_TimeSpaned += Time.deltaTime;
-                int displayCount = (int) (((Mathf.Clamp01(Instance.m_TimeSpaned / Instance.m_TimeUntilDisplay))
+                Instance.m_TimeElapsed += Time.deltaTime;
+                int displayCount = (int) (((Mathf.Clamp01(Instance.m_TimeElapsed / Instance.m_TimeUntilDisplay))
                                            * Instance.m_DrowTextString.Length));
 
                 if (displayCount != Instance.m_LastUpdateCharacter)
@@ -190,7 +190,7 @@ namespace Solleren
                         int lastLIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
                         // 一旦<が末尾にあるものを切り離す.
                         Instance.DrowText.text = sb.ToString().Substring(0, lastLIndex);
-                        Instance.m_TimeSpaned += Time.deltaTime * 7;
+                        Instance.m_TimeElapsed += Time.deltaTime * 7;
                     }
                     else if (lCount % 2 != 0 && lCount == rCount)
                     {
@@ -203,7 +203,7 @@ namespace Solleren
                         int lastLIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
                         // 一旦<が末尾にあるものを切り離す.
                         Instance.DrowText.text = sb.ToString().Substring(0, lastLIndex) + "</color>";
-                        Instance.m_TimeSpaned += Time.deltaTime * 7;
+                        Instance.m_TimeElapsed += Time.deltaTime * 7;
                     }
 
                     m_LastUpdateCharacter = displayCount;
