@@ -12,7 +12,7 @@ namespace Solleren {
 
         private Transform       m_RotateXParent;
         private Transform       m_MainCamera;
-        private float           m_CamereLookY = 2.5f;
+        private float           m_CameraLookY = 2.5f;
 
         // Use this for initialization
         protected override void Awake () {
@@ -40,7 +40,7 @@ namespace Solleren {
         public void OnInit(CameraManager.CameraType type) {
             switch (type) {
                 case CameraType.HOME:
-                    this.gameObject.transform.position      = Vector3.up * CameraManager.Instance.m_CamereLookY;
+                    this.gameObject.transform.position      = Vector3.up * CameraManager.Instance.m_CameraLookY;
                     this.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
                     CameraManager.Instance.m_RotateXParent.localPosition = Vector3.zero;
                     CameraManager.Instance.m_RotateXParent.localRotation = Quaternion.Euler(Vector3.right * 60f);
