@@ -27,7 +27,7 @@ namespace Solleren {
         }
         
         private void Update() {
-            if (true == Utility.IsAndroid) {
+            if (Utility.IsAndroid) {
                 if (Input.GetKeyDown(KeyCode.Escape)) {
                 }
                 else {
@@ -40,8 +40,8 @@ namespace Solleren {
         public void OnInit(CameraManager.CameraType type) {
             switch (type) {
                 case CameraType.HOME:
-                    this.gameObject.transform.position      = Vector3.up * CameraManager.Instance.m_CameraLookY;
-                    this.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
+                    gameObject.transform.position      = Vector3.up * CameraManager.Instance.m_CameraLookY;
+                    gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
                     CameraManager.Instance.m_RotateXParent.localPosition = Vector3.zero;
                     CameraManager.Instance.m_RotateXParent.localRotation = Quaternion.Euler(Vector3.right * 60f);
                     m_MainCamera.localPosition = Vector3.back * 45f;
