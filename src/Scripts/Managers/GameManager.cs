@@ -46,9 +46,7 @@ namespace Solleren {
         private static GameEvent[] s_GameEventHistory = new GameEvent[10];
         private void AddGameEventHistory(GameEvent gameEvent) {
             for (int i = s_GameEventHistory.Length - 1; 0 < i; i--) {
-                GameEvent preGameEvent = s_GameEventHistory[i - 1];
-
-                s_GameEventHistory[i] = preGameEvent;
+                s_GameEventHistory[i] = s_GameEventHistory[i - 1];
             }
 
             s_GameEventHistory[0] = gameEvent;
@@ -56,17 +54,13 @@ namespace Solleren {
 
         public void OnDecreaseEventHistory(int decreaseCount = 1) {
             for (int i = decreaseCount; i < s_GameEventHistory.Length; i++) {
-                GameEvent tmpEvent = s_GameEventHistory[i];
-
-                s_GameEventHistory[i - decreaseCount] = tmpEvent;
+                s_GameEventHistory[i - decreaseCount] = s_GameEventHistory[i];
             }
         }
 
         public void OnRemovePreviouEventHistory() {
             for (int i = 2; i < s_GameEventHistory.Length; i++) {
-                GameEvent tmpEvent = s_GameEventHistory[i];
-
-                s_GameEventHistory[i - 1] = tmpEvent;
+                s_GameEventHistory[i - 1] = s_GameEventHistory[i];
             }
         }
     }
