@@ -20,7 +20,7 @@ namespace Solleren {
 
             if (GameEvent.WARNING == CurrentGameEvent ||
                 gameEvent != CurrentGameEvent) {
-                this.AddGameEventHistory(gameEvent);
+                AddGameEventHistory(gameEvent);
             }
 
             SceneLoadManager.Instance.OnSwitchScene(type);
