@@ -58,7 +58,7 @@ namespace Solleren {
             }
         }
 
-        public void OnRemovePreviouEventHistory() {
+        public void OnRemovePreviousEventHistory() {
             for (int i = 2; i < s_GameEventHistory.Length; i++) {
                 s_GameEventHistory[i - 1] = s_GameEventHistory[i];
             }
