@@ -44,7 +44,7 @@ namespace Solleren {
         }
 
         public static bool IsFirstRun {
-            get { return (bool)PlayerPrefs.GetBool("skifr", true); }
+            get { return PlayerPrefs.GetBool("skifr", true); }
             set {
                 if (false == value) {
                     PlayerPrefs.SetBool("skifr", value);
