@@ -46,7 +46,7 @@ namespace Solleren {
         public static bool IsFirstRun {
             get { return PlayerPrefs.GetBool("skifr", true); }
             set {
-                if (false == value) {
+                if (!value) {
                     PlayerPrefs.SetBool("skifr", value);
                     PlayerPrefs.Flush();
                 }
@@ -77,7 +77,7 @@ namespace Solleren {
         public IEnumerator OnDeleteGameData(System.Action action) {
             PlayerPrefs.DeleteAll();
 
-            while (false == PlayerPrefs.IsDeleted()) {
+            while (!PlayerPrefs.IsDeleted()) {
                 yield return UtilityManager.OneFrame;
             }
 
@@ -100,7 +100,7 @@ namespace Solleren {
 
             PlayerPrefs.DeleteAll();
 
-            while (false == PlayerPrefs.IsDeleted()) {
+            while (!PlayerPrefs.IsDeleted()) {
                 yield return UtilityManager.OneFrame;
             }
 
