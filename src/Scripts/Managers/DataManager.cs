@@ -31,7 +31,7 @@ namespace Solleren {
             }
         }
 
-        public static int DummyScorre;
+        public static int DummyScore;
         
         public static bool IsPrologueEnded{
             get { return PlayerPrefs.GetBool("skipe", false); }
