@@ -181,8 +181,8 @@ namespace Solleren {
                 isUseCache = (bool)hash["isUseCache"];
             }
 
-            if (true == isUseCache) {
-                if (false == m_PrefabDic.ContainsKey(prefabName)) {
+            if (isUseCache) {
+                if (!m_PrefabDic.ContainsKey(prefabName)) {
                     GameObject newPrefab = Resources.Load(prefabName) as GameObject;
                     m_PrefabDic.Add(prefabName, newPrefab);
                 }
@@ -214,7 +214,7 @@ namespace Solleren {
         private static Dictionary<JsonType, string> m_JsonDic = new Dictionary<JsonType, string>();
         public string OnGetJson(JsonType type) {
 
-            if (false == m_JsonDic.ContainsKey(type)) {
+            if (!m_JsonDic.ContainsKey(type)) {
                 string jsonPath = string.Empty;
                 string jsonTextName = string.Empty;
 
@@ -272,7 +272,7 @@ namespace Solleren {
         public string OnText(string word, params string[] args) {
             string retValue = string.Empty;
 
-            if (false == m_TextDic.ContainsKey(word)) {
+            if (!m_TextDic.ContainsKey(word)) {
                 m_TextDic = new Dictionary<string, string>();
 
                 var tmpJsonTable = LoadManager.Instance.OnGetJson(JsonType.TEXTS);
@@ -358,21 +358,21 @@ namespace Solleren {
                 isUseCache = (bool)hash["isUseCache"];
             }
 
-            if (true == isUseCache) {
-                if (true == isFileNameUsed) {
-                    if (false == m_SpriteStrDic.ContainsKey(dicKey)) {
+            if (isUseCache) {
+                if (isFileNameUsed) {
+                    if (!m_SpriteStrDic.ContainsKey(dicKey)) {
                         Sprite newSprite = Resources.Load<Sprite>(spritePath);
                         m_SpriteStrDic.Add(dicKey, newSprite);
                     }
                 }
                 else {
-                    if (false == m_SpriteTypeDic.ContainsKey(spriteType)) {
+                    if (!m_SpriteTypeDic.ContainsKey(spriteType)) {
                         Sprite newSprite = Resources.Load<Sprite>(spritePath);
                         m_SpriteTypeDic.Add(spriteType, newSprite);
                     }
                 }
 
-                if (true == isFileNameUsed) {
+                if (isFileNameUsed) {
                     return m_SpriteStrDic[dicKey];
                 }
                 else {
