@@ -146,7 +146,7 @@ namespace Solleren {
             string prefabName = string.Empty;
             bool isUseCache = false;
 
-            System.Collections.Hashtable hash = new System.Collections.Hashtable(args.Length / 2);
+            Hashtable hash = new Hashtable(args.Length / 2);
 
             if (args.Length % 2 != 0) {
                 Debug.LogError("Error: Hash requires an even number of arguments!");
@@ -324,7 +324,7 @@ namespace Solleren {
             bool isFileNameUsed = false;
             bool isUseCache = false;
 
-            System.Collections.Hashtable hash = new System.Collections.Hashtable(args.Length / 2);
+            Hashtable hash = new Hashtable(args.Length / 2);
 
             if (args.Length % 2 != 0) {
                 Debug.LogError("Error: Hash requires an even number of arguments!");
