@@ -262,9 +262,8 @@ namespace Solleren {
             }
             
             TextAsset newHtml = Resources.Load(htmlPath) as TextAsset;
-            string retValue = newHtml.text;
 
-            return retValue;
+            return newHtml.text;
         }
 
         /*  Text Load __________________________________________*/
@@ -312,8 +311,7 @@ namespace Solleren {
 
         private static Dictionary<SpriteType, Sprite> m_SpriteTypeDic = new Dictionary<SpriteType, Sprite>();
         public Sprite[] OnGetSprite(SpriteType type) {
-            Sprite[] retValue = Resources.LoadAll<Sprite>(m_SpriteNames[(int)type]);
-            return retValue;
+            return Resources.LoadAll<Sprite>(m_SpriteNames[(int)type]);
         }
         
         private static Dictionary<string, Sprite> m_SpriteStrDic = new Dictionary<string, Sprite>();
@@ -394,8 +392,7 @@ namespace Solleren {
             string audioPath = "Sounds"
                                 + "/" + fileName;
 
-            AudioClip retValue = Resources.Load<AudioClip>(audioPath); ;
-            return retValue;
+            return Resources.Load<AudioClip>(audioPath);
         }
     }
 }
