@@ -252,9 +252,9 @@ namespace Solleren {
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(OnConvertSceneName(loadScene)));
         }
 
-        private IEnumerator UnLoadSceneWaitScaleOut(GameEvent unLoadScene, GameEvent setActiveSence) {
+        private IEnumerator UnLoadSceneWaitScaleOut(GameEvent unLoadScene, GameEvent setActiveScene) {
             // note 關閉場景前，設定 Gauze Script 場景生效，原因是避免背景 Group、拍照等按鈕互動無反應。
-            SceneManager.SetActiveScene(SceneManager.GetSceneByName(OnConvertSceneName(setActiveSence)));
+            SceneManager.SetActiveScene(SceneManager.GetSceneByName(OnConvertSceneName(setActiveScene)));
 
             yield return UtilityManager.OneFrame;
             switch (unLoadScene) {
