@@ -200,7 +200,7 @@ public class InfoUIController : BaseUIControllerBehaviour<InfoUIController>
     private IEnumerator InstInfoUI<T>(T info)
     {
         Sprite iconSprite = Instance.InfoBigSprite;
-        string nunmberStr = string.Empty;
+        string numberStr = string.Empty;
         string description = string.Empty;
 
         if (info.GetType() == typeof(InfoBigClass))
@@ -208,7 +208,7 @@ public class InfoUIController : BaseUIControllerBehaviour<InfoUIController>
             InfoBigClass bigInfo = info as InfoBigClass;
 
             iconSprite = Instance.InfoBigSprite;
-            nunmberStr = bigInfo.No + "、";
+            numberStr = bigInfo.No + "、";
             description = bigInfo.Message;
         }
         else if (info.GetType() == typeof(InfoSmallClass))
@@ -216,15 +216,15 @@ public class InfoUIController : BaseUIControllerBehaviour<InfoUIController>
             InfoSmallClass smallInfo = info as InfoSmallClass;
 
             iconSprite = Instance.InfoSmallSprite;
-            nunmberStr = smallInfo.No + "、";
+            numberStr = smallInfo.No + "、";
             description = smallInfo.Message;
         }
 
-        GameObject node = (InfoCount + 1 < ListNodeParentRT.childCount) ? ListNodeParentRT.GetChild(InfoCount + 1).gameObject : (GameObject)Instantiate(Instance.BaseInfoNodeTF.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject node = (InfoCount + 1 < ListNodeParentRT.childCount) ? ListNodeParentRT.GetChild(InfoCount + 1).gameObject : Instantiate(Instance.BaseInfoNodeTF.gameObject, Vector3.zero, Quaternion.identity);
 
         node.transform.GetChild(0).GetComponent<Image>().sprite = iconSprite;
         node.transform.GetChild(1).GetComponent<Text>().text = description;
-        node.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = nunmberStr;
+        node.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = numberStr;
         node.SetActive(true);
 
         node.transform.SetParent(ListNodeParentRT.transform, false);
