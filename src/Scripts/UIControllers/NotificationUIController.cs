@@ -52,7 +52,7 @@ public class NotificationUIController : BaseUIControllerBehaviour<NotificationUI
     {
         NoticeActiveCount++;
 
-        GameObject newNode = (GameObject)Instantiate(BaseNodeRT.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject newNode = Instantiate(BaseNodeRT.gameObject, Vector3.zero, Quaternion.identity);
         newNode.transform.SetParent(transform, false);
         newNode.gameObject.SetActive(true);
 
