@@ -32,7 +32,7 @@ public class NodeUIController : MonoBehaviour
 
                 if (InfoEvent.ActionType == InfoActiveType.SHOW && GameManager.CurrentGameEvent == GameEvent)
                 {
-                    InfoUIController.Instance.OnAddInfo(this.InfoEvent);
+                    InfoUIController.Instance.OnAddInfo(InfoEvent);
                 }
             }
         }
@@ -56,7 +56,7 @@ public class NodeUIController : MonoBehaviour
 
             // 初次直接開啟
             IsRenderEnable = value.ActionType == InfoActiveType.SHOW;
-            this.transform.GetComponent<NodeUIController>().enabled = IsRenderEnable;
+            transform.GetComponent<NodeUIController>().enabled = IsRenderEnable;
         }
     }
 }

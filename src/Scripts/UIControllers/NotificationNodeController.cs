@@ -134,7 +134,7 @@ public class NotificationNodeController : MonoBehaviour
         UIAnimation.Stop();
 
         NotificationUIController.NoticeActiveCount--;
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 
     // 點擊鎖定按鈕
