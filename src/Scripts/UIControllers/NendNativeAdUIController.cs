@@ -173,8 +173,7 @@ public class NendNativeAdUIController : MonoBehaviour
                         str = str.Substring(0, MiddleTextLimit);
                     }
 
-                    var temp = comma ? str : str + "[PR]";
-                    m_MiddleText.text = temp;
+                    m_MiddleText.text = comma ? str : str + "[PR]";
                     comma = true;
                 }
 
@@ -186,8 +185,7 @@ public class NendNativeAdUIController : MonoBehaviour
                         str = str.Substring(0, LongTextLimit);
                     }
 
-                    var temp = comma ? str : str + "[PR]";
-                    m_LongText.text = temp;
+                    m_LongText.text = comma ? str : str + "[PR]";
                 }
 
                 ad.Activate(gameObject, gameObject);
