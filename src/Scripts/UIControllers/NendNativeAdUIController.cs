@@ -151,7 +151,7 @@ public class NendNativeAdUIController : MonoBehaviour
                     btn.interactable = false;
                 }
 
-                var comma = false;
+                var isPRAdded = false;
 
                 if (IsShortTextEnable)
                 {
@@ -162,7 +162,7 @@ public class NendNativeAdUIController : MonoBehaviour
                     }
 
                     m_ShortText.text = str + "[PR]";
-                    comma = true;
+                    isPRAdded = true;
                 }
 
                 if (IsMiddleTextEnable)
@@ -173,8 +173,8 @@ public class NendNativeAdUIController : MonoBehaviour
                         str = str.Substring(0, MiddleTextLimit);
                     }
 
-                    m_MiddleText.text = comma ? str : str + "[PR]";
-                    comma = true;
+                    m_MiddleText.text = isPRAdded ? str : str + "[PR]";
+                    isPRAdded = true;
                 }
 
                 if (IsLongTextEnable)
@@ -185,7 +185,7 @@ public class NendNativeAdUIController : MonoBehaviour
                         str = str.Substring(0, LongTextLimit);
                     }
 
-                    m_LongText.text = comma ? str : str + "[PR]";
+                    m_LongText.text = isPRAdded ? str : str + "[PR]";
                 }
 
                 ad.Activate(gameObject, gameObject);
