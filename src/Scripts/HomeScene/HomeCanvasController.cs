@@ -5,7 +5,7 @@ namespace Solleren
 {
     public class HomeCanvasController : BaseCanvasControllerBehaviour<HomeCanvasController>
     {
-        private static UnityEngine.Animation UIAnimation;
+        private static Animation UIAnimation;
 
         [SerializeField]
         private RectTransform
@@ -45,7 +45,7 @@ namespace Solleren
 
             Config.SCREEN_CANVAS_SCALER_Y = 1242f * ((float)Screen.height / (float)Screen.width);
 
-            UIAnimation = GetComponent<UnityEngine.Animation>();
+            UIAnimation = GetComponent<Animation>();
         }
 
         private void Update()
@@ -88,11 +88,9 @@ namespace Solleren
                         }
                     });
 
-                    Sprite appIconImageTmp = System.Array.Find(IconSprites, (val) => { return val.name.Equals(data.AppIconImageFileName); });
-                    appIconImage.sprite = appIconImageTmp;
+                    appIconImage.sprite = System.Array.Find(IconSprites, (val) => { return val.name.Equals(data.AppIconImageFileName); });
 
-                    Sprite appNameImageTmp = System.Array.Find(AppNameSprites, (val) => { return val.name.Equals(data.AppNameImageFileName); });
-                    appNameImage.sprite = appNameImageTmp;
+                    appNameImage.sprite = System.Array.Find(AppNameSprites, (val) => { return val.name.Equals(data.AppNameImageFileName); });
 
 
                 }
