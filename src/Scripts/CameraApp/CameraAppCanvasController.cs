@@ -98,7 +98,7 @@ namespace Solleren
             yield return oneFrame;
 
             Instance.OnAnimScaleIn();
-            CommonUIController.Instance.OnUISlideIn(default(CommonUIType));
+            CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
         }
 
         private void SetCamera(bool isSetFront)

@@ -139,7 +139,7 @@ namespace Solleren
             yield return UtilityManager.OneFrame;
             Instance.ListScrollRect.StopMovement();
             Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
-            CommonUIController.Instance.OnUISlideIn(default(CommonUIType));
+            CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
         }
 
         public void OnClickBackList()

@@ -163,8 +163,8 @@ namespace Solleren
                 WebView.LoadURL("http://webapps.example/app");
                 WebView.SetVisibility(true);
 
-                CommonUIController.Instance.OnSwitchClickEnabled(true, CommonUIType.NONE);
-                CommonUIController.Instance.OnUISlideIn(CommonUIType.NONE);
+                CommonUIController.Instance.OnSwitchClickEnabled(true, CommonUIType.APP_CLOSE_BTN);
+                CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
             }
         }
 

@@ -175,8 +175,8 @@ namespace Solleren
             ListScrollRect.StopMovement();
             ListScrollRect.content.anchoredPosition = Vector2.zero;
  
-            // バナー広告表示
-            CommonUIController.Instance.OnUISlideIn(CommonUIType.BannerAd);
+            // 閉じるボタン表示
+            CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
         }
  
         /// <summary>
