@@ -34,8 +34,8 @@ public class HomeSceneController : BaseSceneControllerBehaviour<HomeSceneControl
         // ----- 設定JSON Request
         SettingDic = new Dictionary<GameEvent, SettingClass>();
 
-        string jsonData_Setteing = LoadManager.Instance.OnGetJson(JsonType.SETTING);
-        SettingClass[] settingDataList = JsonHelper.getJsonArray<SettingClass>(jsonData_Setteing);
+        string jsonData_Setting = LoadManager.Instance.OnGetJson(JsonType.SETTING);
+        SettingClass[] settingDataList = JsonHelper.getJsonArray<SettingClass>(jsonData_Setting);
         foreach (SettingClass settingData in settingDataList)
             SettingDic.Add(HomeSceneController.Instance.ConvertStrToGameEvent(settingData.AppName), settingData);
     }
