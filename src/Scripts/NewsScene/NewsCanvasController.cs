@@ -137,7 +137,7 @@ public class NewsCanvasController : BaseDrowTextBehaviour<NewsCanvasController>
         contentHeaderHeight += NewsParentScrollRect.content.GetChild(0).GetComponent<LayoutElement>().minHeight;
         contentHeaderHeight += NewsParentScrollRect.content.GetChild(1).GetComponent<LayoutElement>().minHeight;
 
-        RectTransform newsParentRT = this.NewsParentScrollRect.GetComponent<RectTransform>();
+        RectTransform newsParentRT = NewsParentScrollRect.GetComponent<RectTransform>();
         float minY = newsParentRT.anchorMax.y - (contentHeaderHeight / Config.SCREEN_CANVAS_SCALER_Y);
         NewsCanvasController.ScreenShotVec2Min = Vector2.up * minY;
         NewsCanvasController.ScreenShotVec2Max = Vector2.one;
