@@ -118,8 +118,8 @@ public class EndingCanvasController : BaseCanvasControllerBehaviour<EndingCanvas
 		var contentHeaderHeight = 0f;
 		contentHeaderHeight += EndingParentScrollRect.content.GetChild(0).GetComponent<LayoutElement>().minHeight;
 		contentHeaderHeight += EndingParentScrollRect.content.GetChild(1).GetComponent<LayoutElement>().minHeight;
-		var newsParentRT = EndingParentScrollRect.GetComponent<RectTransform>();
-		var minY = newsParentRT.anchorMax.y - contentHeaderHeight / Config.SCREEN_CANVAS_SCALER_Y;
+		var endingParentRT = EndingParentScrollRect.GetComponent<RectTransform>();
+		var minY = endingParentRT.anchorMax.y - contentHeaderHeight / Config.SCREEN_CANVAS_SCALER_Y;
 
 		ScreenShotVec2Min = Vector2.up * minY;
 		ScreenShotVec2Max = Vector2.one;
