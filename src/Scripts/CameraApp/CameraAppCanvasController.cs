@@ -122,11 +122,11 @@ namespace Solleren
         {
             if (1 < WebCamTexture.devices.Length)
             {
-                GameManager.Instance.StartCoroutine(Instance.TruenCamera());
+                GameManager.Instance.StartCoroutine(Instance.TurnCamera());
             }
         }
 
-        private IEnumerator TruenCamera()
+        private IEnumerator TurnCamera()
         {
             var oneFrame = new WaitForEndOfFrame();
             Instance.m_WebCamTex.Stop();
