@@ -43,9 +43,9 @@ public class PictureAppCanvasController : BaseCanvasControllerBehaviour<PictureA
     {
         UIAnimation = GetComponent<Animation>();
         BodyWidth = 1242f * (ContentRT.anchorMax.x - ContentRT.anchorMin.x);
-        float x = (ListNodeParentGrid.cellSize.y / ListNodeParentGrid.cellSize.x);
+        float ratio = (ListNodeParentGrid.cellSize.y / ListNodeParentGrid.cellSize.x);
         float w = (BodyWidth - ListNodeParentGrid.padding.horizontal - ListNodeParentGrid.spacing.x) / 2;
-        float h = w * x;
+        float h = w * ratio;
         Instance.ContentRT.localScale = Vector3.zero;
         ListNodeParentGrid.cellSize = Vector2.right * w + Vector2.up * h;
     }
