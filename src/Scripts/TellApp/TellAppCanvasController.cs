@@ -67,16 +67,16 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
         for (int i = 0; i < length; i++)
         {
             var send = IsSendList ? TellAppSceneController.TellSendList[i] : null;
-            var recive = IsSendList ? null : TellAppSceneController.TellRecieveList[i];
+            var receive = IsSendList ? null : TellAppSceneController.TellRecieveList[i];
             //無名関数でも参照できるようにする
-            var infoEvent = IsSendList ? send.InfoEvent : recive.InfoEvent;
+            var infoEvent = IsSendList ? send.InfoEvent : receive.InfoEvent;
 
             //ノードの生成
             var node = Instance.ListScrollRect.content.childCount > i ? Instance.ListScrollRect.content.GetChild(i).gameObject : Instantiate (Instance.ListBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
 
             //名前と日付をセット
-            node.transform.GetChild(0).GetComponent<Text>().text = IsSendList ? send.PersonName : recive.PersonName;
-            node.transform.GetChild(1).GetComponent<Text>().text = IsSendList ? send.Date : recive.Date;
+            node.transform.GetChild(0).GetComponent<Text>().text = IsSendList ? send.PersonName : receive.PersonName;
+            node.transform.GetChild(1).GetComponent<Text>().text = IsSendList ? send.Date : receive.Date;
 
             //ボタンイベントの登録
             var button = node.GetComponent<Button>();
@@ -87,9 +87,9 @@ public class TellAppCanvasController : BaseCanvasControllerBehaviour<TellAppCanv
                 if (infoEvent.ActionType == InfoActiveType.CLICK)
                     InfoUIController.Instance.OnAddInfo(infoEvent);
 
-                Instance.PhoneNumberText.text = IsSendList ? send.PhoneNumber : recive.PhoneNumber;
-                Instance.NameText.text = IsSendList ? send.PersonName : recive.PersonName;
-                Instance.MemoText.text = IsSendList ? send.Memo : recive.Memo;
+                Instance.PhoneNumberText.text = IsSendList ? send.PhoneNumber : receive.PhoneNumber;
+                Instance.NameText.text = IsSendList ? send.PersonName : receive.PersonName;
+                Instance.MemoText.text = IsSendList ? send.Memo : receive.Memo;
                 Instance.DetailScrollRect.StopMovement();
                 Instance.DetailScrollRect.content.anchoredPosition = Vector2.zero;
                 Instance.AnimDetailSlideInStart();

@@ -20,8 +20,8 @@ public class TellAppSceneController : BaseSceneControllerBehaviour<TellAppSceneC
         string jsonData_Send = LoadManager.Instance.OnGetJson (JsonType.TELL_APP_SEND_LIST);
         TellSendList = JsonHelper.getJsonArray<TellAppSendListClass>(jsonData_Send);
 
-        string jsonData_Recive = LoadManager.Instance.OnGetJson (JsonType.TELL_APP_RECIEVE_LIST);
-        TellRecieveList = JsonHelper.getJsonArray<TellAppRecieveListClass>(jsonData_Recive);
+        string jsonData_Receive = LoadManager.Instance.OnGetJson (JsonType.TELL_APP_RECIEVE_LIST);
+        TellRecieveList = JsonHelper.getJsonArray<TellAppRecieveListClass>(jsonData_Receive);
 
         GameManager.Instance.StartCoroutine (TellAppCanvasController.Instance.OnInstListNode ());
 
