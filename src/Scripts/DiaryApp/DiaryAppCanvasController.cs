@@ -100,7 +100,7 @@ namespace Solleren
                         InfoUIController.Instance.OnAddInfo(diary.InfoEvent);
                     }
 
-                    GameManager.Instance.StartCoroutine(SetDetailDate(diary));
+                    GameManager.Instance.StartCoroutine(SetDetailData(diary));
                 });
 
                 // 再生される情報を設定しておく
@@ -112,7 +112,7 @@ namespace Solleren
             }
         }
 
-        private IEnumerator SetDetailDate(DiaryClass diary)
+        private IEnumerator SetDetailData(DiaryClass diary)
         {
             var dateTime = new DateTime(diary.Year, diary.Month, diary.Day, diary.Hour, diary.Minute, 0);
 
