@@ -184,7 +184,7 @@ namespace Solleren
         /// </summary>
         public void OnClickMoveList()
         {
-            if(InfoUIController.Instance.IsInfoActive == true)
+            if(InfoUIController.Instance.IsInfoActive)
             {
                 return;
             }
@@ -201,12 +201,12 @@ namespace Solleren
         // アニメーションイベント
         private void AnimScaleInComplete()
         {
-            AppClass home = HomeSceneController.AppHomeDataDic[GameManager.CurrentGameEvent];
+            AppClass app = HomeSceneController.AppHomeDataDic[GameManager.CurrentGameEvent];
  
-            if (home.InfoEvent.ActionType == InfoActiveType.CLICK ||
-                home.InfoEvent.ActionType == InfoActiveType.SHOW)
+            if (app.InfoEvent.ActionType == InfoActiveType.CLICK ||
+                app.InfoEvent.ActionType == InfoActiveType.SHOW)
             {
-                InfoUIController.Instance.OnAddInfo(home.InfoEvent);
+                InfoUIController.Instance.OnAddInfo(app.InfoEvent);
             }
         }
  
