@@ -66,14 +66,14 @@ public class GooleAppCanvasController : BaseCanvasControllerBehaviour<GooleAppCa
 
 		if(!m_IsWebviewHidingOnStoryEvent &&
 		   GameManager.CurrentGameEvent == GameEvent.STORY_TALK &&
-		   WebView.GetVisibility() == true)
+		   WebView.GetVisibility())
 		{
 			m_IsWebviewHidingOnStoryEvent = true;
 			WebView.SetVisibility(false);
 		}
 		if(m_IsWebviewHidingOnStoryEvent &&
 		   GameManager.CurrentGameEvent == GameEvent.GOOLE_APP &&
-		   WebView.GetVisibility() == false)
+		   !WebView.GetVisibility())
 		{
 			m_IsWebviewHidingOnStoryEvent = false;
 			WebView.SetVisibility(true);

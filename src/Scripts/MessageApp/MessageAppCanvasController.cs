@@ -130,7 +130,7 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
             node.GetComponent<Button>().onClick.RemoveAllListeners();
             node.GetComponent<Button>().onClick.AddListener(() =>
             {
-                if (InfoUIController.Instance.IsInfoActive == true)
+                if (InfoUIController.Instance.IsInfoActive)
                 {
                     return;
                 }
@@ -186,7 +186,7 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
  
             // サイズ設定
             m_DetailNodeText.text = UtilityManager.Instance.FormatStringsToLimitWidth(message.Message, m_DetailFontSize, (m_ContentWidth - (m_DetailFontSize * 4)));
-            if (message.IsOwn == true)
+            if (message.IsOwn)
             {
                 // 色・位置設定
                 Instance.DetailBaseNodeRT.GetChild(0).GetComponent<Image>().color = RightDetailNodeColor;
@@ -231,7 +231,7 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
     /// </summary>
     public void OnClickMoveList()
     {
-        if(InfoUIController.Instance.IsInfoActive == true)
+        if(InfoUIController.Instance.IsInfoActive)
         {
             return;
         }
