@@ -130,7 +130,7 @@ namespace Solleren
             yield return UtilityManager.OneFrame;
             Instance.OnAnimScaleIn();
             Destroy(Instance.MonthNodeRT.gameObject);
-            CommonUIController.Instance.OnUISlideIn(default(CommonUIType));
+            CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
         }
 
         public void OnAddYearMonthText(int addMonth)
