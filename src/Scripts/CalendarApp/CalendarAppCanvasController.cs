@@ -142,11 +142,11 @@ namespace Solleren
 
         public void OnSetMonthNode(GameObject monthNode, DateTime dateTime)
         {
-            var pai = (int)dateTime.DayOfWeek >= 5 ? 6f : 5f;
+            var rowCount = (int)dateTime.DayOfWeek >= 5 ? 6f : 5f;
 
             var grid = monthNode.GetComponent<GridLayoutGroup>();
             grid.cellSize = Vector2.right * ((BodyWidth - grid.padding.horizontal - grid.spacing.x * 7f) / 7f) +
-                            Vector2.up * ((BodyHeight - grid.padding.vertical - grid.spacing.y * pai) / pai);
+                            Vector2.up * ((BodyHeight - grid.padding.vertical - grid.spacing.y * rowCount) / rowCount);
             var endDayDateTime = dateTime.AddMonths(1).AddDays(-1);
             var day = 1;
             for (var i = 0; i < 42; i++)
@@ -163,13 +163,13 @@ namespace Solleren
                 }
                 else
                 {
-                    var targetInt = dateTime.Year * 10000 + dateTime.Month * 100 + day;
+                    var dayKey = dateTime.Year * 10000 + dateTime.Month * 100 + day;
 
-                    var isEvent = CalendarAppSceneController.CalenderEventList.ContainsKey(targetInt);
+                    var isEvent = CalendarAppSceneController.CalenderEventList.ContainsKey(dayKey);
                     CalendarEventClass calEvent = null;
                     if (isEvent)
                     {
-                        calEvent = CalendarAppSceneController.CalenderEventList[targetInt];
+                        calEvent = CalendarAppSceneController.CalenderEventList[dayKey];
                     }
 
                     dayText.text = day.ToString();

@@ -32,18 +32,18 @@ namespace Solleren
             DateTime now = new DateTime (HomeSceneController.HomeData.Year, HomeSceneController.HomeData.Month, HomeSceneController.HomeData.Day);
             CalendarAppCanvasController.CurrentDateTime = now;
 
-            DateTime charKeepMin = now.AddMonths (-2);
-            charKeepMin = new DateTime(charKeepMin.Year, charKeepMin.Month, 1);
+            DateTime minMonth = now.AddMonths (-2);
+            minMonth = new DateTime(minMonth.Year, minMonth.Month, 1);
 
-            DateTime charKeepMax = now.AddMonths (3);
-            charKeepMax = new DateTime(charKeepMax.Year, charKeepMax.Month, 1);
+            DateTime maxMonth = now.AddMonths (3);
+            maxMonth = new DateTime(maxMonth.Year, maxMonth.Month, 1);
 
-            int loopCount = CalendarAppSceneController.Instance.MonthDiff (charKeepMin, charKeepMax);
+            int loopCount = CalendarAppSceneController.Instance.MonthDiff (minMonth, maxMonth);
             DateTime[] dates = new DateTime[loopCount];
 
             for (int i = 0; i < loopCount; i++)
             {
-                dates [i] = charKeepMin.AddMonths (i);
+                dates [i] = minMonth.AddMonths (i);
             }
 
 
