@@ -105,7 +105,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 	public IEnumerator OnInstListNode() {
 		for(int i = 0 ; i < LIEEAppSceneController.LIEEList.Length ; i++) {
 			UserListClass liee = LIEEAppSceneController.LIEEList[i];
-			GameObject node = Instantiate(LIEEAppCanvasController.Instance.ListBaseNodeTF.gameObject , new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
+			GameObject node = Instantiate(LIEEAppCanvasController.Instance.ListBaseNodeTF.gameObject , Vector3.zero, Quaternion.identity);
 			node.transform.GetChild(0).GetComponent<Text>().text = liee.PersonName;
 			node.GetComponent<Button>().onClick.RemoveAllListeners();
 			node.GetComponent<Button>().onClick.AddListener(delegate {
@@ -147,7 +147,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 				LIEEAppCanvasController.Instance.DetailBaseNodeRT.localScale = Vector3.one;
 			}
 
-			GameObject node = Instantiate(LIEEAppCanvasController.Instance.DetailBaseNodeRT.gameObject , new Vector3(0.0f , 0.0f , 0.0f) , Quaternion.identity);
+			GameObject node = Instantiate(LIEEAppCanvasController.Instance.DetailBaseNodeRT.gameObject , Vector3.zero , Quaternion.identity);
 			node.transform.SetParent(LIEEAppCanvasController.Instance.DetailScrollRect.content.transform , false);
 			RectTransform nodeRT = node.GetComponent<RectTransform>();
 			RectTransform nodeFontRT = node.transform.GetChild(0).GetComponent<RectTransform>();
