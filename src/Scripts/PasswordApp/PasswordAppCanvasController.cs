@@ -80,13 +80,13 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
         switch (PasswordAppSceneController.PasswordAppData.Type)
         {
             case PasswordTypes.COLOR:
-                this.ColorLockParent.gameObject.SetActive(true);
-                this.TextLockInputParent.gameObject.SetActive(false);
+                ColorLockParent.gameObject.SetActive(true);
+                TextLockInputParent.gameObject.SetActive(false);
                 m_ColorBtnsColorType = new ColorType[4];
                 for(int i = 0; i < 4; i++)
                 {
                     m_ColorBtnsColorType[i] = ColorType.BLACK;
-                    this.ColorLockImages[i].color = m_ColorBtnsColorType[i].ToColor();
+                    ColorLockImages[i].color = m_ColorBtnsColorType[i].ToColor();
                 }
                 break;
             case PasswordTypes.TEXT:
@@ -127,8 +127,8 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
         if (Enum.GetNames(typeof(ColorType)).Length <= type)
             type = 0;
 
-        m_ColorBtnsColorType[btnNumber] = (ColorType)System.Enum.ToObject(typeof(ColorType), type);
-        this.ColorLockImages[btnNumber].color = m_ColorBtnsColorType[btnNumber].ToColor();
+        m_ColorBtnsColorType[btnNumber] = (ColorType)Enum.ToObject(typeof(ColorType), type);
+        ColorLockImages[btnNumber].color = m_ColorBtnsColorType[btnNumber].ToColor();
 
         bool isUnLock = true;
         for(int i = 0;i< 4; i++)
