@@ -118,7 +118,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         for (int b = 0; b < MoneyAppSceneController.MoneyAppData.BankList.Length; b++)
         {
             MoneyAppBankClass bank = MoneyAppSceneController.MoneyAppData.BankList[b];
-            GameObject node = Instantiate(this.ListBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject node = Instantiate(this.ListBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
             node.transform.GetChild(0).GetComponent<Text>().text = bank.BankName;
 
             int price = 0;
@@ -164,7 +164,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         for (int i = 0; i < bank.DepositList.Length; i++)
         {
             MoneyAppDepositClass deposit = bank.DepositList[i];
-            GameObject node = Instantiate(this.DetailBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject node = Instantiate(this.DetailBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
             node.transform.GetChild(0).GetComponent<Text>().text = deposit.Date;
             node.transform.GetChild(1).GetComponent<Text>().text = deposit.Name;
             node.transform.GetChild(2).GetComponent<Text>().text = string.Format("￥ {0:#,0}", deposit.Price);
@@ -293,7 +293,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
     }
     private void AnimDetailSlideOutComplete()
     {
-        UtilityManager.Instance.OnRemoveChildNode(this.DetailScrollRect.content.transform, null);
+        UtilityManager.Instance.OnRemoveChildNode(this.DetailScrollRect.content.transform);
     }
     private void AnimUnLockFailureComplete()
     {
