@@ -65,7 +65,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
     private void InitAwake() 
 	{
 		//Awake Init
-        UIAnimation = this.GetComponent<Animation>();
+        UIAnimation = GetComponent<Animation>();
 
         ContentRT.localScale = Vector3.zero;
         
@@ -86,10 +86,10 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         //Start Init
         MoneyAppCanvasController.Instance.ClearLockDotsColor();
 
-        this.ListBaseNodeTF.gameObject.name = "BaseNode";
-        this.ListBaseNodeTF.gameObject.SetActive(false);
-        this.DetailBaseNodeTF.gameObject.name = "BaseNode";
-        this.DetailBaseNodeTF.gameObject.SetActive(false);
+        ListBaseNodeTF.gameObject.name = "BaseNode";
+        ListBaseNodeTF.gameObject.SetActive(false);
+        DetailBaseNodeTF.gameObject.name = "BaseNode";
+        DetailBaseNodeTF.gameObject.SetActive(false);
     }
 
     private void ClearLockDotsColor()
@@ -118,7 +118,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         for (int b = 0; b < MoneyAppSceneController.MoneyAppData.BankList.Length; b++)
         {
             MoneyAppBankClass bank = MoneyAppSceneController.MoneyAppData.BankList[b];
-            GameObject node = Instantiate(this.ListBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
+            GameObject node = Instantiate(ListBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
             node.transform.GetChild(0).GetComponent<Text>().text = bank.BankName;
 
             int price = 0;
@@ -140,7 +140,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
                     InfoUIController.Instance.OnAddInfo(bank.InfoEvent);
                 }
 
-                this.DetailTitleText.text = bank.BankName;
+                DetailTitleText.text = bank.BankName;
                 GameManager.Instance.StartCoroutine(MoneyAppCanvasController.Instance.InitBankDetail(bank));
             });
             node.GetComponent<NodeUIController>().InfoEvent = bank.InfoEvent;
@@ -149,7 +149,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
             allPrice += price;
             yield return UtilityManager.OneFrame;
         }
-        this.BankListPriceText.text = string.Format("￥ {0:#,0}", allPrice);
+        BankListPriceText.text = string.Format("￥ {0:#,0}", allPrice);
 
         yield return UtilityManager.OneFrame;
         ListScrollRect.StopMovement();
@@ -164,7 +164,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         for (int i = 0; i < bank.DepositList.Length; i++)
         {
             MoneyAppDepositClass deposit = bank.DepositList[i];
-            GameObject node = Instantiate(this.DetailBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
+            GameObject node = Instantiate(DetailBaseNodeTF.gameObject, Vector3.zero, Quaternion.identity);
             node.transform.GetChild(0).GetComponent<Text>().text = deposit.Date;
             node.transform.GetChild(1).GetComponent<Text>().text = deposit.Name;
             node.transform.GetChild(2).GetComponent<Text>().text = string.Format("￥ {0:#,0}", deposit.Price);
@@ -175,7 +175,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
             allPrice += deposit.Price;
         }
 
-        this.BankPriceText.text = string.Format("￥ {0:#,0}", allPrice);
+        BankPriceText.text = string.Format("￥ {0:#,0}", allPrice);
 
         yield return UtilityManager.OneFrame;
         DetailScrollRect.StopMovement();
@@ -193,13 +193,13 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         if (!IsLockClickAble)
             return;
 
-        this.LockDotImages[MoneyAppCanvasController.InPswNum].color = MoneyAppCanvasController.Instance.UnLockColor;
+        LockDotImages[MoneyAppCanvasController.InPswNum].color = MoneyAppCanvasController.Instance.UnLockColor;
         m_InPsw[InPswNum] = num;
 
         if (MoneyAppCanvasController.InPswNum == 3)
         {
             IsLockClickAble = false;
-            if (this.IsUnLockSuccess())
+            if (IsUnLockSuccess())
             {
                 GameManager.Instance.StartCoroutine(MoneyAppCanvasController.Instance.InitBankList());
             }
@@ -223,7 +223,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
         if (MoneyAppCanvasController.InPswNum > 0)
         {
             MoneyAppCanvasController.InPswNum--;
-            this.LockDotImages[MoneyAppCanvasController.InPswNum].color = MoneyAppCanvasController.Instance.LockColor;
+            LockDotImages[MoneyAppCanvasController.InPswNum].color = MoneyAppCanvasController.Instance.LockColor;
         }
     }
 
@@ -293,7 +293,7 @@ public class MoneyAppCanvasController : BaseCanvasControllerBehaviour<MoneyAppCa
     }
     private void AnimDetailSlideOutComplete()
     {
-        UtilityManager.Instance.OnRemoveChildNode(this.DetailScrollRect.content.transform);
+        UtilityManager.Instance.OnRemoveChildNode(DetailScrollRect.content.transform);
     }
     private void AnimUnLockFailureComplete()
     {
