@@ -164,9 +164,9 @@ namespace Solleren
                 headerNode.SetActive(true);
 
                 /* Thumbnailの生成 */
-                GameObject thumbnialNode = Instantiate(thumbnailRT.gameObject, Vector3.zero, Quaternion.identity);
+                GameObject thumbnailNode = Instantiate(thumbnailRT.gameObject, Vector3.zero, Quaternion.identity);
 
-                Sprite thumbnailsprite = LoadManager.Instance.OnGetSprite
+                Sprite thumbnailSprite = LoadManager.Instance.OnGetSprite
                                 (
                                 new object[]
                                 {
@@ -175,11 +175,11 @@ namespace Solleren
                                     "isUseCache", true
                                 }
                                 );
-                thumbnialNode.GetComponent<LayoutElement>().minHeight = 1098 * ((float)thumbnailsprite.texture.height / (float)thumbnailsprite.texture.width);
-                Image thumbnailNodeImage = thumbnialNode.GetComponent<Image>();
-                thumbnailNodeImage.sprite = thumbnailsprite;
-                thumbnialNode.transform.SetParent(nodeParentRT.transform, false);
-                thumbnialNode.SetActive(true);
+                thumbnailNode.GetComponent<LayoutElement>().minHeight = 1098 * ((float)thumbnailSprite.texture.height / (float)thumbnailSprite.texture.width);
+                Image thumbnailNodeImage = thumbnailNode.GetComponent<Image>();
+                thumbnailNodeImage.sprite = thumbnailSprite;
+                thumbnailNode.transform.SetParent(nodeParentRT.transform, false);
+                thumbnailNode.SetActive(true);
                 
                 /* Footerの生成 */
                 GameObject footerNode = Instantiate(footerRT.gameObject, Vector3.zero, Quaternion.identity);
@@ -297,12 +297,12 @@ namespace Solleren
             profileImage.sprite = sprite;
 
             Text profileFollowFollower = InstoglamAppCanvasController.Instance.DetailProfileBaseNodeRT.GetChild(2).GetComponent<Text>();
-            string flowStr = userData.Follow > 1000 ? (float)userData.Follow / 1000 + "k" : userData.Follow.ToString();
-            string flowerStr = userData.Follower > 1000 ? (float)userData.Follower / 1000 + "k" : userData.Follower.ToString();
-            profileFollowFollower.text = LoadManager.Instance.OnText("InstoglamFollowFollower", flowStr, "\n", flowerStr);
+            string followStr = userData.Follow > 1000 ? (float)userData.Follow / 1000 + "k" : userData.Follow.ToString();
+            string followerStr = userData.Follower > 1000 ? (float)userData.Follower / 1000 + "k" : userData.Follower.ToString();
+            profileFollowFollower.text = LoadManager.Instance.OnText("InstoglamFollowFollower", followStr, "\n", followerStr);
 
-            Text profileDesctiption = InstoglamAppCanvasController.Instance.DetailProfileBaseNodeRT.GetChild(3).GetComponent<Text>();
-            profileDesctiption.text = userData.Description;
+            Text profileDescription = InstoglamAppCanvasController.Instance.DetailProfileBaseNodeRT.GetChild(3).GetComponent<Text>();
+            profileDescription.text = userData.Description;
 
             InstoglamAppCanvasController.Instance.DetailProfileBaseNodeRT.gameObject.SetActive(true);
 
