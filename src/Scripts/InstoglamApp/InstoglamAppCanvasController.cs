@@ -188,8 +188,8 @@ namespace Solleren
                 Image footerGoodImage = footerGoodButton.transform.GetChild(0).GetComponent<Image>();
                 Text footerGoodText = footerGoodButton.transform.GetChild(1).GetComponent<Text>();
                 bool isClicked = PlayerPrefs.GetBool(instoglamPost.Tag + "IsClicked", false);
-                footerGoodImage.color = isClicked == true ? InstoglamAppCanvasController.Instance.GoodColor : InstoglamAppCanvasController.Instance.UnGoodColor; 
-                footerGoodText.text = isClicked == true ? LoadManager.Instance.OnText("InstoglamLike", ((instoglamPost.Good) + 1).ToString()) : LoadManager.Instance.OnText("InstoglamLike", instoglamPost.Good.ToString());
+                footerGoodImage.color = isClicked ? InstoglamAppCanvasController.Instance.GoodColor : InstoglamAppCanvasController.Instance.UnGoodColor; 
+                footerGoodText.text = isClicked ? LoadManager.Instance.OnText("InstoglamLike", (instoglamPost.Good + 1).ToString()) : LoadManager.Instance.OnText("InstoglamLike", instoglamPost.Good.ToString());
                 {//* Button
                 /* Footerのボタン1 */
                 footerGoodButton.onClick.RemoveAllListeners();
@@ -202,16 +202,16 @@ namespace Solleren
 
                     /* IsClickedの取得 */
                     isClicked = PlayerPrefs.GetBool(instoglamPost.Tag + "IsClicked", false);
-                    if (isClicked == true)
+                    if (isClicked)
                     {
                         /* Goodの更新（-1）, IsClickedをfalseに更新 */
                         PlayerPrefs.SetBool(instoglamPost.Tag + "IsClicked", false);
 
                         footerNode.GetComponent<Animation>().Play("InstoglamApp@NodeUnGood");
 
-                        string footerGoodText1 = LoadManager.Instance.OnText("InstoglamLike", (instoglamPost.Good).ToString());
+                        string footerGoodText1 = LoadManager.Instance.OnText("InstoglamLike", instoglamPost.Good.ToString());
                         footerGoodText.text = footerGoodText1;
-                        if (isButtonEnable == false) GameManager.Instance.StartCoroutine(InstoglamAppCanvasController.Instance.RefreshLikeUIListNodes(instoglamPost.Tag, InstoglamAppCanvasController.Instance.UnGoodColor, footerGoodText1));
+                        if (!isButtonEnable) GameManager.Instance.StartCoroutine(InstoglamAppCanvasController.Instance.RefreshLikeUIListNodes(instoglamPost.Tag, InstoglamAppCanvasController.Instance.UnGoodColor, footerGoodText1));
                     }
                     else
                     {
@@ -222,7 +222,7 @@ namespace Solleren
 
                         string footerGoodText2 = LoadManager.Instance.OnText("InstoglamLike", (instoglamPost.Good + 1).ToString());
                         footerGoodText.text = footerGoodText2;
-                        if (isButtonEnable == false) GameManager.Instance.StartCoroutine(InstoglamAppCanvasController.Instance.RefreshLikeUIListNodes(instoglamPost.Tag, InstoglamAppCanvasController.Instance.GoodColor, footerGoodText2));                        
+                        if (!isButtonEnable) GameManager.Instance.StartCoroutine(InstoglamAppCanvasController.Instance.RefreshLikeUIListNodes(instoglamPost.Tag, InstoglamAppCanvasController.Instance.GoodColor, footerGoodText2));                        
                     }
                     });
                 }
