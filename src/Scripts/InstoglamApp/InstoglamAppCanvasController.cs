@@ -329,11 +329,11 @@ namespace Solleren
             {
                 if (string.Equals(node.gameObject.name, nodeTag))
                 {
-                    Transform footerNode = node.transform.GetChild(0);
-                    Image goodImage = footerNode.GetChild(0).GetComponent<Image>();
+                    Transform goodButton = node.transform.GetChild(0);
+                    Image goodImage = goodButton.GetChild(0).GetComponent<Image>();
                     goodImage.color = likeColor;
 
-                    Text goodText = footerNode.GetChild(1).GetComponent<Text>();
+                    Text goodText = goodButton.GetChild(1).GetComponent<Text>();
                     goodText.text = likeCount;
 
                     break;
