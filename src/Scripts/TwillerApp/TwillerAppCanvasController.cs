@@ -262,9 +262,9 @@ public class TwillerAppCanvasController : BaseCanvasControllerBehaviour<TwillerA
             sprite = LoadManager.Instance.OnGetSprite("spriteType", SpriteType.USERS, "fileName", "NoImage", "isUseCache", true);
         thumbnailImage.sprite = sprite;
 
-        var flowStr = user.Follow > 1000 ? (user.Follow / 1000f).ToString() + "k" : user.Follow.ToString();
-        var flowerStr = user.Follower > 1000 ? (user.Follower / 1000f).ToString() + "k" : user.Follower.ToString();
-        this.DetailProfileBaseNodeTF.GetChild(2).GetComponent<Text>().text = LoadManager.Instance.OnText("TwillerFollowFollower", flowStr, "\n", flowerStr);
+        var followStr = user.Follow > 1000 ? (user.Follow / 1000f).ToString() + "k" : user.Follow.ToString();
+        var followerStr = user.Follower > 1000 ? (user.Follower / 1000f).ToString() + "k" : user.Follower.ToString();
+        this.DetailProfileBaseNodeTF.GetChild(2).GetComponent<Text>().text = LoadManager.Instance.OnText("TwillerFollowFollower", followStr, "\n", followerStr);
     
         if(id == TwillerAppSceneController.ActiveAccountID)
         {
@@ -654,9 +654,9 @@ public class TwillerAppCanvasController : BaseCanvasControllerBehaviour<TwillerA
             bool isReply = false;
             foreach(var replydm in TwillerAppSceneController.Instance.AcctiveTargetDMTalk.DMReplyMessageList)
             {
-                foreach(var trigerWord in replydm.TriggerWordList)
+                foreach(var triggerWord in replydm.TriggerWordList)
                 {
-                    if (inputStr.Contains(trigerWord) && trigerWord.Length > 0)
+                    if (inputStr.Contains(triggerWord) && triggerWord.Length > 0)
                     {
                         isReply = true;
                         GameManager.Instance.StartCoroutine(this.SendReplyDM(replydm.ReplyMessageList, replydm.ReplayDelayTime, replydm.InfoEvent));
@@ -671,8 +671,8 @@ public class TwillerAppCanvasController : BaseCanvasControllerBehaviour<TwillerA
             
             if(!isReply)
             {
-                var replayAbsolutelyMessage = TwillerAppSceneController.Instance.AcctiveTargetDMTalk.ReplyAbsolutelyDM;
-                GameManager.Instance.StartCoroutine(this.SendReplyDM(replayAbsolutelyMessage.ReplyMessageList, replayAbsolutelyMessage.ReplayDelayTime, replayAbsolutelyMessage.InfoEvent));
+                var replyAbsolutelyMessage = TwillerAppSceneController.Instance.AcctiveTargetDMTalk.ReplyAbsolutelyDM;
+                GameManager.Instance.StartCoroutine(this.SendReplyDM(replyAbsolutelyMessage.ReplyMessageList, replyAbsolutelyMessage.ReplayDelayTime, replyAbsolutelyMessage.InfoEvent));
             }
         }
         else if(text.text.Length == 0)
