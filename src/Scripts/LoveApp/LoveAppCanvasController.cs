@@ -454,7 +454,7 @@ public class LoveAppCanvasController : BaseCanvasControllerBehaviour<LoveAppCanv
     { }
     void AnimDMListSlideOutComplete()
     {
-        UtilityManager.Instance.OnRemoveChildNode(Instance.DMListScrollRect.content.transform, null);
+        UtilityManager.Instance.OnRemoveChildNode(Instance.DMListScrollRect.content.transform);
     }
 
     void AnimDMSlideInComplete()
@@ -463,7 +463,7 @@ public class LoveAppCanvasController : BaseCanvasControllerBehaviour<LoveAppCanv
 
     void AnimDMSlideOutComplete()
     {
-        UtilityManager.Instance.OnRemoveChildNode(Instance.DMScrollRect.content.transform, null);
+        UtilityManager.Instance.OnRemoveChildNode(Instance.DMScrollRect.content.transform);
     }
     #endregion
     #region Introspection
