@@ -211,11 +211,11 @@ public class LoveAppCanvasController : BaseCanvasControllerBehaviour<LoveAppCanv
         DMListScrollRect.content.anchoredPosition = Vector2.zero;
         Instance.AnimDMListSlideIn();
     }
-    IEnumerator InitDM(LoveAppDMClass[] dMList)
+    IEnumerator InitDM(LoveAppDMClass[] dmList)
     {
-        for(int i = 0; i < dMList.Length; i++)
+        for(int i = 0; i < dmList.Length; i++)
         {
-            LoveAppDMClass dm = dMList[i];
+            LoveAppDMClass dm = dmList[i];
 
             yield return Instance.InstDM(dm, false);
         }
