@@ -356,7 +356,7 @@ namespace Solleren
             ListScrollRect.StopMovement();
             ListNodeParentRT.anchoredPosition = Vector2.zero;
 
-            CommonUIController.Instance.OnUISlideIn(CommonUIType.BACKBUTTON);
+            CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
         }
 
         public void OnClickMoveList()

@@ -607,7 +607,7 @@ public class TwillerAppCanvasController : BaseCanvasControllerBehaviour<TwillerA
         this.ListScrollRect.StopMovement();
         this.ListScrollRect.content.anchoredPosition = Vector2.zero;
         
-        CommonUIController.Instance.OnUISlideIn(CommonUIType.HomeBG);
+        CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
     }
     #endregion
 
