@@ -75,8 +75,7 @@ namespace UnityEngine
                 if (pair.Value is Component c && !(c is Transform)) RemapFields(c, map);
             }
             copyGo.name = srcGo.name + "(Clone)";
-            Transform p = parent;
-            if (p != null) copyGo.transform.SetParent(p, worldPositionStays);
+            if (parent != null) copyGo.transform.SetParent(parent, worldPositionStays);
             else copyGo.m_Scene = SceneManagement.SceneManager.s_Active;
             copyGo.transform.localPosition = srcGo.transform.localPosition;
             StandInPlayer.Awaken(copyGo);
