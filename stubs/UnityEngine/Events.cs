@@ -14,8 +14,8 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
         public void RemoveAllListeners() => m_Calls.Clear();
         public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
-        object ICloneableEvent.CloneEvent() => MemberwiseCloneEmpty();
-        protected virtual UnityEvent MemberwiseCloneEmpty() => (UnityEvent)System.Activator.CreateInstance(GetType());
+        object ICloneableEvent.CloneEvent() => NewEmpty();
+        protected virtual UnityEvent NewEmpty() => (UnityEvent)System.Activator.CreateInstance(GetType());
     }
 
     public class UnityEvent<T0> : ICloneableEvent
