@@ -13,8 +13,6 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic { }
 
-    public class Font : Object { }
-
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = string.Empty;

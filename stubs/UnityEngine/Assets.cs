@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): assets and Resources.Load from src/Assets/Resources
-// (a path is the file's name without its extension), TextAsset, Sprite, Texture2D, AudioClip, AudioSource.
+// (a path is the file's name without its extension), TextAsset, Sprite, Texture2D, AudioClip, Font, AudioSource.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +45,8 @@ namespace UnityEngine
     {
         public float length { get; internal set; }
     }
+
+    public class Font : Object { }
 
     public class AudioSource : Behaviour
     {
