@@ -141,7 +141,7 @@ namespace Solleren.Tests
                 WebViewObject web = GameHost.Find<WebViewObject>();
                 Assert.True(web.GetVisibility());
                 Assert.NotNull(web.Url);
-                var close = (UnityEngine.UI.Button)typeof(CommonUIController).GetField("AppCloseBtn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(CommonUIController.Instance);
+                var close = (Button)typeof(CommonUIController).GetField("AppCloseBtn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(CommonUIController.Instance);
                 Assert.True(close.interactable);
                 game.Run("CommonUIController.OnClickAppClose");
                 Assert.Equal(GameEvent.HOME, Game.Event);
