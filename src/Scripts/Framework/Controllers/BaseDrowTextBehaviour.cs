@@ -187,9 +187,9 @@ namespace Solleren
                     else if (lCount % 2 != 0 && lCount != rCount)
                     {
                         // まだ右の<だけがある時.
-                        int lastLIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
+                        int lastLeftIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
                         // 一旦<が末尾にあるものを切り離す.
-                        Instance.DrowText.text = sb.ToString().Substring(0, lastLIndex);
+                        Instance.DrowText.text = sb.ToString().Substring(0, lastLeftIndex);
                         Instance.m_TimeElapsed += Time.deltaTime * 7;
                     }
                     else if (lCount % 2 != 0 && lCount == rCount)
@@ -200,9 +200,9 @@ namespace Solleren
                     else if (lCount % 2 == 0 && lCount != rCount)
                     {
                         // 左の<だけがある時.
-                        int lastLIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
+                        int lastLeftIndex = sb.ToString().LastIndexOf("<", StringComparison.Ordinal);
                         // 一旦<が末尾にあるものを切り離す.
-                        Instance.DrowText.text = sb.ToString().Substring(0, lastLIndex) + "</color>";
+                        Instance.DrowText.text = sb.ToString().Substring(0, lastLeftIndex) + "</color>";
                         Instance.m_TimeElapsed += Time.deltaTime * 7;
                     }
 
