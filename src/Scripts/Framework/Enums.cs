@@ -132,12 +132,6 @@ namespace Solleren
         APP_CLOSE_BTN = 0,
         HINT_DIALOG_APP_BTN,
         INFO_BTN,
-        NONE = APP_CLOSE_BTN,
-        BACK = APP_CLOSE_BTN,
-        BACKBUTTON = APP_CLOSE_BTN,
-        BannerAd = APP_CLOSE_BTN,
-        CHARACTER = APP_CLOSE_BTN,
-        HomeBG = APP_CLOSE_BTN,
     }
 
     /// <summary>

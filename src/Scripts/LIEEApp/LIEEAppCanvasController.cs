@@ -129,7 +129,7 @@ public class LIEEAppCanvasController : BaseCanvasControllerBehaviour<LIEEAppCanv
 		LIEEAppCanvasController.Instance.ListScrollRect.StopMovement();
 		LIEEAppCanvasController.Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
 
-		CommonUIController.Instance.OnUISlideIn(CommonUIType.BACK);
+		CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
 	}
 
 	public IEnumerator OnInstDetailNode(LIEEAppTalkClass[] talkList) {

@@ -171,8 +171,8 @@ public class MessageAppCanvasController : BaseCanvasControllerBehaviour<MessageA
         Instance.ListScrollRect.StopMovement();
         Instance.ListScrollRect.content.anchoredPosition = Vector2.zero;
  
-        // バナー広告表示
-        CommonUIController.Instance.OnUISlideIn(CommonUIType.BannerAd);
+        // 閉じるボタン表示
+        CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
     }
 
     /// <summary>

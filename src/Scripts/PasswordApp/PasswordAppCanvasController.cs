@@ -98,7 +98,7 @@ public class PasswordAppCanvasController : BaseCanvasControllerBehaviour<Passwor
         HomeCanvasController.Instance.OnPlayAnimZoomOut();
         PasswordAppCanvasController.Instance.OnAnimScaleIn();
 
-        CommonUIController.Instance.OnUISlideIn(CommonUIType.CHARACTER);
+        CommonUIController.Instance.OnUISlideIn(CommonUIType.APP_CLOSE_BTN);
     }
 
     private void InitDetailSlideIn()
